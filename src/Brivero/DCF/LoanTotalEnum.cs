@@ -1,0 +1,13 @@
+namespace Brivero.DCF
+{
+    /// <summary>
+    /// Loan total to report.
+    /// </summary>
+    public enum LoanTotalEnum
+    {
+        Interest, 
+        Fees, 
+        Repayments, 
+        DrawDown
+    }
+}

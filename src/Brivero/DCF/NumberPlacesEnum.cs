@@ -1,0 +1,12 @@
+namespace Brivero.DCF
+{
+    /// <summary>
+    /// Number of decimal places shown.
+    /// </summary>
+    public enum NumberPlacesEnum
+    {
+        None,
+        One,
+        Two
+    }
+}

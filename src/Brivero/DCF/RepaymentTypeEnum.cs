@@ -1,0 +1,12 @@
+namespace Brivero.DCF
+{
+    /// <summary>
+    /// PrincipleAndInterest repays the principal along with interest.
+    /// </summary>
+    public enum RepaymentTypeEnum
+    {
+        None,
+        InterestOnly,
+        PrincipleAndInterest
+    }
+}

@@ -1,0 +1,12 @@
+namespace Brivero
+{
+    public interface ICalmeviaItem
+    {
+        string Description
+        {
+            get;
+            set;
+        }
+
+    }
+}

@@ -1,0 +1,62 @@
+namespace Brivero
+{
+    /// <summary>
+    /// Results that a sensitivity analysis can track; the names cover the calculations and totals
+    /// of the report group enums.
+    /// </summary>
+    public enum SensitivitySelectionEnum
+    {
+        Accounting_Rate_Of_Return,
+        Benefit_Cost_Ratio,
+        Breakeven_Cash_Throw_Off,
+        Cululative,
+        Cululative_After_Finance,
+        Cululative_Before_Finance,
+        Current_Ratio,
+        Debtors_Turnover_Rate,
+        Debt_Service_Coverage_Ratio,
+        Debt_To_Value_Ratio,
+        Equity_Internal_Rate_Of_Return,
+        Expense_Present_Value,
+        Income_Present_Value,
+        Income_Return_On_Costs,
+        Internal_Rate_Of_Return_After_Finance,
+        Internal_Rate_Of_Return_After_Tax,
+        Internal_Rate_Of_Return_Before_Finance,
+        Inventory_Turnover_Rate,
+        Liquid_Ratio,
+        Maximum_Debt_Exposure,
+        Net_Present_Value_After_Finance,
+        Net_Present_Value_After_Tax,
+        Net_PresentValue_Before_Finance,
+        Net_Profit,
+        Net_Profit_After_Finance,
+        Net_Profit_Before_Finance,
+        Net_Profit_Rate,
+        Operating_Profit,
+        Operating_Ratio,
+        Payback_Period_Ratio,
+        Present_Value_After_Finance,
+        Present_Value_After_Tax,
+        Present_Value_Before_Finance,
+        Profit_To_Equity_Ratio,
+        Proprietary_Ratio,
+        Return_On_Costs,
+        Return_On_Investment,
+        Return_On_Propertorship,
+        Return_On_Sales,
+        Total_Equity,
+        Total_Expenses,
+        Total_GST_Collected,
+        Total_GST_Paid,
+        Total_GST_Refund,
+        Total_Income,
+        Total_Leasing,
+        Total_Leasing_Costs,
+        Total_Net_Income,
+        Total_Operating_Expenses,
+        Total_Sales,
+        Total_Sales_Costs,
+        Total_Taxation
+    }
+}
