@@ -1,0 +1,9 @@
+namespace Brivero.Financial.Calculations
+{
+    /// <summary>
+    /// Marks a class that calculates results from its accounts.
+    /// </summary>
+    public interface ICalculate
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Forms;
+
+using MireNix.Base;
+using MireNix.Helper;
+using MireNix.Views;
+
+namespace MireNix
+{
+    /// <summary>
+    /// The start of the program.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// Checks the licence, writes the default tables on first start, then runs the main window.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            if (SecurityHelper.CheckSecurty() == false)
+                return;
+
+            CSVCheckingExistent.CheckAndCreateCSV();
+
+            ViewBriveroDCF shell = new ViewBriveroDCF();
+            BriveroState.Shell = shell;
+            Application.Run(shell);
+
+            BriveroState.LogOff();
+        }
+    }
+}
