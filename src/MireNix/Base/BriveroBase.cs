@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Globalization;
 
 using System.ComponentModel;
+using Brivero;
 
 // The Feasibilty Base for classes used in Feasibilty
 

@@ -6,6 +6,7 @@ using System.Drawing.Design;
 
 using Brivero.DCF;
 using MireNix.Model;
+using Brivero;
 
 namespace MireNix.Base
 {

@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.ComponentModel;
 using System.Globalization;
+using Brivero;
 
 namespace MireNix.Base
 {

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using MireNix.Base;
+using Brivero;
 
 namespace MireNix.Base
 {

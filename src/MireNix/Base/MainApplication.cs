@@ -5,6 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing.Printing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Brivero;
 
 namespace MireNix.Base
 {

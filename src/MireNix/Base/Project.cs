@@ -23,6 +23,7 @@ using MireNix.Ledger;
 using MireNix.Reporting;
 using Brivero.Financial.Ledger;
 using MireNix.Views.Reports;
+using Brivero;
 
 namespace MireNix.Base
 {

@@ -8,6 +8,7 @@ using MireNix.Base;
 using MireNix.Model;
 using MireNix.Reporting;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.Controls
 {

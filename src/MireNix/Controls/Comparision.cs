@@ -12,6 +12,7 @@ using Dundas.Charting.WinControl;
 using MireNix.Model;
 using MireNix.Reporting;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.Controls
 {

@@ -12,6 +12,7 @@ using Brivero.DCF;
 using MireNix.Helper;
 using MireNix.Base;
 using MireNix.Model;
+using Brivero;
 
 
 namespace MireNix.Controls

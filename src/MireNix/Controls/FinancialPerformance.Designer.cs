@@ -10,6 +10,7 @@ using MireNix.Reporting;
 using MireNix.Forms;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
+using Brivero;
 
 namespace MireNix.Controls
 {

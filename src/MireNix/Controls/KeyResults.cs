@@ -23,6 +23,7 @@ using PlexityHide.TimePeriods;
 using Brivero.DCF;
 using MireNix.Base;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.Controls
 {

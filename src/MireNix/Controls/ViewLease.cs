@@ -12,6 +12,7 @@ using Infragistics.Win.UltraWinTabControl;
 using MireNix.Base;
 using MireNix.Helper;
 using MireNix.Model;
+using Brivero;
 
 namespace MireNix.Controls
 {

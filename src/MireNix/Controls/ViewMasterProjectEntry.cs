@@ -14,6 +14,7 @@ using Infragistics.Win.Misc;
 using MireNix.Base;
 using MireNix.Commands;
 using MireNix.Views;
+using Brivero;
 #endregion
 
 namespace MireNix.Controls

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using MireNix.Base;
 using MireNix.Helper;
 using MireNix.Model;
+using Brivero;
 
 
 namespace MireNix.Controls

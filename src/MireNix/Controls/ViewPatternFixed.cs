@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Brivero;
 
 namespace MireNix.Controls
 {

@@ -12,6 +12,7 @@ namespace MireNix.Controls
 	using MireNix.Helper;
 	using MireNix.FinancialCalculations;
 	using Brivero.DCF;
+	using Brivero;
 
 	/// <summary>
 	/// Project editor - which displays the current project details - via the details ViewProjectEntry page.

@@ -16,6 +16,7 @@ namespace MireNix.Controls
     using MireNix.Model;
     using MireNix.Report.Repository;
     using MireNix.Views;
+    using Brivero;
 
     public class ViewTransactionEntry : ControlBase
     {

@@ -7,6 +7,7 @@ using System.Security.Permissions;
 using Brivero.Financial;
 using Brivero.DCF.Model;
 using MireNix.Base;
+using Brivero;
 
 namespace MireNix.Ledger
 {

@@ -7,6 +7,7 @@ using MireNix.Base;
 using MireNix.Ledger;
 using MireNix.Helper;
 using Brivero.DCF;
+using Brivero;
 
 namespace MireNix.Model
 {

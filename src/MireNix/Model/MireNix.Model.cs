@@ -27,6 +27,7 @@ namespace MireNix.Model
     using Inf = Infragistics.Win;
     using Brivero.Financial;
     using Brivero.Financial.Time;
+    using Brivero;
 
     /// <summary>
     /// This is the chart of accounts settings.  Either accrual or cash accounting

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using MireNix.Base;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.Model
 {

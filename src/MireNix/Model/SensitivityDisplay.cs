@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Brivero;
 
 namespace MireNix.Model
 {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using MireNix.Base;
+using Brivero;
 
 namespace MireNix.Model
 {

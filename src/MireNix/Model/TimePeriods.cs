@@ -14,6 +14,7 @@ using Brivero.Financial.Calculations;
 using System.Drawing;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
+using Brivero;
 
 
 namespace MireNix.Model

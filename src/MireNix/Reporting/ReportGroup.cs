@@ -8,6 +8,7 @@ using Brivero.DCF;
 using MireNix.Base;
 using MireNix.Model;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.Reporting
 {

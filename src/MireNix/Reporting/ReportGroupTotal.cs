@@ -8,6 +8,7 @@ using MireNix.Model;
 using System.ComponentModel;
 using System.Reflection;
 using System.Security.Permissions;
+using Brivero;
 
 namespace MireNix.Reporting
 {

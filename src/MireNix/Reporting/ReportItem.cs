@@ -9,6 +9,7 @@ using Brivero.DCF;
 using MireNix.Ledger;
 using MireNix.Helper;
 using MireNix.Base;
+using Brivero;
 
 namespace MireNix.Reporting
 {

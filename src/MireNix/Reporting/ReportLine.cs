@@ -8,6 +8,7 @@ using Brivero.DCF;
 using MireNix.Base;
 using MireNix.Helper;
 using MireNix.Ledger;
+using Brivero;
 
 namespace MireNix.Reporting
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using MireNix.Ledger;
 using MireNix.Base;
 using MireNix.Helper;
+using Brivero;
 namespace MireNix.Reporting
 {
     [Serializable]

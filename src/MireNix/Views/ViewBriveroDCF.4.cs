@@ -15,6 +15,7 @@ using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinToolbars;
 using C1.Win.C1FlexGrid;
+using Brivero;
 
 namespace MireNix.Views
 {

@@ -15,6 +15,7 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTabbedMdi;
 
 using PlexityHide.GTP;
+using Brivero;
 
 namespace MireNix.Views
 {

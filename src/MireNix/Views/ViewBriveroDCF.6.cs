@@ -14,6 +14,7 @@ using MireNix.Controls;
 using MireNix.Helper;
 using MireNix.Model;
 using MireNix.Reporting;
+using Brivero;
 using Appearance = Infragistics.Win.Appearance;
 
 namespace MireNix.Views

@@ -31,6 +31,7 @@ using MireNix.UserControls;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Brivero.DCF.Miscellaneous;
+using Brivero;
 
 
 

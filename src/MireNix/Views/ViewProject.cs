@@ -19,6 +19,7 @@ using MireNix.Helper;
 using MireNix.Controls.Collection;
 using MireNix.Model.Collection;
 using Infragistics.Win.UltraWinTabControl;
+using Brivero;
 
 namespace MireNix.Views
 {

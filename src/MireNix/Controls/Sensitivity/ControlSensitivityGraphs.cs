@@ -18,6 +18,7 @@ using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinProgressBar;
 using Dundas.Charting.WinControl;
+using Brivero;
 
 namespace MireNix.Controls.Sensitivity {
 	/// <summary>
