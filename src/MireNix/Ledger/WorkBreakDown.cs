@@ -15,7 +15,7 @@ namespace MireNix.Ledger
   /// alongside the base account state.
   /// </summary>
   [Serializable]
-  public class WorkBreakDown : Account
+  public class WorkBreakDown : Account, MireNix.Base.IInnerData
   {
     #region Fields
     protected Account accountLink;
