@@ -53,10 +53,10 @@ namespace MireNix
             {
                 #region - Calmevia to Feasibility.Base  - 
                 case "Calmevia.DCF.clsCommonFunction":
-                    typeName = "MireNix.Base.clsCommonFunction";
+                    typeName = "MireNix.Base.ClsCommonFunction";
                     break;
                 case "Calmevia.ICalmeviaEvents":
-                    typeName = "MireNix.Base.clsCommonFunction";
+                    typeName = "MireNix.Base.ClsCommonFunction";
                     break;
                 #endregion
                 case "Calmevia.AccountClasificationEnum":

@@ -10,6 +10,7 @@ using MireNix.Views;
 
 namespace MireNix.Base
 {
+    [Serializable]
     class ClsCommonFunction
     {
         public String GetList(Control c, string keyWord)

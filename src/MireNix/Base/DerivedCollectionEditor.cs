@@ -129,7 +129,7 @@ namespace MireNix.Base
                 }
                 catch (Exception exc)
                 {
-                    MireNix.BriveroState.MessageDisplay.ErrorMessageGeneral(exc);
+                    MireNix.Base.BriveroState.MessageDisplay.ErrorMessageGeneral(exc);
                 }
             }
             base.DestroyInstance(instance);

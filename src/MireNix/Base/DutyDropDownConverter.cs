@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Project=MireNix.Model.Project;
+using Project=MireNix.Base.Project;
 using System.Windows.Forms;
 using MireNix.Model;
 

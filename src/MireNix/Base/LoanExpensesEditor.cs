@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
 using System.Drawing.Design;
+using DCF = Brivero.DCF;
 
 
 
@@ -46,9 +47,9 @@ namespace MireNix.Base
               
                 object o = ((Model.Loan)context.Instance).rootParent;
 
-                Model.Project p = null;
-                if (o is Model.Project)
-                    p=(Model.Project )((Model.Loan)context.Instance).rootParent;
+                Project p = null;
+                if (o is Project)
+                    p=(Project )((Model.Loan)context.Instance).rootParent;
 
                 Model.Loan loan = ((Model.Loan)context.Instance);
                 // A loan under a syndicate or equity can only pick expenses when its parent funds

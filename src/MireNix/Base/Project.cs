@@ -22,7 +22,6 @@ using MireNix.Views;
 using MireNix.Ledger;
 using MireNix.Reporting;
 using Brivero.Financial.Ledger;
-using MireNix.Views.Reports;
 using Brivero;
 
 namespace MireNix.Base

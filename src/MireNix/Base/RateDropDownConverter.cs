@@ -5,7 +5,6 @@ using System.Drawing.Design;
 
 using MireNix.Model;
 
-using Brivero.Definitions;
 
 namespace MireNix.Base
 {

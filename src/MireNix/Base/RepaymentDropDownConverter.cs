@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 
 using MireNix.Model;
-using Brivero.Definitions;
 
 namespace MireNix.Base
 {

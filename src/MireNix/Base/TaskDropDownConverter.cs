@@ -40,7 +40,7 @@ namespace MireNix.Base
      
                 // Assumes the edited instance is a Transaction whose parent is a Project; any
                 // other shape ends in the catch, which shows a message and returns null.
-                return new StandardValuesCollection(MireNix.Views.Extension.GridNodesEntered(((Model.Project)((Model.Transaction)context.Instance).parent).gantt.Grid.GridStructure));
+                return new StandardValuesCollection(MireNix.Views.Extension.GridNodesEntered(((Project)((Model.Transaction)context.Instance).parent).gantt.Grid.GridStructure));
             }
             catch (Exception ex)
             {
@@ -64,7 +64,7 @@ namespace MireNix.Base
                 {
                     try
                     {
-                        Model.Project p = (Model.Project)((Model.Transaction)context.Instance).parent;
+                        Project p = (Project)((Model.Transaction)context.Instance).parent;
                         throw new Exception("cannot find equivalent method");
                     }
                     catch

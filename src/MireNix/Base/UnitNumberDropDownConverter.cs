@@ -41,7 +41,7 @@ namespace MireNix.Base
             {
      
                 // Assumes the edited instance is a Cost whose root parent is a Project.
-                return new StandardValuesCollection(((Model.Project)((Model.Cost)context.Instance).rootParent).UnitNumbers);
+                return new StandardValuesCollection(((Project)((Model.Cost)context.Instance).rootParent).UnitNumbers);
             }
             catch (Exception ex)
             {
@@ -65,7 +65,7 @@ namespace MireNix.Base
                 {
                     try
                     {
-                        Model.Project p = (Model.Project)((Model.Cost)context.Instance).rootParent;
+                        Project p = (Project)((Model.Cost)context.Instance).rootParent;
                         return p.UnitNumbers.GetItem(value.ToString());
                     }
 

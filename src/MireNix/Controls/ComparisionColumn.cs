@@ -619,8 +619,9 @@ namespace MireNix.Controls
                         Double mBreakEven = 0, mDtvr = 0, mIroc = 0, mIrr = 0, mOr = 0, mPpr = 0, mPte = 0, mRoc = 0, mRoi = 0, mRos = 0, value = 0;
                         int vincount = 0;
 
-                        foreach (Project prj in mprj.projects)
+                        foreach (Project consolidated in mprj.projects)
                         {
+                            prj = consolidated;
                             // Only projects with time periods that are ticked for the graph are
                             // counted.
                             if (prj.timePeriod != null && prj.GraphInComparison)

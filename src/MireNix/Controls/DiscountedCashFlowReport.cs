@@ -9,6 +9,7 @@ using MireNix.Helper;
 using MireNix.Ledger;
 using MireNix.Model;
 using MireNix.Reporting;
+using Brivero;
 
 namespace MireNix.Controls
 {
@@ -776,7 +777,7 @@ namespace MireNix.Controls
                                     List<Transaction> transactionList = ((Project)project).Transactions.Cast<Transaction>().Where(c => c.Account != null && item.Account != null && c.Account.ToString() == item.Account.ToString()).ToList();
                                     // Credit accounts add and all other treatments subtract, so
                                     // income is positive and costs negative.
-                                    int modifierForSign = item.accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                    int modifierForSign = item.accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                     foreach (Transaction transaction in transactionList)
                                     {
                                         if (transaction.cost.Total() != 0)
@@ -793,7 +794,7 @@ namespace MireNix.Controls
                             {
                                 ReportLine line = (ReportLine)obj;
                                 List<Transaction> transactionList = ((Project)project).Transactions.Cast<Transaction>().Where(c => c.Account != null && line.Account != null && c.Account.ToString() == line.Account.ToString()).ToList();
-                                int modifierForSign = line.accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                int modifierForSign = line.accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                 foreach (Transaction transaction in transactionList)
                                 {
                                     if (transaction.cost.Total() != 0)
@@ -817,7 +818,7 @@ namespace MireNix.Controls
                             {
                                 ReportLine line = (ReportLine)ri;
                                 List<Transaction> transactionList = ((Project)project).Transactions.Cast<Transaction>().Where(c => c.Account != null && line.Account != null && c.Account.ToString() == line.Account.ToString()).ToList();
-                                int modifierForSign = line.accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                int modifierForSign = line.accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                 foreach (Transaction transaction in transactionList)
                                 {
                                     if (transaction.cost.Total() != 0)
@@ -1277,7 +1278,7 @@ namespace MireNix.Controls
                                     foreach (var curProject in BriveroState.Instance.MasterProject.Projects)
                                     {
                                         var transacList = ((Project)curProject).Transactions.Cast<Transaction>().Where(c => c.Account != null && line.Account != null && c.Account.ToString() == line.Account.ToString()).ToList();
-                                        int modifierForSign = line.accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                        int modifierForSign = line.accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                         foreach (Transaction curTr in transacList)
                                         {
                                             if (curTr.cost.Total() != 0)
@@ -1320,7 +1321,7 @@ namespace MireNix.Controls
                                 foreach (var curProject in BriveroState.Instance.MasterProject.Projects)
                                 {
                                     var transacList = ((Project)curProject).Transactions.Cast<Transaction>().Where(c => c.Account != null && ((ReportLine)item).Account != null && c.Account.ToString() == ((ReportLine)item).Account.ToString()).ToList();
-                                    int modifierForSign = ((ReportLine)item).accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                    int modifierForSign = ((ReportLine)item).accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                     foreach (Transaction curTr in transacList)
                                     {
                                         if (curTr.cost.Total() != 0)
@@ -1343,7 +1344,7 @@ namespace MireNix.Controls
                                 {
                                     ReportLine line = (ReportLine)ri;
                                     var transacList = ((Project)curProject).Transactions.Cast<Transaction>().Where(c => c.Account != null && line.Account != null && c.Account.ToString() == line.Account.ToString()).ToList();
-                                    int modifierForSign = line.accountTreatment == AccountTreatment.Credit ? 1 : -1;
+                                    int modifierForSign = line.accountTreatment == AccountTreatmentEnum.Positive ? 1 : -1;
                                     foreach (Transaction curTr in transacList)
                                     {
                                         if (curTr.cost.Total() != 0)
@@ -1393,7 +1394,7 @@ namespace MireNix.Controls
                            
                             if (a != null)
                             {
-                                sum += ((ReportLine)row.UserData).AccountTreatment == AccountTreatment.Credit ? a.Total():-a.Total();                                    
+                                sum += ((ReportLine)row.UserData).AccountTreatment == AccountTreatmentEnum.Positive ? a.Total():-a.Total();                                    
                             }
                         }
 

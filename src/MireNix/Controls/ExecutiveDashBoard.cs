@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using MireNix;
 using MireNix.Base;
-using Brivero.Patterns.Auditing;
-using MireNix.Calculations;
 
 using Dundas.Gauges.WinControl;
 

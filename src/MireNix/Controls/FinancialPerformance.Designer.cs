@@ -7,7 +7,6 @@ using GTP.Base;
 using MireNix.Base;
 using MireNix.Model;
 using MireNix.Reporting;
-using MireNix.Forms;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
 using Brivero;

@@ -10,13 +10,7 @@ using Infragistics.Win.UltraWinTree;
 using C1.Win.C1FlexGrid;
 
 using MireNix;
-using MireNix.Helper;
-using MireNix.ReportDefinitions;
-using MireNix.Primitives;
 using MireNix.Reporting;
-using MireNix.DockableWindows;
-using MireNix.ReportDefinitions;
-using MireNix.Loadable.TimePeriodCalculation;
 
 using PlexityHide.TimePeriods;
 

@@ -2,7 +2,6 @@ using System;
 using C1.Win.C1FlexGrid;
 using Brivero.DCF;
 using MireNix.Ledger;
-using MireNix.Classes;
 using System.Windows.Forms;
 
 namespace MireNix.Controls

@@ -712,18 +712,4 @@ namespace MireNix.Controls
 
         #endregion
     }
-
-    public class RowSetting
-    {
-        /// <summary>
-        /// RowCollapsed and RowPosition hold a row's collapsed state and position as a pair.
-        /// </summary>
-        internal bool RowCollapsed { get; set; }
-        internal int RowPosition { get; set; }
-        public RowSetting(bool rowCollapsed, int rowPosition)
-        {
-            this.RowCollapsed = rowCollapsed;
-            this.RowPosition = rowPosition;
-        }
-    }
 }

@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 
 using MireNix.Base;
-using MireNix.Commands;
 using MireNix.Views;
 using Brivero;
 #endregion

@@ -10,7 +10,6 @@ namespace MireNix.Controls
 	using MireNix.Base;
 	using MireNix.Model;
 	using MireNix.Helper;
-	using MireNix.FinancialCalculations;
 	using Brivero.DCF;
 	using Brivero;
 

@@ -4,12 +4,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 
 using MireNix.Base;
-using MireNix.Controls.Helper;
 using MireNix.Model;
 using MireNix.Helper;
 
-using MetaLookup = MireNix.Model.MetaLookup;
 using C1.Win.C1FlexGrid;
+using DCF = Brivero.DCF;
 
 
 namespace MireNix.Controls

@@ -14,7 +14,6 @@ namespace MireNix.Controls
     using MireNix.Helper;
     using MireNix.Ledger;
     using MireNix.Model;
-    using MireNix.Report.Repository;
     using MireNix.Views;
     using Brivero;
 

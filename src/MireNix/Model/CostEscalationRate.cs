@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
+using DCF = Brivero.DCF;
 
 namespace MireNix.Model
 {

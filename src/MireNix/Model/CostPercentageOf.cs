@@ -93,11 +93,11 @@ namespace MireNix.Model
                     // An item with an AccountClassification property, and a Transaction through
                     // its account, are both counted. An item that qualifies both ways is counted
                     // twice.
-                    if (pi != null && (MireNix.Ledger.AccountClasificationEnum)pi.GetValue(oItem, null) == AccountClasificationEnum.Expense)
+                    if (pi != null && (AccountClasificationEnum)pi.GetValue(oItem, null) == AccountClasificationEnum.Expense)
                     {
                         iExpenseAccountCount++;
                     }
-                    else if (pi != null && (MireNix.Ledger.AccountClasificationEnum)pi.GetValue(oItem, null) == AccountClasificationEnum.Income)
+                    else if (pi != null && (AccountClasificationEnum)pi.GetValue(oItem, null) == AccountClasificationEnum.Income)
                     {
                         iRevenueAccountCount++;
                     }
@@ -149,7 +149,7 @@ namespace MireNix.Model
 
                             // An irregular recurrence has no usable period total, so each payment
                             // is priced here with the project consumption tax applied.
-                            if (transaction.Recurrence is Brivero.DCF.RecurrenceStyleIrregular)
+                            if (transaction.Recurrence is RecurrenceStyleIrregular)
                             {
                                 ConsumptionTypeEnum consumptionType = Brivero.DCF.ConsumptionTypeEnum.None;
                                 decimal baseCost = transaction.cost.Total();
@@ -173,14 +173,14 @@ namespace MireNix.Model
 
                                     //For rate irregulars, the unit number is backed out of the base cost
                                     //so the total and tax function can be used.
-                                    foreach (Brivero.DCF.IrregularBase irregular in recurrence.irregulars)
+                                    foreach (IrregularBase irregular in recurrence.irregulars)
                                     {
                                         // For a rate payment, the unit count is divided out of the
                                         // cost first. Example: a total of 1200 over 12 units
                                         // passes 100. A unit count of zero throws, which ends up
                                         // in the catch block.
-                                        Brivero.DCF.TransactionPeriod tp = irregular.Total(
-                                            (irregular is Brivero.DCF.IrregularRate ? baseCost / transaction.cost.TotalUnitNumber() : baseCost),
+                                        TransactionPeriod tp = irregular.Total(
+                                            (irregular is IrregularRate ? baseCost / transaction.cost.TotalUnitNumber() : baseCost),
                                             taxGST, consumptionType);
                                         transactionAmount = transactionAmount + tp.paymentAmount;
                                     }

@@ -2,32 +2,20 @@ namespace MireNix.Model
 {
     using System;
     using Brivero.DCF.Model;
-    using Brivero.DCF.Timeline;
-    using MireNix.Conditions;
     using MireNix.Ledger;
-    using MireNix.Set;
-    using Brivero.Financial.Assets;
-    using Brivero.Financial.Services;
-    using Brivero.Financial.Expenditures;
     using System.Reflection;
     using System.ComponentModel;
     using MireNix.Base;
     using MireNix.Views;
-    using MireNix.Timeline;
-    using Brivero.Build.Timeline;
     using MireNix.Helper;
     using System.Runtime.Serialization;
-    using MireNix.Scenario;
-    using Brivero.Financial.Tasking;
-    using Brivero.Ledger.Accounting;
-    using Brivero.Financial.Revenues;
     using System.Data;
     using Infragistics.Win;
     using C1.Win.C1FlexGrid;
     using Inf = Infragistics.Win;
     using Brivero.Financial;
-    using Brivero.Financial.Time;
     using Brivero;
+    using Financial = Brivero.Financial;
 
     /// <summary>
     /// This is the chart of accounts settings.  Either accrual or cash accounting
@@ -133,7 +121,7 @@ namespace MireNix.Model
         {
             try
             {
-                this.cashLedger.Expenses = this.cashLedger.InitaliseAccountType(this, "Expenses", AccountSignEnum.Debit, Financial.Accounting.AccountClasificationEnum.Expense);
+                this.cashLedger.Expenses = this.cashLedger.InitaliseAccountType(this, "Expenses", AccountSignEnum.Debit, AccountClasificationEnum.Expense);
 
                 // Everything except revenue types ('R') becomes an expense account, and 'BLANK'
                 // class codes are skipped. The sort order fixes the sub-account positions that the
@@ -149,7 +137,7 @@ namespace MireNix.Model
 
                 this.cashLedger.Income = this.cashLedger.InitaliseAccountType(this, "Income",
                                                                              AccountSignEnum.Credit,
-                                                                             Financial.Accounting.AccountClasificationEnum.Income);
+                                                                             AccountClasificationEnum.Income);
 
                 // This is the same filter with cost_type = 'R', which gives the income side.
                 // Together the two filters split every non-BLANK row between Expenses and Income.
@@ -245,7 +233,7 @@ namespace MireNix.Model
                 // The accrual chart is a fixed standard list and does not depend on the
                 // cost-centre table, unlike the cash ledger. A failure is both logged and shown to
                 // the user.
-                this.chartOfAccounts.Assets = this.chartOfAccounts.InitaliseAccountType(this, "Asset", AccountSignEnum.Debit, Financial.Accounting.AccountClasificationEnum.Asset);
+                this.chartOfAccounts.Assets = this.chartOfAccounts.InitaliseAccountType(this, "Asset", AccountSignEnum.Debit, AccountClasificationEnum.Asset);
                 this.chartOfAccounts.InitaliseAccountClass(this.chartOfAccounts.Assets, "Current Assets", "Cash held and those assets, which are expected to be sold or otherwise realised within the next twelve months.");
                 // The fixed SubAccounts positions assume each InitaliseAccountClass call appends
                 // one group in call order. Position 0 is the first class added under the type.
@@ -274,7 +262,7 @@ namespace MireNix.Model
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Assets.SubAccounts[1], "Trademarks", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Assets.SubAccounts[1], "Investments", "");
 
-                this.chartOfAccounts.Expenses = this.chartOfAccounts.InitaliseAccountType(this, "Expenses", AccountSignEnum.Debit, Financial.Accounting.AccountClasificationEnum.Expense);
+                this.chartOfAccounts.Expenses = this.chartOfAccounts.InitaliseAccountType(this, "Expenses", AccountSignEnum.Debit, AccountClasificationEnum.Expense);
                 this.chartOfAccounts.InitaliseAccountClass(this.chartOfAccounts.Expenses, "Cost of Sales", "Cost of acquiring and placing in a saleable condition and location the trading goods which have been sold.");
                 // The Expenses classes sit at positions 0 to 3 in this order: Cost of Sales,
                 // Marketing, Administration, Financial.
@@ -312,7 +300,7 @@ namespace MireNix.Model
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Expenses.SubAccounts[3], "Doubtful Debts", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Expenses.SubAccounts[3], "Bank Charges", "");
 
-                this.chartOfAccounts.Liability = this.chartOfAccounts.InitaliseAccountType(this, "Liabilities", AccountSignEnum.Credit, Financial.Accounting.AccountClasificationEnum.Liability);
+                this.chartOfAccounts.Liability = this.chartOfAccounts.InitaliseAccountType(this, "Liabilities", AccountSignEnum.Credit, AccountClasificationEnum.Liability);
                 this.chartOfAccounts.InitaliseAccountClass(this.chartOfAccounts.Liability, "Current Liabilities", "Those liabilities which are expected to be paid within twelve months.");
                 // The Liabilities positions are 0 for Current and 1 for Non-Current.
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Liability.SubAccounts[0], "Bank Overdraft", "");
@@ -325,14 +313,14 @@ namespace MireNix.Model
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Liability.SubAccounts[1], "Mortgage", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.Liability.SubAccounts[1], "Long term loan", "");
 
-                this.chartOfAccounts.OwnersEquity = this.chartOfAccounts.InitaliseAccountType(this, "Owners Equity", AccountSignEnum.Credit, Financial.Accounting.AccountClasificationEnum.Equity);
+                this.chartOfAccounts.OwnersEquity = this.chartOfAccounts.InitaliseAccountType(this, "Owners Equity", AccountSignEnum.Credit, AccountClasificationEnum.Equity);
                 this.chartOfAccounts.InitaliseAccountClass(this.chartOfAccounts.OwnersEquity, "Proprietorship", "Capital invested by the owner");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.OwnersEquity.SubAccounts[0], "Capital", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.OwnersEquity.SubAccounts[0], "Drawings", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.OwnersEquity.SubAccounts[0], "Trading", "");
                 this.chartOfAccounts.InitaliseAccount((AccountGroup)this.chartOfAccounts.OwnersEquity.SubAccounts[0], "Profit and Loss", "");
 
-                this.chartOfAccounts.Income = this.chartOfAccounts.InitaliseAccountType(this, "Income", AccountSignEnum.Credit, Financial.Accounting.AccountClasificationEnum.Income);
+                this.chartOfAccounts.Income = this.chartOfAccounts.InitaliseAccountType(this, "Income", AccountSignEnum.Credit, AccountClasificationEnum.Income);
                 this.chartOfAccounts.InitaliseAccountClass(this.chartOfAccounts.Income, "Operating Income", "Earnings from core business activities.");
                 // The Income positions are 0 for Operating Income and 1 for Other Operating
                 // Income.

@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.ComponentModel;
 using Brivero;
 using Brivero.DCF;
-using Brivero.WinForm;
 using MireNix.Base;
 
 namespace MireNix.Model

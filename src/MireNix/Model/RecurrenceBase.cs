@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Security.Permissions;
 using System.Runtime.Serialization;
-using MireNix.Model.DCFTools;
 using MireNix.Base;
 using MireNix.Helper;
 using Brivero.DCF;

@@ -12,8 +12,6 @@ using Infragistics.Win.UltraWinGrid;
 using C1.Win.C1FlexGrid;
 using MireNix.Helper;
 using MireNix.Base;
-using MireNix.Collections;
-using MireNix.Editors;
 using Brivero.DCF;
 
 namespace MireNix.Model

@@ -12,6 +12,7 @@ using MireNix.Base;
 using Brivero.DCF;
 using Brivero.DCF.Model;
 using MireNix.Helper;
+using DCF = Brivero.DCF;
 
 namespace MireNix.Model
 {

@@ -244,9 +244,9 @@ using System.Linq;
 			get
 			{
 				bool result = false;
-				if (parent is Feasibility.Base.Project)
+				if (parent is MireNix.Base.Project)
 				{
-					result = ((Feasibility.Base.Project)parent).LinkPresent(this, false);
+					result = ((MireNix.Base.Project)parent).LinkPresent(this, false);
 				}
 				return result;
 			}
@@ -308,9 +308,9 @@ using System.Linq;
 			get
 			{
 				bool result = false;
-				if (parent is Feasibility.Base.Project)
+				if (parent is MireNix.Base.Project)
 				{
-					result = ((Feasibility.Base.Project)parent).LinkPresent(this, true);
+					result = ((MireNix.Base.Project)parent).LinkPresent(this, true);
 				}
 				return result;
 			}
@@ -496,7 +496,7 @@ using System.Linq;
 		{
 			try
 			{
-				if (parent is Feasibility.Base.Project)
+				if (parent is MireNix.Base.Project)
 				{
 					Project p = (Project)parent;
 
@@ -906,7 +906,7 @@ using System.Linq;
 								}
 
 								((RecurrenceStyleSCurve)this.recurrenceStyle).CalculateRecurrenceSCurve(
-									week, tdm.DutyCalculation(inAmount, taskStart), ((Transaction)o).taskStart, ((Transaction)o).taskStop, projectStop, transactionPeriods, gst, cte, p.dayOfTheWeek, takeUpStartDelay: elapsedStartDays
+									week, tdm.DutyCalculation(inAmount, taskStart), ((Transaction)o).taskStart, ((Transaction)o).taskStop, projectStop, transactionPeriods, gst, cte, p.dayOfTheWeek, paymentRequired: elapsedStartDays
 								);
 							}
 						}
@@ -918,7 +918,7 @@ using System.Linq;
 					else
 					{
 						((RecurrenceStyleSCurve)this.recurrenceStyle).CalculateRecurrenceSCurve(
-							week, cost.Total(), this.IsStockItem ? this.taskStop : this.taskStart, this.taskStop, projectStop, transactionPeriods, gst, cte, p.dayOfTheWeek, takeUpStartDelay: elapsedStartDays
+							week, cost.Total(), this.IsStockItem ? this.taskStop : this.taskStart, this.taskStop, projectStop, transactionPeriods, gst, cte, p.dayOfTheWeek, paymentRequired: elapsedStartDays
 						);
 					}
 				}

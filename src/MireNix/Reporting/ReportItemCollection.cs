@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using MireNix.Base;
-using MireNix.Data;
 using MireNix.Helper;
-using MireNix.Interfaces;
-using MireNix.Reporting.Containers;
 using Brivero.Financial;
 
 

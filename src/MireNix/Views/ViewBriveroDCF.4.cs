@@ -16,6 +16,7 @@ using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinToolbars;
 using C1.Win.C1FlexGrid;
 using Brivero;
+using DCF = Brivero.DCF;
 
 namespace MireNix.Views
 {
@@ -247,7 +248,7 @@ namespace MireNix.Views
             }
         }
 
-        private void viewPrjCreator_eventButtonOK(object sender, Base.EventArgsProjectSelected ps)
+        private void viewPrjCreator_eventButtonOK(object sender, EventArgsProjectSelected ps)
         {
         }
 

@@ -18,19 +18,13 @@ using C1.Win.C1FlexGrid;
 
 using FastReflectionLib;
 using Brivero.DCF.Model;
-using Brivero.UI.Winform;
 using MireNix.Base;
 using MireNix.Controls;
 using MireNix.Ledger;
-using MireNix.Miscellaneous;
 using MireNix.Model;
-using MireNix.Options;
-using MireNix.Printing;
-using MireNix.UserControls;
 
 using Infragistics.Win;
 using Infragistics.Win.Misc;
-using Brivero.DCF.Miscellaneous;
 using Brivero;
 
 

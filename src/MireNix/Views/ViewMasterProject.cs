@@ -12,7 +12,6 @@ namespace MireNix.Views
 
     using MireNix.Base;
     using MireNix.Controls;
-    using ViewBriveroDCF = Brivero.DCF.ViewDiscountedCashFlow;
 
 	/// <summary>
 	/// MDI child window for one MasterProject. It hosts comparison grids, charts and the

@@ -16,8 +16,6 @@ using MireNix.Ledger;
 using Brivero.DCF;
 using MireNix.Controls.Sensitivity;
 using MireNix.Helper;
-using MireNix.Controls.Collection;
-using MireNix.Model.Collection;
 using Infragistics.Win.UltraWinTabControl;
 using Brivero;
 

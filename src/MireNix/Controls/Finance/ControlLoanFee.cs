@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using Infragistics.Win.UltraWinGrid;
 
 using MireNix;
-using MireNix.Entities;
 
 
 

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using Infragistics.Win.UltraWinGrid;
 
 using MireNix;
-using MireNix.Entities;
 
 using Infragistics.Win.Misc;
 

@@ -5,14 +5,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MireNix.Base;
-using MireNix.Log;
 using MireNix.Model;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using Brivero;
 using C1.Win.C1FlexGrid;
-using MireNix.Base.Enumerations;
-using MireNix.Base.Interface;
 
 namespace MireNix.Controls.Sensitivity
 {
