@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using DCF = Brivero.DCF;
 
-using GTP.Base;
 using MireNix.Base;
 using MireNix.Model;
 using MireNix.Reporting;

@@ -12,7 +12,6 @@ using C1.Win.C1FlexGrid;
 using MireNix;
 using MireNix.Reporting;
 
-using PlexityHide.TimePeriods;
 
 using Brivero.DCF;
 using MireNix.Base;

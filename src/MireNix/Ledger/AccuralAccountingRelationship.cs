@@ -1,6 +1,5 @@
 using System;
 
-using Plex.Objects;
 
 using Brivero.Financial;
 using Brivero.Financial.Ledger;

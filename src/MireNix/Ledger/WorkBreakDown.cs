@@ -4,7 +4,6 @@ using System.Data;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 
-using Plex.Objects;
 using Brivero.Financial;
 using Brivero.Financial.Ledger;
 

@@ -16,7 +16,6 @@ using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinExplorerBar;
 using C1.Win.C1FlexGrid;
 
-using FastReflectionLib;
 using Brivero.DCF.Model;
 using MireNix.Base;
 using MireNix.Controls;
