@@ -256,7 +256,7 @@ namespace MireNix.Base
 			{
 				// A Project set to inherit returns the master's own field, not the master's Hurdle
 				// property. Without a MasterProject parent the result is 0.0, not the 0.1 default.
-				if (this is Project && this.useMasterProjectHurdleRate == CommonAssumptionEnum.InheritFromParent)
+				if (this is Project && this.useMasterProjectHurdleRate == CommonAssumptionEnum.MasterProject)
 				{
 					if (this.parent is MasterProject)
 					{
@@ -944,7 +944,7 @@ namespace MireNix.Base
 				// local field.
 				if (this is Project)
 				{
-					if (this.useMasterProjectCashRate == CommonAssumptionEnum.InheritFromParent)
+					if (this.useMasterProjectCashRate == CommonAssumptionEnum.MasterProject)
 					{
 						if (this.parent is MasterProject)
 						{
@@ -971,7 +971,7 @@ namespace MireNix.Base
 				// object, and edits made through it change the master's tax.
 				if (this is Project)
 				{
-					if (this.useMasterProjectConsumptionTax == CommonAssumptionEnum.InheritFromParent)
+					if (this.useMasterProjectConsumptionTax == CommonAssumptionEnum.MasterProject)
 					{
 						if (this.parent is MasterProject)
 						{
@@ -1000,7 +1000,7 @@ namespace MireNix.Base
 				// MasterProject parent.
 				if (this is Project)
 				{
-					if (this.useMasterProjectCPI == CommonAssumptionEnum.InheritFromParent)
+					if (this.useMasterProjectCPI == CommonAssumptionEnum.MasterProject)
 					{
 						if (this.parent is MasterProject)
 						{
@@ -1029,7 +1029,7 @@ namespace MireNix.Base
 				// MasterProject parent.
 				if (this is Project)
                 {
-					if (this.useMasterProjectBenchMark == CommonAssumptionEnum.InheritFromParent)
+					if (this.useMasterProjectBenchMark == CommonAssumptionEnum.MasterProject)
 					{
 						if (this.parent is MasterProject)
 						{
@@ -1057,7 +1057,7 @@ namespace MireNix.Base
 				// MasterProject parent.
 				if (this is Project)
 				{
-					if (this.useMasterProjectStateRegion == CommonAssumptionEnum.InheritFromParent)
+					if (this.useMasterProjectStateRegion == CommonAssumptionEnum.MasterProject)
 					{
 						if (this.parent is MasterProject)
 						{
@@ -1084,7 +1084,7 @@ namespace MireNix.Base
             {
                 // Without a MasterProject parent, an inheriting project falls back to Brivero, the
                 // declared default.
-                if (this is Project && this.useMasterProjectReportStyle == CommonAssumptionEnum.InheritFromParent)
+                if (this is Project && this.useMasterProjectReportStyle == CommonAssumptionEnum.MasterProject)
                 {
                     if (this.parent is MasterProject)
                     {
@@ -1113,7 +1113,7 @@ namespace MireNix.Base
 			{
 				// Without a MasterProject parent, an inheriting project falls back to Effective,
 				// the declared default.
-				if (this is Project && this.useMasterProjectHurdleAnnualisation == CommonAssumptionEnum.InheritFromParent)
+				if (this is Project && this.useMasterProjectHurdleAnnualisation == CommonAssumptionEnum.MasterProject)
 				{
 					if (this.parent is MasterProject)
 					{

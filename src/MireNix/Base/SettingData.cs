@@ -233,7 +233,7 @@ namespace MireNix.Base
 
                             // With no frequency the fee applies once, so it reads "on" a date;
                             // otherwise it recurs "from" that date.
-                            if (fee.Period.FrequencyPeriod == FrequencyPeriod.None)
+                            if (fee.Period.FrequencyPeriod == Brivero.DCF.FrequencyPeriodTypeEnum.OneOff)
                                 sb.Append(", is effective on the '");
                             else
                                 sb.Append(", is effective from the '");
@@ -394,7 +394,7 @@ namespace MireNix.Base
             Loan loan = context.Instance as Loan;
             if (loan != null)
             {
-                if (loan.AutomateRepayment && loan.FacilityIs == LoanFacility.Construction)
+                if (loan.AutomateRepayment && loan.FacilityIs == Brivero.DCF.LoanTypeEnum.FullyDrawnInAdvance)
                     return UITypeEditorEditStyle.None;
                 else return UITypeEditorEditStyle.Modal;
             }
@@ -418,7 +418,7 @@ namespace MireNix.Base
                 {
                     // The name reads opposite to its value: it is true for every facility that is
                     // not Construction, and those become read-only.
-                    bool isBuildLoan = loan.FacilityIs != LoanFacility.Construction;
+                    bool isBuildLoan = loan.FacilityIs != Brivero.DCF.LoanTypeEnum.FullyDrawnInAdvance;
                     foreach (Attribute a in context.PropertyDescriptor.Attributes)
                     {
                         if (a is ReadOnlyAttribute)

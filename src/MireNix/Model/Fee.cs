@@ -115,8 +115,8 @@ namespace MireNix.Model
 				Period period = this.period;
 				decimal fixedAmount = this.feeAmount.Total();
 				DateTime iterationDate = startDate;
-				// A pyramid facility fee is paid once, on startDate.
-				if(period.frequencyPeriodType == FrequencyPeriodType.PyramidFacility)
+				// A one-off fee is paid once, on startDate.
+				if(period.frequencyPeriodType == Brivero.DCF.FrequencyPeriodTypeEnum.OneOff)
 				{
 					LoanPaymentSchedule lps = new LoanPaymentSchedule(fixedAmount,startDate);
 					paymentSchedule.Add(lps);

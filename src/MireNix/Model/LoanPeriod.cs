@@ -237,9 +237,9 @@ namespace MireNix.Model
         {
             DataPoint p = new DataPoint();
 
-            // The first syndicate period plots two Y values, the facility and the balance
+            // The first period of a fully drawn loan plots two Y values, the facility and the balance
             // available. Every other period plots one.
-            if (neighbour == null && loanType == LoanTypeEnum.Syndicate)
+            if (neighbour == null && loanType == LoanTypeEnum.FullyDrawnInAdvance)
             {
                 // Actually the cummalative balance < but essentially same concept.
                 p.YValues = new double[2] { (double)facilityAmount, (double)(BalanceAvailable()) };
@@ -342,9 +342,9 @@ namespace MireNix.Model
         public decimal Interest()
         {
             // Computation not required for Interest Only, so don't do anything
-            if (repaymentType == RepaymentTypeEnum.FinanceAtSettlement)
+            if (repaymentType == RepaymentTypeEnum.None)
             {
-                // Finance-at-settlement loans accrue no periodic interest in this calculation.
+                // Loans without repayments accrue no periodic interest in this calculation.
                 return (decimal)0;
             }
 
@@ -364,7 +364,7 @@ namespace MireNix.Model
 
                     if (repaymentType == RepaymentTypeEnum.InterestOnly)
                     {
-                        if (interestRateCal == RateAnualisationEnum.AnualisedN)
+                        if (interestRateCal == RateAnualisationEnum.Nominal)
                         {
                             effectiveRate = EffectiveRateMonthlyTwelfth();
                         }
@@ -374,9 +374,9 @@ namespace MireNix.Model
                         }
 
                         // Calculate interest based on balance available
-                        if (interestCalculation == InterestCalculationEnum.Standard)
+                        if (interestCalculation == InterestCalculationEnum.FacilityAmount)
                         {
-                            // Standard interest is charged on the whole facility. Any other method
+                            // Facility-amount interest is charged on the whole facility. Any other method
                             // charges it on the previous period's cumulative unpaid balance.
                             retInterest = facilityAmount * effectiveRate;
                         }
@@ -387,7 +387,7 @@ namespace MireNix.Model
                     }
                     else if (repaymentType == RepaymentTypeEnum.PrincipleAndInterest)
                     {
-                        if (interestRateCal == RateAnualisationEnum.AnualisedN)
+                        if (interestRateCal == RateAnualisationEnum.Nominal)
                         {
                             effectiveRate = EffectiveRateMonthlyTwelfth();
                         }
@@ -397,7 +397,7 @@ namespace MireNix.Model
                         }
 
                         // Calculate interest based on balance available
-                        if (interestCalculation == InterestCalculationEnum.Standard)
+                        if (interestCalculation == InterestCalculationEnum.FacilityAmount)
                         {
                             retInterest = facilityAmount * effectiveRate;
                         }

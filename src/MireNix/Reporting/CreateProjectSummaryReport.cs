@@ -531,7 +531,7 @@ namespace MireNix.Reporting
                             {
                                 decimal limit = lon.FacilityAmount.Total();
 
-                                if( lon.FacilityIs == Loan.FacilityType.NewLoan )
+                                if( lon.FacilityIs == Brivero.DCF.LoanTypeEnum.FullyDrawnInAdvance )
                                 {
                                     // A new loan adds its full facility limit at every drawdown
                                     // date.

@@ -207,7 +207,7 @@ namespace MireNix.Reporting
             // value.
             foreach (ReportStyle RS in BriveroState.Instance.CurrentProject.reportStyles)
             {
-                if (RS.ReportBy == ReportType.Template)
+                if (RS.ReportBy == Brivero.ReportTypeEnum.Brivero)
                 {
                     foreach (Report Rep in RS.Reports)
                     {
@@ -323,7 +323,7 @@ namespace MireNix.Reporting
             {
             foreach (ReportStyle RS in BriveroState.Instance.CurrentProject.reportStyles)
             {
-                if (RS.ReportBy == ReportType.Template)
+                if (RS.ReportBy == Brivero.ReportTypeEnum.Brivero)
                 {
                     foreach (Report Rep in RS.Reports)
                     {

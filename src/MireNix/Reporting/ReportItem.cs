@@ -129,7 +129,7 @@ namespace MireNix.Reporting
             set
             {
                 // The data type must always follow the format: Decimal and Percentage map to
-                // double, Text to string, and Dollar or anything else to decimal.
+                // double, String to string, and Dollar or anything else to decimal.
                 switch (value)
                 {
                     case FormatTypeEnum.Decimal:
@@ -137,7 +137,7 @@ namespace MireNix.Reporting
                         this.dataType = typeof(double);
                         break;
 
-                    case FormatTypeEnum.Text:
+                    case FormatTypeEnum.String:
                         this.formatType = value;
                         this.dataType = typeof(string);
                         break;
