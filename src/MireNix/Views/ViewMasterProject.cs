@@ -84,7 +84,7 @@ namespace MireNix.Views
 		/// <summary>
 		/// Only stores the list. The controls are detached when the window actually closes.
 		/// </summary>
-		public void DisposeViewObject(Control[] itemsToRemove)
+		public void DisposeViewObject(params Control[] itemsToRemove)
 		{
 			this.controlItems = itemsToRemove;
 		}
