@@ -219,6 +219,12 @@ namespace PlexityHide.GTP
             TimeItemEventArgs args = new TimeItemEventArgs(dragItem) { Diff = diff, NewGanttRow = row };
             Gantt.Ev ev = drag == Drag.Move ? Gantt.Ev.Move : drag == Drag.ResizeWest ? Gantt.Ev.StartValueResize : Gantt.Ev.StopValueResize;
             if (!RaiseDuringDrag(ev, args)) return;
+            if (!args.Allow && drag == Drag.Move && row != dragItem.GanttRow)
+            {
+                // A refused change of row ends the drag without a change.
+                Finish(null);
+                return;
+            }
             if (args.Allow)
             {
                 bool keepsOrder = drag == Drag.Move
@@ -269,14 +275,18 @@ namespace PlexityHide.GTP
             else Finish(null);
         }
 
-        /// <summary>Ends the drag, applies what was accepted and raises the closing events.</summary>
+        /// <summary>
+        /// Ends the drag at the mouse-up point, applies what was accepted and raises the closing
+        /// events. Without a point (the mouse was taken away, or a row change refused) the drag
+        /// is cancelled: nothing changes, but a move still ends with OnTimeItem_AfterMove.
+        /// </summary>
         private void Finish(Point? at)
         {
             Drag kind = drag;
             bool started = dragStarted;
             TimeItem item = dragItem;
-            TimeSpan diff = acceptedDiff;
-            GanttRow row = acceptedRow;
+            TimeSpan diff = at.HasValue ? acceptedDiff : TimeSpan.Zero;
+            GanttRow row = at.HasValue ? acceptedRow : null;
             Reset();
             if (!started || item == null)
             {
