@@ -2,6 +2,7 @@
 // control that paints its circular gauges (scales with tick marks and labels, ranges, needles
 // and markers at their values) and its labels with System.Drawing.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -146,7 +147,8 @@ namespace Dundas.Gauges.WinControl
                     PaintMark(g, scale.MinorTickMark, Angle(scale, v), pivot, radius, scale.MinorTickMark.Length * unit, scale.MinorTickMark.Width * unit);
 
             float labelRadius = radius - (scale.MajorTickMark.Length + scale.LabelStyle.DistanceFromScale + 6) * unit;
-            using (Font font = new Font("Microsoft Sans Serif", Math.Max(5f, Math.Min(9f, 8 * unit))))
+            List<RectangleF> drawn = new List<RectangleF>();
+            using (Font font = new Font("Microsoft Sans Serif", Math.Max(5f, Math.Min(8f, radius / 6f))))
             using (SolidBrush text = new SolidBrush(scale.LabelStyle.TextColor))
             using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
             {
@@ -155,8 +157,15 @@ namespace Dundas.Gauges.WinControl
                     double value = Math.Round(v / major) * major;
                     float a = Angle(scale, value);
                     PaintMark(g, scale.MajorTickMark, a, pivot, radius, scale.MajorTickMark.Length * unit, scale.MajorTickMark.Width * unit);
+                    // A label that would overlap one already drawn is left out.
+                    string label = value.ToString("G6");
+                    SizeF size = g.MeasureString(label, font);
                     PointF at = OnCircle(pivot, labelRadius, a);
-                    g.DrawString(value.ToString("G6"), font, text, new RectangleF(at.X - 30, at.Y - 10, 60, 20), sf);
+                    RectangleF box = new RectangleF(at.X - size.Width / 2, at.Y - size.Height / 2, size.Width, size.Height);
+                    if (drawn.Exists(d => d.IntersectsWith(box)))
+                        continue;
+                    drawn.Add(box);
+                    g.DrawString(label, font, text, box, sf);
                 }
             }
         }
