@@ -99,14 +99,10 @@ namespace Dundas.Charting.WinControl
             base.OnPaint(e);
         }
 
-        /// <summary>Repaints the chart, from whatever thread its data changed on.</summary>
+        /// <summary>Repaints the chart once it is on screen.</summary>
         internal void RequestRepaint()
         {
-            if (!IsHandleCreated || IsDisposed)
-                return;
-            if (InvokeRequired)
-                BeginInvoke(new MethodInvoker(Invalidate));
-            else
+            if (IsHandleCreated && !IsDisposed)
                 Invalidate();
         }
     }

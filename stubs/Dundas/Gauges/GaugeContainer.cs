@@ -48,14 +48,10 @@ namespace Dundas.Gauges.WinControl
 
         #endregion
 
-        /// <summary>Repaints the gauges, from whatever thread a value was set on.</summary>
+        /// <summary>Repaints the gauges once they are on screen and set up.</summary>
         internal void Repaint()
         {
-            if (initializing || !IsHandleCreated || IsDisposed)
-                return;
-            if (InvokeRequired)
-                BeginInvoke(new MethodInvoker(Invalidate));
-            else
+            if (!initializing && IsHandleCreated && !IsDisposed)
                 Invalidate();
         }
 
