@@ -308,7 +308,8 @@ namespace Infragistics.Win.UltraWinTabControl
             if (now == lastSelected) return;
             UltraTab previous = lastSelected;
             lastSelected = now;
-            if (!initializing && SelectedTabChanged != null)
+            // The first tab selected when the tabs are set up is no change of selection.
+            if (previous != null && !initializing && SelectedTabChanged != null)
                 SelectedTabChanged(this, new SelectedTabChangedEventArgs(previous, now));
         }
     }

@@ -234,6 +234,8 @@ namespace Infragistics.Win.UltraWinTabbedMdi
                     f.VisibleChanged += Child_Changed;
                     f.TextChanged += Child_Changed;
                     f.FormClosed += Child_Closed;
+                    // A tabbed child fills the MDI area, as the selected tab's document.
+                    if (f.WindowState == FormWindowState.Normal) f.WindowState = FormWindowState.Maximized;
                 }
                 group.List.Clear();
                 hidden.Clear();

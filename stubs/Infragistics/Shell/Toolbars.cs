@@ -479,6 +479,14 @@ namespace Infragistics.Win.UltraWinToolbars
                 }
                 bool alone = strips.FindAll(delegate (ToolStrip o) { return ((UltraToolbar)o.Tag).DockedRow == r; }).Count == 1;
                 Size pref = s.GetPreferredSize(Size.Empty);
+                if (s is MenuStrip)
+                {
+                    // A menu bar is one row of items high.
+                    int itemHeight = 0;
+                    foreach (ToolStripItem i in s.Items) itemHeight = Math.Max(itemHeight, i.GetPreferredSize(Size.Empty).Height);
+                    int bar = Math.Max(itemHeight, s.Font.Height) + s.Padding.Vertical + 6;
+                    if (Vertical) pref.Width = Math.Min(pref.Width, bar * 8); else pref.Height = Math.Min(pref.Height, bar);
+                }
                 if (Vertical)
                 {
                     s.Bounds = new Rectangle(offset, along, pref.Width, alone && s is MenuStrip ? Math.Max(Height, pref.Height) : pref.Height);
