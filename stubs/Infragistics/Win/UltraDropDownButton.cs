@@ -88,6 +88,7 @@ namespace Infragistics.Win.Misc
             DockStyle oldDock = popup.Dock;
             AnchorStyles oldAnchor = popup.Anchor;
             Size size = popup.Size;
+            Font font = popup.Font;
             if (oldParent != null) oldParent.Controls.Remove(popup);
             popup.Dock = DockStyle.None;
             popup.Visible = true;
@@ -98,6 +99,7 @@ namespace Infragistics.Win.Misc
             host.Padding = Padding.Empty;
             host.Size = size;
             ToolStripDropDown dd = new ToolStripDropDown();
+            dd.Font = font;
             dd.Padding = Padding.Empty;
             dd.AutoSize = false;
             dd.Size = new Size(size.Width + 2, size.Height + 2);
@@ -116,7 +118,8 @@ namespace Infragistics.Win.Misc
                     popup.Location = oldLocation;
                 }
                 popup.Visible = oldVisible;
-                BeginInvoke((MethodInvoker)delegate { dd.Dispose(); });
+                if (IsHandleCreated && !IsDisposed) BeginInvoke((MethodInvoker)delegate { dd.Dispose(); });
+                else dd.Dispose();
                 Invalidate();
                 if (ClosedUp != null) ClosedUp(this, EventArgs.Empty);
             };
@@ -130,6 +133,12 @@ namespace Infragistics.Win.Misc
         public void CloseUp()
         {
             if (dropDown != null) dropDown.Close();
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            CloseUp();
+            base.OnHandleDestroyed(e);
         }
 
         protected override void OnMouseDown(MouseEventArgs mevent)
