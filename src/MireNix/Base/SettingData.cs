@@ -9,6 +9,7 @@ using C1.Win.C1FlexGrid;
 
 using MireNix.Ledger;
 using MireNix.Model;
+using Brivero;
 
 namespace MireNix.Base
 {

@@ -385,7 +385,7 @@ namespace MireNix.Controls
                                             if (costcap != null)
                                             {
                                                 tranRow[1] = costcap.Total();
-                                                dblAmount += costcap.Total();
+                                                dblAmount += (double)costcap.Total();
                                             }
                                             else
                                             {
@@ -394,12 +394,12 @@ namespace MireNix.Controls
                                                 // cost type throws an exception here, and that
                                                 // aborts the rest of the tree.
                                                 tranRow[1] = ((CostPercentageOf)tr.cost).Total();
-                                                dblAmount += ((CostPercentageOf)tr.cost).Total();
+                                                dblAmount += (double)((CostPercentageOf)tr.cost).Total();
                                             }
                                         }
 
                                         tranRow[2] = tr.transactionPeriods.Total();
-                                        dblTotalPeriods += tr.transactionPeriods.Total();
+                                        dblTotalPeriods += (double)tr.transactionPeriods.Total();
                                     }
                                 }
                                 // A report line's row shows the sum of its listed transactions'

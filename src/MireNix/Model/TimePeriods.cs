@@ -12,6 +12,7 @@ using System.Drawing;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
 using Brivero;
+using Brivero.Financial.Ledger;
 
 
 namespace MireNix.Model

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MireNix.Base;
 using MireNix.Helper;
 using Brivero.Financial;
+using Brivero;
 
 
 namespace MireNix.Reporting

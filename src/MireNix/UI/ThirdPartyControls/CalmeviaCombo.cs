@@ -3,6 +3,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
 using MireNix.Base;
 using MireNix.Helper;
+using Brivero;
 
 namespace MireNix.UI.ThirdPartyControls
 {
