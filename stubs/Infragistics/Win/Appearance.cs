@@ -50,7 +50,7 @@ namespace Infragistics.Win
         public Appearance() { BackColor = Color.Empty; ForeColor = Color.Empty; }
         public Appearance(string key) : this() { Key = key; }
 
-        public string Key { get; set; }
+        public string Key { get; set; } = string.Empty;
         public Color BackColor { get; set; }
         public Color BackColor2 { get; set; }
         public Color BackColorDisabled { get; set; }
@@ -119,7 +119,7 @@ namespace Infragistics.Win
     public class EditorButtonBase
     {
         private bool enabled = true;
-        public string Key { get; set; }
+        public string Key { get; set; } = string.Empty;
         public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
         public bool Visible { get; set; } = true;
         internal event EventHandler Changed;

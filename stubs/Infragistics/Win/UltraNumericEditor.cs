@@ -158,7 +158,9 @@ namespace Infragistics.Win.UltraWinEditors
                 return f.ToString(value is int ? "0" : "0.##########", CultureInfo.CurrentCulture);
             if (!string.IsNullOrEmpty(formatString))
                 return f.ToString(formatString, CultureInfo.CurrentCulture);
-            string number = f.ToString((grouping ? "N" : "F") + dec, CultureInfo.CurrentCulture);
+            string number = dec > 0 || value is int || MaxDecimals == 0
+                ? f.ToString((grouping ? "N" : "F") + dec, CultureInfo.CurrentCulture)
+                : f.ToString(grouping ? "#,##0.##########" : "0.##########", CultureInfo.CurrentCulture);
             return prefix + number + suffix;
         }
 
