@@ -37,10 +37,6 @@ namespace Infragistics.Win.UltraWinTabControl
         internal TabPage HeaderPage;
 
         public UltraTab() { }
-        public UltraTab(string key, string text) { Key = key; Text = text; }
-
-        public string Key { get; set; }
-        public object Tag { get; set; }
 
         public string Text
         {
@@ -76,9 +72,6 @@ namespace Infragistics.Win.UltraWinTabControl
 
         /// <summary>The position of the tab in the Tabs collection.</summary>
         public int Index { get { return Owner == null ? -1 : Owner.Tabs.IndexOf(this); } }
-
-        public bool Selected { get { return Owner != null && Owner.SelectedTab == this; } }
-        public bool Active { get { return Selected; } }
     }
 
     public class UltraTabsCollection : IEnumerable
@@ -91,27 +84,7 @@ namespace Infragistics.Win.UltraWinTabControl
         public int Count { get { return list.Count; } }
         public UltraTab this[int index] { get { return list[index]; } }
 
-        public UltraTab this[string key]
-        {
-            get
-            {
-                foreach (UltraTab t in list)
-                    if (t.Key == key) return t;
-                throw new ArgumentException("No tab with the key '" + key + "'.", "key");
-            }
-        }
-
         public int IndexOf(UltraTab tab) { return list.IndexOf(tab); }
-
-        public UltraTab Add(UltraTab tab)
-        {
-            tab.Owner = owner;
-            list.Add(tab);
-            owner.RebuildTabs();
-            return tab;
-        }
-
-        public UltraTab Add(string key, string text) { return Add(new UltraTab(key, text)); }
 
         public void AddRange(UltraTab[] tabs)
         {
@@ -120,12 +93,6 @@ namespace Infragistics.Win.UltraWinTabControl
                 t.Owner = owner;
                 list.Add(t);
             }
-            owner.RebuildTabs();
-        }
-
-        public void Remove(UltraTab tab)
-        {
-            list.Remove(tab);
             owner.RebuildTabs();
         }
 
@@ -152,8 +119,6 @@ namespace Infragistics.Win.UltraWinTabControl
         internal SharedControlsCollection(UltraTabControl owner) { this.owner = owner; }
 
         public int Count { get { return list.Count; } }
-        public Control this[int index] { get { return list[index]; } }
-        public bool Contains(Control c) { return list.Contains(c); }
 
         public void Add(Control c)
         {
@@ -162,8 +127,6 @@ namespace Infragistics.Win.UltraWinTabControl
         }
 
         public void AddRange(Control[] controls) { foreach (Control c in controls) Add(c); }
-
-        public void Remove(Control c) { list.Remove(c); }
 
         public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
@@ -195,11 +158,9 @@ namespace Infragistics.Win.UltraWinTabControl
         public Appearance Appearance { get; set; }
         public Appearance ActiveTabAppearance { get; set; }
         public Appearance SelectedTabAppearance { get; set; }
-        public Appearance ClientAreaAppearance { get; set; }
         public Color BackColorInternal { get; set; }
         public ViewStyle ViewStyle { get; set; }
         public TabLayoutStyle TabLayoutStyle { get; set; }
-        public TabOrientation TabOrientation { get; set; }
 
         public UltraTabSharedControlsPage SharedControlsPage
         {

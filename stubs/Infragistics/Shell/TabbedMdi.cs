@@ -40,9 +40,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
         }
 
         public Form Form { get; private set; }
-        public string Text { get { return Form.Text; } }
-        public bool IsFormVisible { get { return Form.Visible; } }
-        public UltraTabbedMdiManager Manager { get { return manager; } }
 
         /// <summary>Selects the tab and activates its form.</summary>
         public void Activate()
@@ -51,8 +48,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
             Form.Activate();
             manager.Sync();
         }
-
-        public void Close() { Form.Close(); }
     }
 
     public class MdiTabsCollection : IEnumerable
@@ -127,7 +122,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
         {
             groups = new MdiTabGroupsCollection(group);
             hiddenTabs = new HiddenMdiTabsCollection(hidden);
-            Enabled = true;
         }
 
         public UltraTabbedMdiManager(IContainer container) : this()
@@ -140,7 +134,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
         public Appearance Appearance { get; set; }
         public Color BorderColor { get; set; }
         public ViewStyle ViewStyle { get; set; }
-        public bool Enabled { get; set; }
         public MdiTabGroupSettings TabGroupSettings { get { return tabGroupSettings; } }
         public MdiTabSettings TabSettings { get { return tabSettings; } }
         public MdiTabGroupsCollection TabGroups { get { Sync(); return groups; } }

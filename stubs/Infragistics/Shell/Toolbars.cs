@@ -81,7 +81,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public string Key { get { return key; } }
         public SharedProps SharedProps { get { return root.sharedProps; } }
         public InstanceProps InstanceProps { get { return instanceProps; } }
-        public UltraToolbarsManager ToolbarsManager { get { return Manager; } }
 
         /// <summary>Raised when the user clicks any copy of the tool.</summary>
         public event ToolClickEventHandler ToolClick
@@ -235,9 +234,6 @@ namespace Infragistics.Win.UltraWinToolbars
             Changed();
         }
 
-        public void Remove(ToolBase tool) { list.Remove(tool); Changed(); }
-        public void Clear() { list.Clear(); Changed(); }
-
         public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
 
         internal UltraToolbarsManager OwnerManager
@@ -280,8 +276,6 @@ namespace Infragistics.Win.UltraWinToolbars
             }
         }
 
-        public bool Exists(string key) { return key != null && byKey.ContainsKey(key); }
-
         public ToolBase Add(ToolBase tool)
         {
             if (tool == null) throw new ArgumentNullException("tool");
@@ -293,8 +287,6 @@ namespace Infragistics.Win.UltraWinToolbars
             manager.Invalidate();
             return root;
         }
-
-        public void AddRange(ToolBase[] tools) { foreach (ToolBase t in tools) Add(t); }
 
         public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
@@ -622,12 +614,6 @@ namespace Infragistics.Win.UltraWinToolbars
         private void Container_HandleCreated(object sender, EventArgs e)
         {
             if (dirty && !initializing) Rebuild();
-        }
-
-        /// <summary>Builds the menu bar and toolbars from the current tools now.</summary>
-        public void Refresh()
-        {
-            Rebuild();
         }
 
         private void Rebuild()

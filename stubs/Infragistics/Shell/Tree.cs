@@ -35,7 +35,6 @@ namespace Infragistics.Win.UltraWinTree
         private readonly UltraTreeNodeColumnLayoutInfo layoutInfo = new UltraTreeNodeColumnLayoutInfo();
         internal UltraTreeNodeColumn(string key) { Key = key; }
         public string Key { get; private set; }
-        public string Text { get; set; }
         public Type DataType { get; set; }
         public AllowCellEdit AllowCellEdit { get; set; }
         public UltraTreeNodeColumnLayoutInfo LayoutInfo { get { return layoutInfo; } }
@@ -106,9 +105,6 @@ namespace Infragistics.Win.UltraWinTree
             return node;
         }
 
-        public UltraTreeNode Add(string key) { return Add(key, key); }
-
-        public void Remove(UltraTreeNode node) { nodes.Remove(node); }
         public void Clear() { nodes.Clear(); }
 
         public IEnumerator GetEnumerator() { return nodes.GetEnumerator(); }
@@ -127,7 +123,6 @@ namespace Infragistics.Win.UltraWinTree
             Name = key ?? "";
         }
 
-        public string Key { get { return Name; } set { Name = value; } }
         public Override Override { get { return nodeOverride; } }
 
         public new TreeNodesCollection Nodes
@@ -139,8 +134,6 @@ namespace Infragistics.Win.UltraWinTree
         {
             Text = value == null ? "" : value.ToString();
         }
-
-        public object GetCellValue(UltraTreeNodeColumn column) { return Text; }
 
         internal void ApplyAppearance()
         {
