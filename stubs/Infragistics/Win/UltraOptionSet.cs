@@ -144,13 +144,14 @@ namespace Infragistics.Win.UltraWinEditors
                 for (int i = 0; i < items.Count; i++)
                 {
                     RadioButton b = new RadioButton();
-                    b.AutoSize = true;
+                    b.AutoSize = false;
                     b.Text = items[i].DisplayText;
                     b.Tag = i;
                     b.TabStop = true;
                     b.CheckedChanged += Button_CheckedChanged;
                     buttons.Add(b);
                     Controls.Add(b);
+                    b.SendToBack();
                 }
                 int keep = value == null ? -1 : items.IndexOfDataValue(value);
                 checkedIndex = keep;
@@ -163,22 +164,31 @@ namespace Infragistics.Win.UltraWinEditors
 
         private void LayoutButtons()
         {
-            int y = itemOrigin.Y + 2;
-            int x = itemOrigin.X + 2;
+            // One row per item: the font height plus ItemSpacingVertical; a new column starts
+            // where the rows would run past the bottom.
+            int row = FontHeight;
+            int y = itemOrigin.Y;
+            int x = itemOrigin.X;
             int columnWidth = minColumnWidth;
             foreach (RadioButton b in buttons)
             {
-                int h = b.PreferredSize.Height;
-                if (y + h > ClientSize.Height && y > itemOrigin.Y + 2 && ClientSize.Height > 0)
+                if (y + row > ClientSize.Height && y > itemOrigin.Y && ClientSize.Height > 0)
                 {
                     x += Math.Max(columnWidth, 1) + 4;
-                    y = itemOrigin.Y + 2;
+                    y = itemOrigin.Y;
                     columnWidth = minColumnWidth;
                 }
-                b.Location = new Point(x, y);
-                columnWidth = Math.Max(columnWidth, b.PreferredSize.Width);
-                y += h + itemSpacingVertical;
+                Size pref = b.PreferredSize;
+                b.Bounds = new Rectangle(x, y, pref.Width, Math.Max(row + 2, Math.Min(pref.Height, row + itemSpacingVertical)));
+                columnWidth = Math.Max(columnWidth, pref.Width);
+                y += row + itemSpacingVertical;
             }
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            LayoutButtons();
         }
 
         protected override void OnResize(EventArgs eventargs)
