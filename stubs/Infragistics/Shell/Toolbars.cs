@@ -635,6 +635,7 @@ namespace Infragistics.Win.UltraWinToolbars
                         strip.Tag = tb;
                         strip.Text = tb.Text;
                         if (ImageListSmall != null) strip.ImageList = ImageListSmall;
+                        if (toolbarSettings.Appearance != null) strip.Font = toolbarSettings.Appearance.FontData.ToFont(strip.Font);
                         if (tb.IsMainMenuBar && container is Form && ((Form)container).MainMenuStrip == null)
                             ((Form)container).MainMenuStrip = (MenuStrip)strip;
                         tb.Strip = strip;
@@ -671,26 +672,42 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private void BuildItems(ToolStripItemCollection items, ToolsCollection source, bool menu, int depth)
         {
+            // Items that are not the tools' own (such as the MDI child's window buttons that a
+            // menu bar takes in) stay where they are.
             List<ToolStripItem> old = new List<ToolStripItem>();
-            foreach (ToolStripItem i in items) old.Add(i);
-            items.Clear();
-            foreach (ToolStripItem i in old) i.Dispose();
+            int at = -1;
+            for (int n = 0; n < items.Count; n++)
+            {
+                if (items[n].Tag is ToolBase)
+                {
+                    if (at < 0) at = n;
+                    old.Add(items[n]);
+                }
+            }
+            foreach (ToolStripItem i in old)
+            {
+                items.Remove(i);
+                i.Dispose();
+            }
+            if (at < 0) at = items.Count;
             if (depth > 16) return;
+            List<ToolStripItem> made = new List<ToolStripItem>();
             foreach (ToolBase t in source)
             {
                 if (t.InstanceProps.IsFirstInGroup)
                 {
                     ToolStripSeparator sep = new ToolStripSeparator();
                     sep.Tag = t;
-                    items.Add(sep);
+                    made.Add(sep);
                 }
                 if (t is MdiWindowListTool)
                 {
-                    AddMdiWindowList(items, t);
+                    AddMdiWindowList(made, t);
                     continue;
                 }
-                items.Add(CreateItem(t, menu, depth));
+                made.Add(CreateItem(t, menu, depth));
             }
+            foreach (ToolStripItem i in made) items.Insert(at++, i);
             FixSeparators(items);
         }
 
@@ -715,7 +732,7 @@ namespace Infragistics.Win.UltraWinToolbars
             return item;
         }
 
-        private void AddMdiWindowList(ToolStripItemCollection items, ToolBase t)
+        private void AddMdiWindowList(List<ToolStripItem> items, ToolBase t)
         {
             Form form = container as Form;
             if (form == null || !t.SharedProps.Visible) return;
@@ -850,6 +867,11 @@ namespace Infragistics.Win.UltraWinToolbars
         private sealed class ShortcutFilter : IMessageFilter
         {
             private static readonly List<WeakReference> managers = new List<WeakReference>();
+            private static readonly Keys[] EditingKeys =
+            {
+                Keys.Delete, Keys.Insert, Keys.Shift | Keys.Delete, Keys.Shift | Keys.Insert, Keys.Control | Keys.Insert,
+                Keys.Control | Keys.X, Keys.Control | Keys.C, Keys.Control | Keys.V, Keys.Control | Keys.Z, Keys.Control | Keys.A
+            };
             private static ShortcutFilter instance;
 
             internal static void Register(UltraToolbarsManager m)
@@ -880,10 +902,8 @@ namespace Infragistics.Win.UltraWinToolbars
                 Keys keys = code | Control.ModifierKeys;
                 Control target = Control.FromChildHandle(m.HWnd);
                 if (target == null) return false;
-                // Plain editing keys stay with a text box that has the focus.
-                if ((keys & (Keys.Control | Keys.Alt)) == 0 && (code == Keys.Delete || code == Keys.Insert)
-                    && target is TextBoxBase)
-                    return false;
+                // The editing keys stay with a text box that has the focus.
+                if (target is TextBoxBase && Array.IndexOf(EditingKeys, keys) >= 0) return false;
                 List<UltraToolbarsManager> live = new List<UltraToolbarsManager>();
                 lock (managers)
                 {
