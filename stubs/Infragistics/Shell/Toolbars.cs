@@ -47,7 +47,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool Visible { get { return visible; } set { visible = value; Changed(); } }
         public string Caption { get { return caption; } set { caption = value ?? ""; Changed(); } }
         public Shortcut Shortcut { get { return shortcut; } set { shortcut = value; Changed(); } }
-        public string ToolTipText { get; set; }
 
         private void Changed()
         {
@@ -802,7 +801,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 if (state != null && item is ToolStripButton) ((ToolStripButton)item).Checked = state.Checked;
                 item.Image = image;
                 item.DisplayStyle = image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
-                item.ToolTipText = string.IsNullOrEmpty(p.ToolTipText) ? p.Caption.Replace("&", "") : p.ToolTipText;
+                item.ToolTipText = p.Caption.Replace("&", "");
             }
         }
 
