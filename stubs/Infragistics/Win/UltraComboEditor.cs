@@ -1,8 +1,8 @@
 // Stand-in for Infragistics' UltraComboEditor (the real control can't be had here): a ComboBox
 // that lists ValueListItems. Value is the DataValue of the selected item, and setting Value selects
 // the item with an equal DataValue (or, for a string, an equal DisplayText). SelectionChangeCommitted
-// comes from the ComboBox (user commits only); SelectionChanged and ValueChanged are raised on every
-// change of the selection, by the user or the code.
+// is raised for user commits only (mouse, or keyboard where the ComboBox does not report it);
+// SelectionChanged and ValueChanged on every change of the selection, by the user or the code.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -19,6 +19,8 @@ namespace Infragistics.Win.UltraWinEditors
         private int rebuilding;
         private object rememberedValue;
         private object lastRaisedValue;
+        private bool keyChanging;
+        private bool committed;
 
         public event CancelEventHandler BeforeDropDown;
         public event CancelEventHandler BeforeEnterEditMode;
@@ -160,6 +162,28 @@ namespace Infragistics.Win.UltraWinEditors
             rememberedValue = item == null ? null : item.DataValue;
             if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
             RaiseValueChangedIfChanged();
+            // A change made with the keyboard is a user commit too; raise it where the
+            // ComboBox itself did not.
+            if (keyChanging && !committed) OnSelectionChangeCommitted(EventArgs.Empty);
+        }
+
+        protected override void OnSelectionChangeCommitted(EventArgs e)
+        {
+            committed = true;
+            base.OnSelectionChangeCommitted(e);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            keyChanging = true;
+            committed = false;
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            keyChanging = false;
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -184,6 +208,7 @@ namespace Infragistics.Win.UltraWinEditors
 
         protected override void OnLeave(EventArgs e)
         {
+            keyChanging = false;
             base.OnLeave(e);
             if (AfterExitEditMode != null) AfterExitEditMode(this, EventArgs.Empty);
         }
