@@ -16,6 +16,13 @@ namespace MireNix.Base
     /// </summary>
     public class MainApplicationDCF : CommonSettings
     {
+        /// <summary>
+        /// New defaults: the CommonSettings constructor gives empty rates, states and goals.
+        /// </summary>
+        public MainApplicationDCF()
+        {
+        }
+
         #region Protected constructor
 
         /// <summary>
