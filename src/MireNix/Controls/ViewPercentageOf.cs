@@ -189,7 +189,7 @@ namespace MireNix.Controls
 						// The labels are refreshed and the parent recalculated before the dates
 						// are read, so the periods reflect the new relationships.
 						this.UpdatePercentageCalculations();
-						percOf.Parent.Calculate();
+						((Transaction)percOf.Parent).Calculate();
 						if (BriveroState.Instance.CurrentTransaction.Cost is CostDutyCalculation &&
 							(BriveroState.Instance.CurrentTransaction.Cost as CostDutyCalculation).Relationships.Count > 0)
 						{
@@ -258,10 +258,10 @@ namespace MireNix.Controls
 			if (percOf.RootParent != null)
 			{
 				int effectivenessPeriodDays = 0;
-				if (percOf.Parent.Cost is CostDutyCalculation)
+				if (((Transaction)percOf.Parent).Cost is CostDutyCalculation)
 				{
 					//effectivenessPeriodDays = Effectiveness Period measured in Days
-					if ((percOf.Parent.Cost as CostDutyCalculation).DutyCalculation == null)
+					if ((((Transaction)percOf.Parent).Cost as CostDutyCalculation).DutyCalculation == null)
 					{
 						effectivenessPeriodDays = 0;
 					}
@@ -270,21 +270,21 @@ namespace MireNix.Controls
 						// The offset is PaymentRequired of the first effectiveness entry, or 0
 						// when there is no calculation or no entries.
 						effectivenessPeriodDays =
-							(percOf.Parent.Cost as CostDutyCalculation).DutyCalculation.DutyEffectiveness.Count > 0 ?
-							(percOf.Parent.Cost as CostDutyCalculation).DutyCalculation.DutyEffectiveness[0].PaymentRequired : 0;
+							(((Transaction)percOf.Parent).Cost as CostDutyCalculation).DutyCalculation.DutyEffectiveness.Count > 0 ?
+							(((Transaction)percOf.Parent).Cost as CostDutyCalculation).DutyCalculation.DutyEffectiveness[0].PaymentRequired : 0;
 					}
 				}
 				// Dates move only for parents that are not duty calculations. On that path
 				// effectivenessPeriodDays is always 0, so no days are added.
-				if (!(percOf.Parent.Cost is CostDutyCalculation))
+				if (!(((Transaction)percOf.Parent).Cost is CostDutyCalculation))
 				{
 					if (percOf.GetInitialDateRelationShip() != new DateTime(2100, 1, 1, 0, 0, 0, 0))
 					{
-						percOf.Parent.TaskStart = percOf.GetInitialDateRelationShip().AddDays(effectivenessPeriodDays);
+						((Transaction)percOf.Parent).TaskStart = percOf.GetInitialDateRelationShip().AddDays(effectivenessPeriodDays);
 					}
 					if (percOf.GetLastDateRelationShip() != new DateTime(1980, 1, 1, 0, 0, 0, 0))
 					{
-						percOf.Parent.TaskStop = percOf.GetLastDateRelationShip().AddDays(effectivenessPeriodDays);
+						((Transaction)percOf.Parent).TaskStop = percOf.GetLastDateRelationShip().AddDays(effectivenessPeriodDays);
 					}
 				}
 
@@ -298,10 +298,10 @@ namespace MireNix.Controls
 						if (mdiForm is ViewProject)
 						{
 							//Transaction Start
-							((ViewProject)mdiForm).viewTransactionEntry1.startDetails.Value = percOf.Parent.TaskStart;
-							((ViewProject)mdiForm).viewTransactionEntry1.stopDetails.Value = percOf.Parent.TaskStop;
+							((ViewProject)mdiForm).viewTransactionEntry1.startDetails.Value = ((Transaction)percOf.Parent).TaskStart;
+							((ViewProject)mdiForm).viewTransactionEntry1.stopDetails.Value = ((Transaction)percOf.Parent).TaskStop;
 							(((ViewProject)mdiForm).viewTransactionEntry1.stopDetails as Control).Refresh();
-							((ViewProject)mdiForm).viewTransactionEntry1.durationDetails.Value = percOf.Parent.TaskDuration;
+							((ViewProject)mdiForm).viewTransactionEntry1.durationDetails.Value = ((Transaction)percOf.Parent).TaskDuration;
 						}
 					}
 				}

@@ -238,8 +238,8 @@ namespace MireNix.Views
 
 				TreeNode node = new TreeNode(value.Description, 2, 2);
 				node.Tag = value;
-				BriveroState.Instance.MasterProject.TreeNode.Nodes.Add(node);
-				BriveroState.Instance.MasterProject.TreeNode.Expand();
+				BriveroState.Instance.MasterProject.treeNode.Nodes.Add(node);
+				BriveroState.Instance.MasterProject.treeNode.Expand();
 				value.TreeNode = node;
 
 				BriveroState.Instance.CurrentProject = value;
