@@ -16,6 +16,11 @@ namespace C1.Win.C1FlexGrid
         internal void LayoutChanged()
         {
             layoutDirty = true;
+            // a cursor past the last row or column moves back inside, without events
+            if (row >= rows.Count) row = rows.Count - 1;
+            if (rowSel >= rows.Count) rowSel = rows.Count - 1;
+            if (col >= cols.Count) col = cols.Count - 1;
+            if (colSel >= cols.Count) colSel = cols.Count - 1;
             Repaint();
         }
 

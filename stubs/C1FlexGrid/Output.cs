@@ -145,11 +145,15 @@ namespace C1.Win.C1FlexGrid
 
         private void Document_BeginPrint(object sender, PrintEventArgs e)
         {
+            bodyRows = null;
+        }
+
+        /// <summary>Takes the grid's rows and columns and splits the columns into pages of that width.</summary>
+        private void Prepare(int pageWidth)
+        {
             List<int> scrollCols;
             grid.GetPrintLayout(out fixedRows, out bodyRows, out leftCols, out scrollCols, out heights, out widths);
             colPages.Clear();
-            PageSettings ps = PrintDocument.DefaultPageSettings;
-            int pageWidth = ps.Bounds.Width - ps.Margins.Left - ps.Margins.Right;
             int room = Math.Max(50, pageWidth - Width(leftCols));
             List<int> current = new List<int>();
             int used = 0;
@@ -179,10 +183,10 @@ namespace C1.Win.C1FlexGrid
 
         private void Document_PrintPage(object sender, PrintPageEventArgs e)
         {
-            if (bodyRows == null) Document_BeginPrint(sender, new PrintEventArgs());
+            Rectangle bounds = e.MarginBounds;
+            if (bodyRows == null) Prepare(bounds.Width);
             page++;
             Graphics g = e.Graphics;
-            Rectangle bounds = e.MarginBounds;
             int top = bounds.Top, bottom = bounds.Bottom;
             if (!string.IsNullOrEmpty(Header))
             {
