@@ -379,12 +379,15 @@ namespace Brivero
         /// </summary>
         protected BriveroBaseCollection(SerializationInfo info, StreamingContext context)
         {
+            // Each item is kept under its own name: a reference held straight in the info is
+            // resolved before this constructor runs, whereas the elements of a stored array may
+            // not be filled in yet.
             try
             {
-                object[] items = (object[])info.GetValue("BriveroBaseCollectionItems", typeof(object[]));
-                if (items != null)
+                int count = info.GetInt32("BriveroBaseCollectionCount");
+                for (int i = 0; i < count; i++)
                 {
-                    InnerList.AddRange(items);
+                    InnerList.Add(info.GetValue("BriveroBaseCollectionItem" + i.ToString(), typeof(object)));
                 }
             }
             catch (SerializationException x)
@@ -398,7 +401,11 @@ namespace Brivero
         {
             try
             {
-                info.AddValue("BriveroBaseCollectionItems", InnerList.ToArray(), typeof(object[]));
+                info.AddValue("BriveroBaseCollectionCount", InnerList.Count);
+                for (int i = 0; i < InnerList.Count; i++)
+                {
+                    info.AddValue("BriveroBaseCollectionItem" + i.ToString(), InnerList[i], typeof(object));
+                }
             }
             catch (Exception x)
             {
