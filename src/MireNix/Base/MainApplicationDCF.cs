@@ -14,6 +14,7 @@ namespace MireNix.Base
     /// Settings object for the DCF application, saved and restored through ISerializable on top of
     /// what CommonSettings stores.
     /// </summary>
+    [Serializable]
     public class MainApplicationDCF : CommonSettings
     {
         /// <summary>

@@ -262,10 +262,12 @@ namespace MireNix.Views
 		{
 			try
 			{
-				using (Stream file = File.Open(Application.StartupPath + ViewBriveroDCF.fileBlankMasterProject, FileMode.Create, FileAccess.Write))
+				// Written in full before the file is replaced, so a failure leaves the old file.
+				using (MemoryStream stream = new MemoryStream())
 				{
 					BinaryFormatter bf = new BinaryFormatter();
-					bf.Serialize(file, defaults);
+					bf.Serialize(stream, defaults);
+					File.WriteAllBytes(Application.StartupPath + ViewBriveroDCF.fileBlankMasterProject, stream.ToArray());
 				}
 
 				if (cboCountry.SelectedIndex >= 0)
