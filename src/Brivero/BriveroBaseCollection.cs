@@ -80,13 +80,22 @@ namespace Brivero
         }
 
         /// <summary>
-        /// The owner of this collection.
+        /// The owner of this collection, which is also the parent of its items: setting it
+        /// restores the parent link of every item (the items do not save it), and items added
+        /// later get it too. Only the link is set, so the items' parent hooks do not run.
         /// </summary>
         [Browsable(false)]
         public object Parent
         {
             get { return this.parent; }
-            set { this.parent = value; }
+            set
+            {
+                this.parent = value;
+                foreach (object item in InnerList)
+                {
+                    SetParentLink(item);
+                }
+            }
         }
 
         /// <summary>
@@ -296,6 +305,22 @@ namespace Brivero
             }
         }
 
+        /// <summary>
+        /// Gives an item this collection's parent and, when there is one, its root parent.
+        /// </summary>
+        private void SetParentLink(object item)
+        {
+            BriveroBaseClass value = item as BriveroBaseClass;
+            if (value == null || this.parent == null)
+                return;
+
+            value.parent = this.parent;
+            if (this.rootParent != null)
+            {
+                value.rootParent = this.rootParent;
+            }
+        }
+
         private static string ItemText(object item)
         {
             if (item is BriveroBaseItemClass)
@@ -314,6 +339,7 @@ namespace Brivero
 
         protected override void OnInsertComplete(int index, object value)
         {
+            SetParentLink(value);
             if (canEventsBeRegistered)
             {
                 RegisterItem(true, value);
@@ -327,6 +353,7 @@ namespace Brivero
 
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
+            SetParentLink(newValue);
             RegisterItem(false, oldValue);
             if (canEventsBeRegistered)
             {
