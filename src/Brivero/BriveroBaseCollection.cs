@@ -154,15 +154,15 @@ namespace Brivero
         }
 
         /// <summary>
-        /// The first item whose description (or, for items without one, whose text) is key.
-        /// Throws an ArgumentException when there is none, which the drop-down converters turn
-        /// into their conversion message.
+        /// The first item whose description or text (ToString, which the drop-down lists show) is
+        /// key. Throws an ArgumentException when there is none, which the drop-down converters
+        /// turn into their conversion message.
         /// </summary>
         public object GetItem(string key)
         {
             foreach (object item in List)
             {
-                if (ItemText(item) == key)
+                if (ItemText(item) == key || (item != null && item.ToString() == key))
                 {
                     return item;
                 }
