@@ -137,6 +137,7 @@ namespace MireNix.Views
 			// dgvProperties
 			// 
 			this.dgvProperties.AllowUserToAddRows = false;
+			this.dgvProperties.BackgroundColor = System.Drawing.SystemColors.Window;
 			this.dgvProperties.AllowUserToDeleteRows = false;
 			this.dgvProperties.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
 			this.colProperty,
