@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Windows.Forms;
 
 using MireNix.Base;
@@ -23,8 +22,10 @@ namespace MireNix.Views
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 
-		/// <summary>The profiles being edited, per rate; written back to the rates only on OK.</summary>
-		private readonly Dictionary<Rate, DataTable> profiles = new Dictionary<Rate, DataTable>();
+		/// <summary>The profiles entered, per rate shown; written back to the rates only on OK.</summary>
+		private readonly Dictionary<Rate, List<RateProfile>> profiles = new Dictionary<Rate, List<RateProfile>>();
+		/// <summary>The rate whose profiles the grid shows.</summary>
+		private Rate currentRate;
 		#endregion
 
 		#region Constructor
@@ -73,7 +74,6 @@ namespace MireNix.Views
 			// 
 			// dgvProfiles
 			// 
-			this.dgvProfiles.AutoGenerateColumns = false;
 			this.dgvProfiles.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
 			this.colEffectiveDate,
 			this.colPercentage});
@@ -83,17 +83,17 @@ namespace MireNix.Views
 			// 
 			// colEffectiveDate
 			// 
-			this.colEffectiveDate.DataPropertyName = "EffectiveDate";
 			this.colEffectiveDate.DefaultCellStyle.Format = "d";
 			this.colEffectiveDate.HeaderText = "Effective Date";
 			this.colEffectiveDate.Name = "colEffectiveDate";
+			this.colEffectiveDate.ValueType = typeof(System.DateTime);
 			this.colEffectiveDate.Width = 120;
 			// 
 			// colPercentage
 			// 
-			this.colPercentage.DataPropertyName = "Percentage";
 			this.colPercentage.HeaderText = "Percentage (%)";
 			this.colPercentage.Name = "colPercentage";
+			this.colPercentage.ValueType = typeof(double);
 			this.colPercentage.Width = 120;
 			// 
 			// btnOK
@@ -145,25 +145,21 @@ namespace MireNix.Views
 		{
 			try
 			{
-				CommitEdit();
-				Rate rate = lstRates.SelectedItem as Rate;
-				if (rate == null)
-				{
-					dgvProfiles.DataSource = null;
+				StoreGrid();
+				currentRate = lstRates.SelectedItem as Rate;
+				dgvProfiles.Rows.Clear();
+				if (currentRate == null)
 					return;
-				}
 
-				DataTable table;
-				if (!profiles.TryGetValue(rate, out table))
+				List<RateProfile> list;
+				if (!profiles.TryGetValue(currentRate, out list))
 				{
-					table = new DataTable("RateProfiles");
-					table.Columns.Add("EffectiveDate", typeof(DateTime));
-					table.Columns.Add("Percentage", typeof(double));
-					foreach (RateProfile profile in rate.RateProfiles)
-						table.Rows.Add(profile.effectiveDate, (double)((decimal)profile.percentage * 100));
-					profiles.Add(rate, table);
+					list = new List<RateProfile>();
+					foreach (RateProfile profile in currentRate.RateProfiles)
+						list.Add(profile);
 				}
-				dgvProfiles.DataSource = table;
+				foreach (RateProfile profile in list)
+					dgvProfiles.Rows.Add(profile.effectiveDate, (double)((decimal)profile.percentage * 100));
 			}
 			catch (Exception ex)
 			{
@@ -172,13 +168,27 @@ namespace MireNix.Views
 		}
 
 		/// <summary>
-		/// Ends the edit of the cell and of the row shown, so the table holds what was typed.
+		/// Keeps the rows of the grid as the profiles of the rate shown; rows without both a date
+		/// and a percentage are left out.
 		/// </summary>
-		private void CommitEdit()
+		private void StoreGrid()
 		{
+			if (currentRate == null)
+				return;
+
 			dgvProfiles.EndEdit();
-			if (dgvProfiles.DataSource != null)
-				this.BindingContext[dgvProfiles.DataSource].EndCurrentEdit();
+			List<RateProfile> list = new List<RateProfile>();
+			foreach (DataGridViewRow row in dgvProfiles.Rows)
+			{
+				object date = row.Cells[0].Value;
+				object percent = row.Cells[1].Value;
+				if (row.IsNewRow || date == null || percent == null || date is DBNull || percent is DBNull)
+					continue;
+				// Stored as a fraction, as the Percentage property stores 7.5 as 0.075.
+				decimal percentage = Convert.ToDecimal(percent) / 100;
+				list.Add(new RateProfile(Convert.ToDateTime(date), (double)percentage));
+			}
+			profiles[currentRate] = list;
 		}
 
 		/// <summary>
@@ -188,20 +198,14 @@ namespace MireNix.Views
 		{
 			try
 			{
-				CommitEdit();
+				StoreGrid();
 
-				foreach (KeyValuePair<Rate, DataTable> entry in profiles)
+				foreach (KeyValuePair<Rate, List<RateProfile>> entry in profiles)
 				{
 					Rate rate = entry.Key;
 					rate.RateProfiles.Clear();
-					foreach (DataRow row in entry.Value.Rows)
-					{
-						if (row.RowState == DataRowState.Deleted || row.IsNull("EffectiveDate") || row.IsNull("Percentage"))
-							continue;
-						// Stored as a fraction, as the Percentage property stores 7.5 as 0.075.
-						decimal percentage = (decimal)(double)row["Percentage"] / 100;
-						rate.RateProfiles.Add(new RateProfile((DateTime)row["EffectiveDate"], (double)percentage));
-					}
+					foreach (RateProfile profile in entry.Value)
+						rate.RateProfiles.Add(profile);
 					rate.RateProfiles.ResetParentRelationships(rate, rate.RootParent);
 					rate.RateProfiles.Calculate();
 				}
