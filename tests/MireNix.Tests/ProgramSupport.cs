@@ -21,7 +21,7 @@ namespace MireNix.Tests
     internal static class ProgramSupport
     {
         private static readonly List<string> created = new List<string>();
-        private static readonly string[] shipped = { "feaso_costcentre.txt", "feaso_defaults.dat", "MasterNormal.qmt", "ProjectNormal.qpt", "FeasibilityProjectReport.dotx" };
+        private static readonly string[] shipped = { "feaso_costcentre.txt", "feaso_defaults.dat", "MasterNormal.qmt", "feso.ino", "FeasibilityProjectReport.dotx" };
         private static bool prepared;
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace MireNix.Tests
                     created.Add(to);
                 }
             }
-            foreach (string name in new[] { "feso.ino", "feaso_countries.csv", "feaso_states.csv" })
+            foreach (string name in new[] { "feso.inb", "feaso_countries.csv", "feaso_states.csv" })
             {
                 string written = Path.Combine(Application.StartupPath, name);
                 if (!File.Exists(written)) created.Add(written);
@@ -83,7 +83,7 @@ namespace MireNix.Tests
             ToolStripItem item = null;
             foreach (string caption in captions)
             {
-                item = items.Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == caption);
+                item = items.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == caption);
                 if (item is ToolStripDropDownItem)
                     items = ((ToolStripDropDownItem)item).DropDownItems;
             }
