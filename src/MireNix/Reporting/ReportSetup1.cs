@@ -449,7 +449,7 @@ namespace MireNix.Reporting
                 // The form closes only when all ten sections were written.
                 if (flag)
                 {
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
             }
             catch (Exception ex)
