@@ -162,7 +162,11 @@ namespace MireNix.Views
 						level = grid.Rows[p].Node.Level;
 					}
 				}
+				// The view's selection handler makes the row's transaction current; a row that was
+				// already the cursor row raises no selection change, so it is made current here.
 				grid.Select(i, 0);
+				if (grid.Row == i)
+					BriveroState.Instance.CurrentTransaction = tran;
 				return;
 			}
 			BriveroState.Instance.CurrentTransaction = tran;
