@@ -789,7 +789,7 @@ namespace MireNix.Base
                 if (reportStyles.Count == 0)
                 {
                     ReportMaster reportMaster = new ReportMaster(reportStyles, timePeriod, ledger.CashAccounts, map);
-                    reportMaster.InitaliseStandardReportLayouts(this.ReportTemplate.ToString());
+                    reportMaster.InitaliseStandardReportLayouts(this.ReportTemplate);
                     reportStyles.ReInitiateRootParent(this);
                 }
 
@@ -818,7 +818,7 @@ namespace MireNix.Base
             {
                 reportStyles.Clear();
                 ReportMaster reportMaster = new ReportMaster(reportStyles, timePeriod, ledger.CashAccounts);
-                reportMaster.InitaliseStandardReportLayouts(this.ReportTemplate.ToString());
+                reportMaster.InitaliseStandardReportLayouts(this.ReportTemplate);
                 reportStyles.ReInitiateRootParent(this);
             }
             catch (Exception ex)
