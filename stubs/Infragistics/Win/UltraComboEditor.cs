@@ -39,6 +39,16 @@ namespace Infragistics.Win.UltraWinEditors
         /// <summary>Buttons on the right side of the editor (kept, not drawn).</summary>
         public EditorButtonsCollection ButtonsRight { get { return buttonsRight; } }
 
+        /// <summary>
+        /// An index past the listed items is ignored: the callers set their default index before
+        /// some lists are filled (the sensitivity controls' timing list fills on drop-down).
+        /// </summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { if (value < base.Items.Count) base.SelectedIndex = value; }
+        }
+
         /// <summary>The selected item, or null.</summary>
         public new ValueListItem SelectedItem
         {
