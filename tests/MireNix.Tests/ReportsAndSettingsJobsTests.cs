@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MireNix.Base;
+using MireNix.Helper;
+using MireNix.Views;
+using Xunit;
+
+namespace MireNix.Tests
+{
+    /// <summary>
+    /// Jobs 59-81: report titles, printing, export, sensitivity, options, system configuration,
+    /// cost centres, trades, the licence check, About, the user guide and the window list.
+    /// </summary>
+    public class ReportsAndSettingsJobsTests
+    {
+        /// <summary>Runs the action with the named file beside the program put back as it was afterwards.</summary>
+        private static void KeepingFile(string name, Action action)
+        {
+            ProgramSupport.PrepareProgramFolder();
+            string path = Path.Combine(Application.StartupPath, name);
+            byte[] saved = File.Exists(path) ? File.ReadAllBytes(path) : null;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllBytes(path, saved);
+                else File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// Clicks the button once the answering timer's tick is over, so that the message boxes the
+        /// click opens are answered too.
+        /// </summary>
+        private static bool ClickLater(Form form, string text)
+        {
+            form.BeginInvoke((Action)(() => ProgramSupport.ClickButton(form, text)));
+            return true;
+        }
+
+        [Fact]
+        public void LicenceCheckWithoutAKeyRefusesToGoOn()
+        {
+            ProgramSupport.PrepareProgramFolder();
+            Assert.False(File.Exists(Path.Combine(Application.StartupPath, "feaso.key")));
+
+            bool passed = true;
+            List<string> shown = ProgramSupport.Answering(() => passed = SecurityHelper.CheckSecurty());
+
+            Assert.False(passed);
+            Assert.Single(shown);
+            Assert.Contains("Your serial key is invalid", shown[0]);
+        }
+
+        [Fact]
+        public void UserGuideWithoutTheHelpFileSaysSo()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"));
+
+                Assert.Single(shown);
+                Assert.Contains("Cannot find the MireNix_Help.chm file", shown[0]);
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheApplicationAndItsLicence()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                string title = null;
+                List<string> labels = null;
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "About Brivero"), f =>
+                {
+                    if (!(f is ViewAboutCalmevia)) return false;
+                    title = f.Text;
+                    labels = ProgramSupport.AllControls(f).OfType<Label>().Select(l => l.Text).ToList();
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal("About Brivero - Feasibility", title);
+                Assert.Contains("Brivero - Feasibility the Property Investment Forcasting System.", labels);
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ImportCostCentreToolImportsTheCompanyAndReloadsTheTable()
+        {
+            using (OdbcConnection cnn = new OdbcConnection("DSN=MireNixERP"))
+            {
+                cnn.Open();
+                foreach (string table in new[] { "gjcclass", "gjc_class_type", "syscom" })
+                    new OdbcCommand("DELETE FROM " + table, cnn).ExecuteNonQuery();
+                new OdbcCommand("INSERT INTO syscom (com_code, name) VALUES ('HD', 'Harbour Developments')", cnn).ExecuteNonQuery();
+                new OdbcCommand("INSERT INTO gjc_class_type (com_code, type_code, type_description) VALUES ('HD', 'T1', 'Civil works')", cnn).ExecuteNonQuery();
+                new OdbcCommand("INSERT INTO gjcclass (com_code, class_code, class_name, type_code, cost_type) VALUES ('HD', '410', 'Drainage', 'T1', 'C')", cnn).ExecuteNonQuery();
+            }
+
+            KeepingFile("feaso_costcentre.txt", () =>
+            {
+                ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+                try
+                {
+                    // The test host does not read the program's App.config, which names the ERP data source.
+                    typeof(ViewBriveroDCF).GetField("strCon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shell, "DSN=MireNixERP");
+
+                    List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Import Cost Centre"), f =>
+                    {
+                        if (!(f is ViewImportCostCentre)) return false;
+                        ProgramSupport.AllControls(f).OfType<TextBox>().Single().Text = "Harbour Developments";
+                        return ClickLater(f, "Import");
+                    });
+
+                    Assert.Equal(new[] { "MireNix: Import Operation finished Successfully" }, shown);
+                    Assert.Equal(new[] { "BLANK|BLANK|Civil works|", "410|Drainage|Civil works|C" },
+                        BriveroState.Instance.dtCostCentre.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
+                }
+                finally
+                {
+                    shell.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void ViewCostCentreWritesTheEditedRowsToTheCostCentreFile()
+        {
+            KeepingFile("feaso_costcentre.txt", () =>
+            {
+                ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+                try
+                {
+                    List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "View Cost Centre"), f =>
+                    {
+                        if (!(f is ViewCostCentre)) return false;
+                        DataGridView grid = ProgramSupport.AllControls(f).OfType<DataGridView>().Single();
+                        DataGridViewRow earthworks = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "100");
+                        earthworks.Cells[1].Value = "Bulk earthworks";
+                        grid.Rows.Add("110", "Concrete", "Construction", "C");
+                        return ClickLater(f, "OK");
+                    });
+
+                    Assert.Empty(shown);
+                    string[] lines = File.ReadAllLines(Path.Combine(Application.StartupPath, "feaso_costcentre.txt"));
+                    Assert.Contains("100\tBulk earthworks\tConstruction\tC", lines);
+                    Assert.Contains("110\tConcrete\tConstruction\tC", lines);
+                    Assert.Contains("BLANK\tBLANK\tConstruction\t", lines);
+                    Assert.Equal(lines.Length, BriveroState.Instance.dtCostCentre.Rows.Count);
+                }
+                finally
+                {
+                    shell.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void MainWindowAsksForCostCentresUntilTheTableHasRows()
+        {
+            KeepingFile("feaso_costcentre.txt", () =>
+            {
+                File.WriteAllText(Path.Combine(Application.StartupPath, "feaso_costcentre.txt"), "");
+                BriveroState.LogOff();
+                ViewBriveroDCF shell = new ViewBriveroDCF();
+                BriveroState.Shell = shell;
+                try
+                {
+                    Assert.Equal(0, BriveroState.Instance.dtCostCentre.Rows.Count);
+                    int asked = 0;
+                    List<string> shown = ProgramSupport.Answering(() => { shell.Show(); Application.DoEvents(); }, f =>
+                    {
+                        if (!(f is ViewCostCentre)) return false;
+                        // The first time the user closes the list empty, so it is asked for again.
+                        if (asked++ > 0)
+                            ProgramSupport.AllControls(f).OfType<DataGridView>().Single().Rows.Add("100", "Earthworks", "Construction", "C");
+                        return ClickLater(f, "OK");
+                    });
+
+                    Assert.Equal(2, asked);
+                    Assert.Equal(2, shown.Count(s => s.Contains("Cost Centre inoformation is Empty")));
+                    Assert.Contains("100\tEarthworks\tConstruction\tC", File.ReadAllLines(Path.Combine(Application.StartupPath, "feaso_costcentre.txt")));
+                }
+                finally
+                {
+                    shell.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void ApplicationOptionsEditedInTheSettingsGridAreKeptAtLogOff()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            int before = BriveroState.Instance.ApplicationSettings.SaveIn;
+            try
+            {
+                PropertyGrid settings = ProgramSupport.AllControls(shell).OfType<PropertyGrid>().Single(g => g.SelectedObject is MainApplication);
+                Assert.Same(BriveroState.Instance.ApplicationSettings, settings.SelectedObject);
+                GridItem root = settings.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                GridItem saveIn = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(i => i.Label == "SaveIn");
+                saveIn.PropertyDescriptor.SetValue(settings.SelectedObject, 500);
+
+                BriveroState.LogOff();
+
+                Assert.Equal(120, BriveroState.Instance.ApplicationSettings.SaveIn);
+            }
+            finally
+            {
+                BriveroState.Instance.ApplicationSettings.SaveIn = before;
+                shell.Dispose();
+            }
+        }
+    }
+}
