@@ -246,6 +246,7 @@ namespace MireNix.Views
 				ViewProject display = new ViewProject(value);
 				display.MdiParent = this;
 				display.Show();
+				display.InitiateDisplay();
 
 				viewComparision.RefreshData();
 			}
