@@ -116,5 +116,92 @@ namespace MireNix.Tests
                 Close(shell);
             }
         }
+
+        /// <summary>Adds a transaction to the project's trade, as job 19 does.</summary>
+        private static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view)
+        {
+            SelectWorksheetRow(view, d => d is WorkBreakDown);
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Transaction"));
+            return BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>().Last();
+        }
+
+        /// <summary>Picks the combo item with the given text as a user does.</summary>
+        private static void Choose(ComboBox combo, string text)
+        {
+            combo.SelectedIndex = Enumerable.Range(0, combo.Items.Count).First(i => combo.GetItemText(combo.Items[i]) == text);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Types the value into the editor: it is entered, changed and left.</summary>
+        private static void Enter(Control editor, Action type)
+        {
+            typeof(Control).GetMethod("OnEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+            type();
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>The master project has a file of its own, so that saving it asks for none.</summary>
+        private static string GiveMasterProjectAFile()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            typeof(MasterProject).GetField("savePath", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .SetValue(BriveroState.Instance.MasterProject, file);
+            return file;
+        }
+
+        /// <summary>
+        /// Job 22: choosing the plain amount ("$") in the Cost combo and typing an amount into the entry panel puts
+        /// the amount in the transaction's periods, the trade's total and the project's cash flow.
+        /// </summary>
+        [Fact]
+        public void CostEnteredInTheEntryPanelReachesPeriodsTradeTotalAndCashFlow()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                List<Control> panel = ProgramSupport.AllControls(view.viewTransactionEntry1).ToList();
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    // The first item is the plain amount, captioned with the currency sign that
+                    // System Configuration sets (none in a fresh session).
+                    ComboBox costs = (ComboBox)panel.First(c => c.Name == "costDetails");
+                    Choose(costs, costs.GetItemText(costs.Items[0]));
+                    Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
+                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 12000m);
+                });
+
+                foreach (string s in shown) output.WriteLine(s);
+                Assert.Empty(shown);
+                Assert.IsType<CostDollar>(transaction.Cost);
+                Assert.Equal(12000m, transaction.Cost.Total());
+                Assert.Equal(12000m, transaction.TransactionPeriods.Total());
+                Assert.Equal(12000m, ((Account)transaction.Account).Total());
+
+                // The Cash Flow tab shows the amount in the trade's row of the DCF.
+                UltraTabControl tabs = Field<UltraTabControl>(view, "ultraTabControl1");
+                tabs.SelectedTab = tabs.Tabs[4];
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { EventArgs.Empty });
+                Application.DoEvents();
+                DiscountedCashFlowReport dcf = Field<DiscountedCashFlowReport>(view, "dcf");
+                int total = Enumerable.Range(0, dcf.Cols.Count).First(c => Convert.ToString(dcf[1, c]) == "Total");
+                int trade = Enumerable.Range(0, dcf.Rows.Count).First(r => Convert.ToString(dcf[r, 0]) == "Construction");
+                Assert.Equal(12000m, Convert.ToDecimal(dcf[trade, total]));
+                Assert.Equal(12000m, Convert.ToDecimal(dcf[trade, total + 1]));
+                Assert.Contains(Enumerable.Range(trade, dcf.Rows.Count - trade), r => Convert.ToString(dcf[r, total]) == "-12000");
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }
