@@ -152,6 +152,19 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Chooses the plain amount ("$") in the Cost combo of the transaction entry panel and
+        /// types the amount. The first item is the plain amount, captioned with the currency sign
+        /// that System Configuration sets (none in a fresh session).
+        /// </summary>
+        private static void EnterAmount(ViewProject view, decimal value)
+        {
+            ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
+            Choose(costs, costs.GetItemText(costs.Items[0]));
+            Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
+            Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = value);
+        }
+
+        /// <summary>
         /// Job 22: choosing the plain amount ("$") in the Cost combo and typing an amount into the entry panel puts
         /// the amount in the transaction's periods, the trade's total and the project's cash flow.
         /// </summary>
@@ -166,17 +179,8 @@ namespace MireNix.Tests
                 Project project = BriveroState.Instance.CurrentProject;
                 file = GiveMasterProjectAFile();
                 Transaction transaction = AddTransaction(shell, view);
-                List<Control> panel = ProgramSupport.AllControls(view.viewTransactionEntry1).ToList();
 
-                List<string> shown = ProgramSupport.Answering(() =>
-                {
-                    // The first item is the plain amount, captioned with the currency sign that
-                    // System Configuration sets (none in a fresh session).
-                    ComboBox costs = (ComboBox)panel.First(c => c.Name == "costDetails");
-                    Choose(costs, costs.GetItemText(costs.Items[0]));
-                    Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
-                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 12000m);
-                });
+                List<string> shown = ProgramSupport.Answering(() => EnterAmount(view, 12000m));
 
                 foreach (string s in shown) output.WriteLine(s);
                 Assert.Empty(shown);
@@ -201,6 +205,145 @@ namespace MireNix.Tests
             {
                 Close(shell);
                 if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Job 26: with a transaction's row selected, Edit > Duplicate adds a copy to the same
+        /// trade, described " - Copy", and the trade's total counts both.
+        /// </summary>
+        [Fact]
+        public void EditDuplicateCopiesTheSelectedTransaction()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction original = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 5000m));
+                original.Description = "100~Earthworks";
+                SelectWorksheetRow(view, d => d == original);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Duplicate"));
+
+                Assert.Empty(shown);
+                Transaction copy = BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>().Single(t => t != original);
+                Assert.Equal("100~Earthworks - Copy", copy.Description);
+                Assert.Same(original.Account, copy.Account);
+                Assert.Equal(10000m, ((Account)original.Account).Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Job 25: with a transaction's row selected, Edit > Delete asks, and Yes takes the
+        /// transaction and its amount out of the project and the trade.
+        /// </summary>
+        [Fact]
+        public void EditDeleteRemovesTheSelectedTransactionAndItsAmount()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 5000m));
+                transaction.Description = "100~Earthworks";
+                SelectWorksheetRow(view, d => d == transaction);
+                Account trade = (Account)transaction.Account;
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Delete"),
+                    f => ProgramSupport.ClickButton(f, "Yes"));
+
+                foreach (string s in shown) output.WriteLine(s);
+                Assert.Contains(shown, m => m.Contains("Delete item"));
+                Assert.Empty(BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>());
+                Assert.Equal(0m, trade.Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Job 27: Edit > Find... finds the transaction whose description holds the text typed
+        /// and makes it the current transaction; a text that no transaction holds is reported.
+        /// </summary>
+        [Fact]
+        public void EditFindSelectsTheTransactionHoldingTheText()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Transaction first = AddTransaction(shell, view);
+                first.Description = "100~Earthworks";
+                Transaction second = AddTransaction(shell, view);
+                second.Description = "100~Fencing";
+                SelectWorksheetRow(view, d => d == first);
+                List<string> notFound = null;
+
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Find..."), f =>
+                {
+                    if (!(f is ViewFindTransaction)) return false;
+                    TextBox what = ProgramSupport.AllControls(f).OfType<TextBox>().First();
+                    what.Text = "fenc";
+                    ProgramSupport.ClickButton(f, "Find Next");
+                    Assert.Same(second, BriveroState.Instance.CurrentTransaction);
+                    what.Text = "roofing";
+                    notFound = ProgramSupport.Answering(() => ProgramSupport.ClickButton(f, "Find Next"));
+                    ProgramSupport.ClickButton(f, "Close");
+                    return true;
+                });
+
+                Assert.Same(second, BriveroState.Instance.CurrentTransaction);
+                Assert.Contains(notFound, m => m.Contains("roofing"));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        /// <summary>
+        /// Job 28: Project > Cash Accounts... lists the current project's expense trades.
+        /// </summary>
+        [Fact]
+        public void ProjectCashAccountsListsTheProjectsTrades()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                OpenProject(shell);
+                List<string> listed = new List<string>();
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Cash Accounts..."), f =>
+                {
+                    if (!(f is ViewCashAccounts)) return false;
+                    LedgerCashAccountView expenses = (LedgerCashAccountView)ProgramSupport.AllControls(f).First(c => c.Name == "expenseAccounts");
+                    for (int r = 0; r < expenses.Rows.Count; r++)
+                        for (int c = 0; c < expenses.Cols.Count; c++)
+                            listed.Add(Convert.ToString(expenses[r, c]));
+                    ProgramSupport.ClickButton(f, "Close");
+                    return true;
+                });
+
+                Assert.Empty(shown);
+                Assert.Contains("Construction", listed);
+            }
+            finally
+            {
+                Close(shell);
             }
         }
     }
