@@ -133,12 +133,14 @@ namespace MireNix.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Types the value into the editor: it is entered, changed and left.</summary>
+        /// <summary>Types the value into the editor: it is entered, changed, left and validated.</summary>
         private static void Enter(Control editor, Action type)
         {
             typeof(Control).GetMethod("OnEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
             type();
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new System.ComponentModel.CancelEventArgs() });
+            typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
 
@@ -344,6 +346,89 @@ namespace MireNix.Tests
             finally
             {
                 Close(shell);
+            }
+        }
+
+        /// <summary>
+        /// Job 20: Project > Trade asks for a trade's name and type; an expense trade is added to
+        /// the project's expense accounts and shown in the worksheet.
+        /// </summary>
+        [Fact]
+        public void ProjectTradeAddsAnExpenseTradeToTheWorksheet()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                SelectWorksheetRow(view, d => d is WorkBreakDown);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Trade"), f =>
+                {
+                    if (!(f is ViewAddTradeToProjectEntry)) return false;
+                    ProgramSupport.AllControls(f).First(c => c.Name == "tradeDetails").Text = "Landscaping";
+                    ComboBox type = (ComboBox)ProgramSupport.AllControls(f).First(c => c.Name == "typeDetails");
+                    type.SelectedIndex = type.Items.IndexOf("Expense");
+                    ProgramSupport.ClickButton(f, "OK");
+                    return true;
+                });
+
+                Assert.Empty(shown);
+                Assert.Contains(project.Ledger.CashAccounts.Expenses.SubAccounts.Cast<Account>(), a => a.Description == "Landscaping");
+                WorkSheetEntry sheet = Field<WorkSheetEntry>(view, "workSheetEntry");
+                Assert.Contains(Enumerable.Range(0, sheet.Rows.Count), r => sheet.Rows[r].UserData is WorkBreakDown && ((WorkBreakDown)sheet.Rows[r].UserData).Description == "Landscaping");
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        /// <summary>
+        /// Job 21: the description typed in Transaction Entry is kept as "cost centre~text", and a
+        /// duration typed there moves the transaction's stop; a duration past the project's end
+        /// is refused and the one before is put back.
+        /// </summary>
+        [Fact]
+        public void TransactionEntryKeepsDescriptionAndDurationAndRefusesADurationPastTheProject()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 9000m));
+                List<Control> panel = ProgramSupport.AllControls(view.viewTransactionEntry1).ToList();
+                ComboBox centre = (ComboBox)panel.First(c => c.Name == "costCentre");
+                Control text = panel.First(c => c.Name == "descTransaction");
+                Infragistics.Win.UltraWinEditors.UltraNumericEditor duration = (Infragistics.Win.UltraWinEditors.UltraNumericEditor)panel.First(c => c.Name == "durationDetails");
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    Choose(centre, "Earthworks");
+                    Enter(text, () => text.Text = "Site cut");
+                    Enter(duration, () => duration.Value = 90);
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal("Earthworks~Site cut", transaction.Description);
+                Assert.Equal(90, transaction.TaskDuration);
+                Assert.Equal(transaction.TaskStart.AddDays(89).Date, transaction.TaskStop.Date);
+                Assert.Equal(9000m, transaction.TransactionPeriods.Total());
+
+                shown = ProgramSupport.Answering(() => Enter(duration, () => duration.Value = 400));
+
+                Assert.Contains(shown, m => m.Contains("outside the Project Start and Stop dates"));
+                Assert.Equal(90, Convert.ToInt32(duration.Value));
+                Assert.Equal(90, transaction.TaskDuration);
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
             }
         }
     }
