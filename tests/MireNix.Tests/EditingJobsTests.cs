@@ -431,5 +431,69 @@ namespace MireNix.Tests
                 if (file != null) System.IO.File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// Job 23: a "% of" cost whose "..." button relates it to another transaction costs the
+        /// typed percentage of that transaction, in its periods and in the trade's total.
+        /// </summary>
+        [Fact]
+        public void PercentOfCostsThePercentageOfTheRelatedTransaction()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction works = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 20000m));
+                works.Description = "100~Earthworks";
+                Transaction fee = AddTransaction(shell, view);
+                fee.Description = "100~Supervision";
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
+                    Choose(costs, "% of");
+                    Control percentage = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageOfDetails");
+                    Enter(percentage, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)percentage).Value = 10m);
+                    ((Button)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageButton")).PerformClick();
+                }, f =>
+                {
+                    if (!(f is ViewRelationShip)) return false;
+                    RelationshipSelector selector = ProgramSupport.AllControls(f).OfType<RelationshipSelector>().First();
+                    int row = Enumerable.Range(0, selector.Rows.Count).First(r => selector.Rows[r].UserData == works);
+                    selector.Select(row, 3);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(selector, new object[] { new KeyEventArgs(Keys.Space) });
+                    ProgramSupport.ClickButton(f, "OK");
+                    return true;
+                });
+
+                foreach (string m in shown) output.WriteLine(m);
+                Assert.Empty(shown);
+                CostPercentageOf cost = Assert.IsType<CostPercentageOf>(fee.Cost);
+                Assert.Contains(works, cost.Relationships.Cast<object>());
+                Assert.Equal(2000m, cost.Total());
+                Assert.Equal(2000m, fee.TransactionPeriods.Total());
+                Assert.Equal(22000m, ((Account)fee.Account).Total());
+
+                // A new amount for the related transaction carries through to the percentage.
+                SelectWorksheetRow(view, d => d == works);
+                shown = ProgramSupport.Answering(() =>
+                {
+                    Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
+                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 30000m);
+                });
+                Assert.Empty(shown);
+                Assert.Equal(3000m, cost.Total());
+                Assert.Equal(3000m, fee.TransactionPeriods.Total());
+                Assert.Equal(33000m, ((Account)fee.Account).Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }
