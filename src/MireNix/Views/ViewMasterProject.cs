@@ -49,10 +49,8 @@ namespace MireNix.Views
 		{
 			if( disposing )
 			{
-                // The MDI parent link and the calmeviaDCF reference are dropped when the form is
-                // disposed.
+                // The calmeviaDCF reference is dropped when the form is disposed.
                 this.calmeviaDCF = null;
-                this.MdiParent = null;
 
                 //Unregister event listeners
                 this.Closing -= new CancelEventHandler(viewMasterProject_Closing);

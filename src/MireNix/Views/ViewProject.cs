@@ -940,7 +940,9 @@ namespace MireNix.Views
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            // Mono disposes a closed MDI child once while closing it and once after; the second
+            // time there is nothing left to release.
+            if (disposing && !IsDisposed)
             {
                 // Only these three project handlers are unsubscribed here.
                 project.CalculateEvent -= new EventHandler(Project_CalculateEvent);
@@ -972,7 +974,6 @@ namespace MireNix.Views
                 splitContainer2.Dispose();
 
                 currentSelectedObjectItem = null;
-                this.MdiParent = null;
 
                 if (components != null)
                 {
