@@ -495,5 +495,40 @@ namespace MireNix.Tests
                 if (file != null) System.IO.File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// Job 18: the description and the stop date typed on the Project Entry tab reach the
+        /// project, its window and tree node, and the cash flow's periods.
+        /// </summary>
+        [Fact]
+        public void ProjectEntryTakesTheDescriptionAndStopDate()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                List<Control> panel = ProgramSupport.AllControls(view.viewProjectEntry1).ToList();
+                Control description = panel.First(c => c.Name == "descriptionDetails");
+                Infragistics.Win.UltraWinEditors.UltraDateTimeEditor stop = (Infragistics.Win.UltraWinEditors.UltraDateTimeEditor)panel.First(c => c.Name == "stopDetails");
+                DateTime newStop = project.ProjectStarts.AddMonths(24);
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    Enter(description, () => description.Text = "Stage 1");
+                    Enter(stop, () => stop.Value = newStop);
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal("Stage 1", project.Description);
+                Assert.Equal("Stage 1", view.Text);
+                Assert.Equal("Stage 1", Field<TreeNode>(project, "treeNode").Text);
+                Assert.Equal(newStop, project.ProjectStops);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
     }
 }
