@@ -530,5 +530,51 @@ namespace MireNix.Tests
                 Close(shell);
             }
         }
+
+        /// <summary>
+        /// Job 24: in the worksheet, leaving a transaction whose description has no text after
+        /// its cost centre is refused; ticking the trade's Use cell off sets every transaction of
+        /// the trade unused.
+        /// </summary>
+        [Fact]
+        public void WorksheetRefusesAnUndescribedRowAndTicksUseForTheWholeTrade()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction first = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 5000m));
+                first.Description = "Earthworks~";
+                Transaction second = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 3000m));
+                second.Description = "Earthworks~Fill";
+                SelectWorksheetRow(view, d => d == first);
+
+                List<string> shown = ProgramSupport.Answering(() => SelectWorksheetRow(view, d => d == second));
+
+                Assert.Contains(shown, m => m.Contains("Please enter Description for this transaction"));
+                Assert.Same(first, BriveroState.Instance.CurrentTransaction);
+
+                first.Description = "Earthworks~Cut";
+                WorkSheetEntry sheet = SelectWorksheetRow(view, d => d is WorkBreakDown);
+                shown = ProgramSupport.Answering(() =>
+                {
+                    sheet.Select(sheet.Row, 7);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sheet, new object[] { new KeyEventArgs(Keys.Space) });
+                });
+
+                Assert.Empty(shown);
+                Assert.False(first.Use);
+                Assert.False(second.Use);
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }
