@@ -248,7 +248,7 @@ namespace MireNix.Views
 				display.Show();
 				display.InitiateDisplay();
 
-				viewComparision.RefreshData();
+				viewComparision.AddRow(value);
 			}
 			catch (Exception ex)
 			{
