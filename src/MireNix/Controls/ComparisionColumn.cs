@@ -674,7 +674,8 @@ namespace MireNix.Controls
                         // project was counted. With none, they show 0.
                         if (value != 0)
                         {
-                            col[13] = (epv == Decimal.Zero ? Decimal.Zero : ipv / epv) / (Decimal)value;
+                            // The ratio of the summed present values is already the whole's ratio.
+                            col[13] = epv == Decimal.Zero ? Decimal.Zero : ipv / epv;
                             col[14] = ipv;
                             col[15] = epv;
                             col[16] = mBreakEven / value;
