@@ -576,5 +576,55 @@ namespace MireNix.Tests
                 if (file != null) System.IO.File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// Job 22, the "$/Area" cost: the amount times the area, once in all for "Total Of Costs",
+        /// and per month of the transaction for "Monthly", twelve times the "Annually" figure.
+        /// </summary>
+        [Fact]
+        public void AreaCostIsAmountTimesAreaTimesThePeriodsChosen()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                Func<string, Control> control = name => ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == name);
+                Infragistics.Win.UltraWinEditors.UltraNumericEditor duration = (Infragistics.Win.UltraWinEditors.UltraNumericEditor)control("durationDetails");
+                Dictionary<string, decimal> totals = new Dictionary<string, decimal>();
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    Enter(duration, () => duration.Value = 200);
+                    ComboBox costs = (ComboBox)control("costDetails");
+                    Choose(costs, costs.GetItemText(costs.Items[2]));
+                    Control amount = control("dollarDetails");
+                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 10m);
+                    Control area = control("areaDetails");
+                    Enter(area, () => ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)area).Value = 100d);
+                    foreach (string period in new[] { "Total Of Costs", "Annually", "Monthly" })
+                    {
+                        Choose((ComboBox)control("periodArea"), period);
+                        totals[period] = transaction.Cost.Total();
+                    }
+                });
+
+                foreach (string m in shown) output.WriteLine(m);
+                Assert.Empty(shown);
+                Assert.IsType<CostArea>(transaction.Cost);
+                Assert.Equal(1000m, totals["Total Of Costs"]);
+                Assert.True(totals["Annually"] > 1000m / 12);
+                Assert.Equal(Math.Round(totals["Annually"] * 12, 2), totals["Monthly"]);
+                Assert.Equal(totals["Monthly"], transaction.TransactionPeriods.Total());
+                Assert.Equal(totals["Monthly"], ((Account)transaction.Account).Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }

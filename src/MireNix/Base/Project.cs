@@ -149,7 +149,7 @@ namespace MireNix.Base
         #endregion
 
         #region Objects - Specific to GTP.ItemLinks
-        internal TransactionTimeLinks timeLinks;
+        internal TransactionTimeLinks timeLinks = new TransactionTimeLinks();
 
         [Description("Defines links between two gantt row items")]
         [Category("Settings")]
