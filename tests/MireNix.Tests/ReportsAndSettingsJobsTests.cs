@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using MireNix.Base;
 using MireNix.Helper;
+using MireNix.Model;
+using MireNix.Reporting;
 using MireNix.Views;
 using Xunit;
 
@@ -44,6 +46,61 @@ namespace MireNix.Tests
         {
             form.BeginInvoke((Action)(() => ProgramSupport.ClickButton(form, text)));
             return true;
+        }
+
+        /// <summary>
+        /// Answers the Property Manager report setup by moving the first cost group into Costs 1
+        /// and pressing OK.
+        /// </summary>
+        private static bool ReportSetupAnswer(Form form)
+        {
+            if (!(form is ReportSetup1)) return false;
+            ListBox pool = ProgramSupport.AllControls(form).OfType<ListBox>().First(l => l.Name == "lbAllCost");
+            pool.SelectedIndex = 0;
+            ProgramSupport.AllControls(form).OfType<Button>().First(b => b.Name == "button4").PerformClick();
+            ProgramSupport.ClickButton(form, "OK");
+            return true;
+        }
+
+        /// <summary>File > New > Use Blank Master Project, then File > Add New > Use Blank Project.</summary>
+        private static Project NewMasterProjectWithProject(ViewBriveroDCF shell)
+        {
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), ReportSetupAnswer);
+            Application.DoEvents();
+            return BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
+        }
+
+        /// <summary>
+        /// File > New > Use Blank Master Project, then File > Add New > New Project Wizard with a
+        /// Developer report template.
+        /// </summary>
+        private static Project NewMasterProjectWithDeveloperProject(ViewBriveroDCF shell)
+        {
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+            // The master project's state, chosen in its properties (the normal template has none).
+            BriveroState.Instance.MasterProject.StateRegion = BriveroState.Instance.MasterProject.StateRegions.Cast<State>().First();
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f =>
+            {
+                if (!(f is ViewWizard)) return ReportSetupAnswer(f);
+                DataGridView grid = ProgramSupport.AllControls(f).OfType<DataGridView>().First();
+                grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString().TrimEnd(' ', '*') == "Description").Cells[1].Value = "Tower";
+                return ProgramSupport.ClickButton(f, "OK");
+            });
+            Application.DoEvents();
+            Project project = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
+            Assert.Equal("Developer", project.ReportTemplate);
+            return project;
+        }
+
+        /// <summary>
+        /// Disposes the main window, its project windows first: Mono's MDI client throws when a
+        /// child leaves it while the main window itself is being disposed.
+        /// </summary>
+        private static void CloseMainWindow(ViewBriveroDCF shell)
+        {
+            foreach (Form child in shell.MdiChildren.Reverse()) child.Dispose();
+            shell.Dispose();
         }
 
         [Fact]
@@ -229,6 +286,144 @@ namespace MireNix.Tests
             {
                 BriveroState.Instance.ApplicationSettings.SaveIn = before;
                 shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SystemConfigurationWritesTheDefaultsThatANewBlankMasterProjectTakes()
+        {
+            FieldInfo taxUnit = typeof(CommonSettings).GetField("strTAXUNIT", BindingFlags.Static | BindingFlags.NonPublic);
+            FieldInfo dollar = typeof(CommonSettings).GetField("strDOLLAR", BindingFlags.Static | BindingFlags.NonPublic);
+            FieldInfo weekStart = typeof(CommonSettings).GetField("strWEEKSTART", BindingFlags.Static | BindingFlags.NonPublic);
+            object[] before = { taxUnit.GetValue(null), dollar.GetValue(null), weekStart.GetValue(null) };
+            KeepingFile("feaso_defaults.dat", () =>
+            {
+                CSVCheckingExistent.CheckAndCreateCSV();
+                ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+                try
+                {
+                    List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "System Configuration"), f =>
+                    {
+                        if (!(f is viewCalmeviaConfiguration)) return false;
+                        ProgramSupport.AllControls(f).OfType<ComboBox>().Single().SelectedItem = "United Kingdom";
+                        // A rate added in the collection editor of the Rates row.
+                        object collections = ProgramSupport.AllControls(f).OfType<PropertyGrid>().Single().SelectedObject;
+                        Rate rate = new Rate();
+                        rate.Description = "Build cost index";
+                        ((Brivero.DCF.Model.RateCollection)System.ComponentModel.TypeDescriptor.GetProperties(collections)["Rates"].GetValue(collections)).Add(rate);
+                        return ClickLater(f, "OK");
+                    });
+
+                    Assert.Empty(shown);
+                    Assert.Equal("VAT", taxUnit.GetValue(null));
+                    Assert.Equal("Monday", weekStart.GetValue(null));
+
+                    // Without the normal master project template, a new master project is made from the defaults.
+                    KeepingFile("MasterNormal.qmt", () =>
+                    {
+                        File.Delete(Path.Combine(Application.StartupPath, "MasterNormal.qmt"));
+                        shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                    });
+
+                    Assert.Contains(BriveroState.Instance.MasterProject.Rates.Cast<Rate>(), r => r.Description == "Build cost index");
+                }
+                finally
+                {
+                    shell.Dispose();
+                    taxUnit.SetValue(null, before[0]);
+                    dollar.SetValue(null, before[1]);
+                    weekStart.SetValue(null, before[2]);
+                }
+            });
+        }
+
+        [Fact]
+        public void EditReportSetupTitlesRenamesTheReportHeadings()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                string revenue = null;
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Edit Report Setup Titles"), f =>
+                {
+                    if (!(f is EditTitles)) return false;
+                    Infragistics.Win.UltraWinTree.UltraTree tree = ProgramSupport.AllControls(f).OfType<Infragistics.Win.UltraWinTree.UltraTree>().Single();
+                    revenue = tree.Nodes[0].Text;
+                    tree.Nodes[0].Text = "Income";
+                    tree.Nodes[1].Nodes[0].Text = "Site costs";
+                    return ClickLater(f, "OK");
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal("Revenue", revenue);
+                List<Report> reports = project.ReportStyles.Cast<ReportStyle>().Where(r => r.ReportBy == Brivero.ReportTypeEnum.Brivero)
+                    .SelectMany(r => r.Reports.Cast<Report>()).Where(r => r is SummaryReport || r is DCFReport).ToList();
+                Assert.Equal(2, reports.Count);
+                Assert.All(reports, r => Assert.Equal("Income", r.ReportItems[0].Description));
+                Assert.All(reports, r => Assert.Equal("Site costs", r.ReportItems[1].ReportItems[0].Description));
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
+        public void WindowMenuListsTheOpenWindowsAndBringsTheChosenOneForward()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                Assert.IsType<ViewProject>(shell.ActiveMdiChild);
+                ToolStripMenuItem window = shell.MainMenuStrip.Items.Cast<ToolStripItem>().OfType<ToolStripMenuItem>().Single(i => (i.Text ?? "").Replace("&", "") == "Window");
+                window.ShowDropDown();
+                Application.DoEvents();
+                List<ToolStripItem> listed = window.DropDownItems.Cast<ToolStripItem>().Where(i => i.Tag is Infragistics.Win.UltraWinToolbars.MdiWindowListTool).ToList();
+                Assert.Equal(2, listed.Count);
+
+                listed.Single(i => i.Text.EndsWith(BriveroState.Instance.MasterProject.Description)).PerformClick();
+                Application.DoEvents();
+
+                Assert.IsType<ViewMasterProject>(shell.ActiveMdiChild);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
+        public void ViewTradeListsTheProjectsTradesAndTheChosenTradesTransactions()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks~Bulk excavation";
+                ((CostDollar)transaction.Cost).Dollar = 25000;
+                List<string> trades = null;
+                List<string> rows = null;
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "View Trade"), f =>
+                {
+                    if (!(f is ViewTrade)) return false;
+                    ListBox list = ProgramSupport.AllControls(f).OfType<ListBox>().Single();
+                    trades = list.Items.Cast<object>().Select(i => i.ToString()).ToList();
+                    list.SelectedItem = transaction.Account;
+                    rows = ProgramSupport.AllControls(f).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                        .Select(r => string.Join("|", r.Cells[0].Value, r.Cells[1].Value, r.Cells[4].Value)).ToList();
+                    return ProgramSupport.ClickButton(f, "Close");
+                });
+
+                Assert.Empty(shown);
+                Assert.Contains(transaction.Account.ToString(), trades);
+                Assert.Contains("Bulk excavation|Earthworks|25000", rows);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
             }
         }
     }
