@@ -150,6 +150,8 @@ namespace MireNix.Model
 
                 foreach (TimePeriod tp in InnerList)
                 {
+                    // The cumulative points are only filled when the cumulative is worked out.
+                    tp.CululativeAfterFinance();
                     seriesNetCashFlowAfterFinance.Points.Add(tp.netProfitAfterFinanceDataPoint);
                     seriesCumulativeNetCashFlowAfterFinance.Points.Add(tp.cumulativeAfterFinanceDataPoint);
                     seriesCCNCFAF.Points.Add(tp.comparisonCumulativeAfterFinanceDataPoint);
