@@ -94,6 +94,32 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Answers Mono's save file dialog (a form owned by the dialog) by typing the file name
+        /// and pressing its Save button.
+        /// </summary>
+        private static Func<Form, bool> SaveFileAnswer(string path)
+        {
+            return form =>
+            {
+                FieldInfo owner = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+                FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
+                if (dialog == null) return false;
+                ComboBox name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                Button accept = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                name.Text = path;
+                accept.PerformClick();
+                return true;
+            };
+        }
+
+        /// <summary>A click of the user on the control.</summary>
+        private static void ClickOn(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>
         /// Disposes the main window, its project windows first: Mono's MDI client throws when a
         /// child leaves it while the main window itself is being disposed.
         /// </summary>
@@ -420,6 +446,104 @@ namespace MireNix.Tests
                 Assert.Empty(shown);
                 Assert.Contains(transaction.Account.ToString(), trades);
                 Assert.Contains("Bulk excavation|Earthworks|25000", rows);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
+        public void ExportGridToExcelWritesTheChosenGridWithoutItsTitles()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "mirenix-export-" + Guid.NewGuid().ToString("N") + ".xls");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks~Bulk excavation";
+                ((CostDollar)transaction.Cost).Dollar = 25000;
+                project.Refresh();
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
+                dcf.RefreshData();
+                ClickOn(dcf);
+                object[] titles = { dcf[0, 1], dcf[0, 2] };
+                Assert.NotNull(titles[0]);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Tools", "Export Grid to Excel"), SaveFileAnswer(path));
+
+                Assert.Empty(shown);
+                Assert.Equal(titles, new[] { dcf[0, 1], dcf[0, 2] });
+                using (FileStream file = File.OpenRead(path))
+                {
+                    NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(file).GetSheet("Tower");
+                    Assert.NotNull(sheet);
+                    NPOI.SS.UserModel.IRow top = sheet.GetRow(0);
+                    Assert.True(top == null || (top.GetCell(1) == null && top.GetCell(2) == null));
+                    List<string> firstColumn = Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r))
+                        .Select(r => r == null || r.GetCell(0) == null ? "" : r.GetCell(0).ToString()).ToList();
+                    List<string> gridColumn = Enumerable.Range(0, dcf.Rows.Count).Select(r => dcf[r, 0] == null ? "" : dcf[r, 0].ToString()).ToList();
+                    Assert.Equal(gridColumn, firstColumn.Concat(Enumerable.Repeat("", Math.Max(0, gridColumn.Count - firstColumn.Count))).Take(gridColumn.Count));
+                    Assert.Contains("Bulk excavation", firstColumn.Select(c => c.Trim()));
+                }
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PrintBuildsTheChosenGridsPagesWithTheProjectsHeader()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                project.HeaderFooter.HeaderLeft = "Tower feasibility";
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
+                ClickOn(dcf);
+
+                // There is no printer here: the printer dialog is cancelled, then the document
+                // that the tool set up is paged onto a bitmap.
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
+                    f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "Cancel"));
+
+                Assert.Empty(shown);
+                Assert.StartsWith("Tower feasibility", dcf.PrintParameters.Header);
+                System.Drawing.Printing.PrintDocument document = dcf.PrintParameters.PrintDocument;
+                MethodInfo beginPrint = typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnBeginPrint", BindingFlags.Instance | BindingFlags.NonPublic);
+                MethodInfo printPage = typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic);
+                beginPrint.Invoke(document, new object[] { new System.Drawing.Printing.PrintEventArgs() });
+                System.Drawing.Rectangle margins = new System.Drawing.Rectangle(50, 50, 727, 1000);
+                int pages = 0, headerInk = 0, bodyInk = 0;
+                System.Drawing.Printing.PrintPageEventArgs page;
+                do
+                {
+                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(827, 1100))
+                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+                    {
+                        g.Clear(System.Drawing.Color.White);
+                        page = new System.Drawing.Printing.PrintPageEventArgs(g, margins, new System.Drawing.Rectangle(0, 0, 827, 1100), null);
+                        printPage.Invoke(document, new object[] { page });
+                        if (pages++ == 0)
+                        {
+                            for (int x = 50; x < 777; x += 2)
+                            {
+                                for (int y = 50; y < 62; y++) if (bitmap.GetPixel(x, y).R < 128) headerInk++;
+                                for (int y = 100; y < 1000; y += 7) if (bitmap.GetPixel(x, y).R < 128) bodyInk++;
+                            }
+                        }
+                    }
+                } while (page.HasMorePages && pages < 50);
+
+                Assert.InRange(pages, 1, 49);
+                Assert.True(headerInk > 0, "the header line is printed");
+                Assert.True(bodyInk > 0, "the grid's cells are printed");
             }
             finally
             {
