@@ -1205,7 +1205,7 @@ namespace MireNix.Controls
                                             sum += projectMaster.ledger.CashAccounts.Expenses.TotalConsumptionTax(tp.startPeriod, tp.endPeriod);
                                             break;
                                         case "NetProfitBeforeFinance":
-                                            sum += tpInProject.cumulativeBeforeFinanceDataPoint != null ? (decimal)tpInProject.cumulativeBeforeFinanceDataPoint.YValues[0] : tpInProject.NetProfitBeforeFinance();
+                                            sum += tpInProject.cumulativeBeforeFinanceDataPoint != null ? (decimal)tpInProject.netProfitBeforeFinanceDataPoint.YValues[0] : tpInProject.NetProfitBeforeFinance();
                                             break;
                                         case "NetProfitAfterFinance":
                                             // The test checks the before-finance point but reads
@@ -1219,7 +1219,7 @@ namespace MireNix.Controls
                                             // if two periods share that start.
                                             TimePeriod tpBeforeFinanceCulumalative = projectMaster.timePeriods.Cast<TimePeriod>().SingleOrDefault(c => c.StartPeriod == tpInProject.StartPeriod.AddMonths(-1));
                                             sum += (tpBeforeFinanceCulumalative == null? 0: (decimal)tpBeforeFinanceCulumalative.cumulativeBeforeFinanceDataPoint.YValues[0]) +
-                                                (tpInProject.cumulativeBeforeFinanceDataPoint != null ? (decimal)tpInProject.cumulativeBeforeFinanceDataPoint.YValues[0] : tpInProject.NetProfitBeforeFinance());
+                                                (tpInProject.cumulativeBeforeFinanceDataPoint != null ? (decimal)tpInProject.netProfitBeforeFinanceDataPoint.YValues[0] : tpInProject.NetProfitBeforeFinance());
                                             break;
                                         case "CululativeAfterFinance":
                                             TimePeriod tpAfterFinanceCulumalative = projectMaster.timePeriods.Cast<TimePeriod>().SingleOrDefault(c => c.StartPeriod == tpInProject.StartPeriod.AddMonths(-1));
