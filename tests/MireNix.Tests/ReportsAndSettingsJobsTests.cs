@@ -550,5 +550,42 @@ namespace MireNix.Tests
                 CloseMainWindow(shell);
             }
         }
+
+        [Fact]
+        public void ExportFeasibilityWritesTheHeaderAndTheEstimateLinesForTheERP()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "mirenix-erp-" + Guid.NewGuid().ToString("N") + ".txt");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks~Bulk excavation";
+                ((CostDollar)transaction.Cost).Dollar = 25000;
+                project.Refresh();
+                string[] header = { "H1", "H2", "P", "H4", "EST", "STG", "PRJ", "H8", "H9", "Harbour estate", "Estate", "Stage one", "Stage", "Tower", "Project", "P3" };
+                Func<Form, bool> save = SaveFileAnswer(path);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Export Feasibility"), f =>
+                {
+                    if (!(f is ViewERPCostCentre)) return save(f);
+                    DataGridView grid = ProgramSupport.AllControls(f).OfType<DataGridView>().Single();
+                    for (int i = 0; i < header.Length; i++) grid.Rows[i].Cells[1].Value = header[i];
+                    ProgramSupport.AllControls(f).OfType<TextBox>().Single().Text = "77";
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+
+                Assert.Equal(new[] { "MireNix: File successfully export." }, shown);
+                string[] lines = File.ReadAllLines(path);
+                Assert.Equal(new[] { "H1\tH2\tP\tH4\tEST\tSTG\tPRJ\tH8\tH9", "ESTATE\tEST\tHarbour estate\tEstate", "STAGE\tEST\tSTG\tStage one\tStage",
+                    "PROJECT\tEST\tSTG\tPRJ\tTower\tProject\tP3", "ESHDR\t77" }, lines.Take(5));
+                Assert.Contains(lines.Skip(5), l => l.StartsWith("ESDET\t77\t100\t1\t25000\t" + transaction.TaskStart.ToString("yyyy-MM-dd")));
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+                File.Delete(path);
+            }
+        }
     }
 }
