@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
+using MireNix.Base;
+using MireNix.Controls;
+using MireNix.Model;
+using MireNix.Views;
+using Xunit;
+
+namespace MireNix.Tests
+{
+    /// <summary>
+    /// Jobs 40-47: timing. A transaction of a blank project gets its amount spread over periods by
+    /// the recurrence panels of Transaction Entry, and its dates are moved on the Gantt.
+    /// </summary>
+    public class TimingJobsTests
+    {
+        /// <summary>
+        /// Answers the report setup (Construction into Costs 1, then OK), and Mono's save file
+        /// dialog (a form owned by the dialog) with a file in the temporary folder: each
+        /// recurrence edit saves the master project.
+        /// </summary>
+        private static bool Answer(Form form)
+        {
+            if (form.GetType().Name == "ReportSetup1")
+            {
+                ProgramSupport.AllControls(form).OfType<ListBox>().Single(l => l.Name == "lbAllCost").SelectedItems.Add("Construction");
+                ProgramSupport.AllControls(form).OfType<Button>().Single(b => b.Name == "button4").PerformClick();
+                return ProgramSupport.ClickButton(form, "OK");
+            }
+            FieldInfo owner = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+            FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
+            if (dialog == null) return false;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "timing_" + Guid.NewGuid().ToString("N") + ".qmp");
+            ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+            return true;
+        }
+
+        /// <summary>
+        /// File > New > Use Blank Master Project, File > Add New > Use Blank Project, and a
+        /// transaction of $12,000 that runs six months from the project start. Returns its
+        /// Transaction Entry panel.
+        /// </summary>
+        private static ViewTransactionEntry NewTransaction(ViewBriveroDCF shell, out Transaction transaction)
+        {
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), Answer);
+            Project project = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
+            Transaction t = null;
+            ProgramSupport.Answering(() =>
+            {
+                t = project.NewTransaction();
+                ((CostDollar)t.Cost).Dollar = 12000;
+                t.TaskStop = project.ProjectStarts.AddMonths(6).AddDays(-1);
+            });
+            Application.DoEvents();
+            transaction = t;
+            return ProgramSupport.AllControls(shell.MdiChildren.OfType<ViewProject>().Single()).OfType<ViewTransactionEntry>().First(v => v.TransactionItem == t);
+        }
+
+        /// <summary>Chooses an item of a combo with the mouse.</summary>
+        private static void Choose(UltraComboEditor combo, string text)
+        {
+            combo.SelectedIndex = combo.FindStringExact(text);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Enters an editor, types the value and leaves it.</summary>
+        private static void Edit(Control editor, object value)
+        {
+            typeof(Control).GetMethod("OnEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+            editor.GetType().GetProperty("Value").SetValue(editor, value);
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        private static void Click(Control panel, string radio)
+        {
+            ProgramSupport.AllControls(panel).OfType<RadioButton>().First(r => r.Text == radio).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static List<TransactionPeriod> Periods(Transaction t)
+        {
+            return t.TransactionPeriods.Cast<TransactionPeriod>().ToList();
+        }
+
+        [Fact]
+        public void FixedPatternSpreadsTheAmountEvenlyOverTheMonthsOrWeeksUpToTheTransactionOrProjectStop()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                Panel panel = ProgramSupport.AllControls(entry).OfType<Panel>().Single(p => p.Name == "recurrencePanel");
+                Assert.IsType<ViewPatternFixed>(panel.Controls[0]);
+                DateTime start = t.TaskStart;
+
+                // Monthly on the 1st, spread evenly to the transaction stop: the months from the
+                // start's month to the stop's, whole dollars, the remainder in the last.
+                List<TransactionPeriod> periods = Periods(t);
+                Assert.Equal(Enumerable.Range(0, 7).Select(m => new DateTime(start.Year, start.Month, 1).AddMonths(m)), periods.Select(p => p.PaymentDate));
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+                Assert.All(periods.Take(6), p => Assert.Equal(1714m, p.PaymentAmount));
+
+                // Weekly, on Mondays by default.
+                List<string> shown = ProgramSupport.Answering(() => Click(panel, "Weekly"), Answer);
+                Assert.Empty(shown);
+                periods = Periods(t);
+                Assert.Equal(26, periods.Count);
+                Assert.All(periods, p => Assert.Equal(DayOfWeek.Monday, p.PaymentDate.DayOfWeek));
+                Assert.All(periods, p => Assert.InRange(p.PaymentDate, start, t.TaskStop));
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+
+                // Monthly again, now to the project stop.
+                ProgramSupport.Answering(() => { Click(panel, "Monthly"); Click(panel, "End at project stop"); }, Answer);
+                periods = Periods(t);
+                DateTime projectStop = ((Project)t.Parent).ProjectStops;
+                Assert.Equal(new DateTime(projectStop.Year, projectStop.Month, 1), periods.Last().PaymentDate);
+                Assert.Equal(13, periods.Count);
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SCurveSpreadsTheAmountWithMoreInTheMiddleOnceThePowerIsBelowOne()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
+
+                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "S-Curve"), Answer);
+
+                Assert.Empty(shown);
+                Assert.IsType<RecurrenceStyleSCurve>(t.Recurrence);
+                ViewSCurve panel = ProgramSupport.AllControls(entry).OfType<ViewSCurve>().Single();
+                // A power of 1 spreads evenly.
+                Assert.Equal(7, t.TransactionPeriods.Count);
+                Assert.Equal(12000m, Periods(t).Sum(p => p.PaymentAmount));
+
+                // The distribution curve's power sits beside its option.
+                UltraNumericEditor power = ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>()
+                    .Single(c => c.Parent.Controls.OfType<RadioButton>().Any(r => r.Text == "Distribution curve") && c.Top == 28);
+                shown = ProgramSupport.Answering(() => Edit(power, 0.5), Answer);
+
+                Assert.Empty(shown);
+                Assert.Equal(0.5, ((SCurveMathematical)((RecurrenceStyleSCurve)t.Recurrence).SCurve).Power);
+                List<decimal> amounts = Periods(t).Select(p => p.PaymentAmount).ToList();
+                Assert.Equal(7, amounts.Count);
+                Assert.Equal(12000m, Math.Round(amounts.Sum(), 2));
+                Assert.True(amounts[3] > amounts[1] && amounts[1] > amounts[0], string.Join(", ", amounts));
+                Assert.True(amounts[3] > amounts[5] && amounts[5] > amounts[6], string.Join(", ", amounts));
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+    }
+}
