@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Drawing;
 using Infragistics.Win.UltraWinEditors;
+using PlexityHide.GTP;
 using MireNix.Base;
 using MireNix.Controls;
 using MireNix.Model;
@@ -84,6 +86,50 @@ namespace MireNix.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Clicks the project window's tab with the given caption.</summary>
+        private static void ClickTab(ViewProject view, string caption)
+        {
+            Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = ProgramSupport.AllControls(view).OfType<Infragistics.Win.UltraWinTabControl.UltraTabControl>()
+                .First(c => c.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().Any(tab => tab.Text == caption));
+            tabs.SelectedTab = tabs.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().First(tab => tab.Text == caption);
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Drags the transaction's time item on the Gantt with the mouse by dx pixels, from its
+        /// middle (a move) or from its right edge (a resize of the stop). Returns the time the
+        /// pixels stand for at the Gantt's scale.
+        /// </summary>
+        private static TimeSpan Drag(Gantt gantt, Project project, Transaction t, int dx, bool stopEdge)
+        {
+            Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
+            int scrollY = (int)typeof(Gantt).GetProperty("ScrollY", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gantt);
+            foreach (object row in (System.Collections.IEnumerable)typeof(Gantt).GetMethod("Rows", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gantt, null))
+            {
+                GanttRow ganttRow = GanttRow.FromGridNode((GridNode)row.GetType().GetField("Node").GetValue(row));
+                if (!ReferenceEquals(Extension.Tag(ganttRow, project), t)) continue;
+                TimeItem item = ((IEnumerable<TimeItem>)typeof(GanttRow).GetMethod("AllItems", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ganttRow, null)).First();
+                int top = (int)row.GetType().GetField("Y").GetValue(row) - scrollY;
+                int height = (int)row.GetType().GetField("Height").GetValue(row);
+                Rectangle rect = (Rectangle)typeof(Gantt).GetMethod("ItemRect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gantt, new object[] { item, 0, area.Width, top, height });
+                Point from = new Point(stopEdge ? rect.Right - 1 : rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
+                Mouse(area, "OnMouseDown", from);
+                Mouse(area, "OnMouseMove", new Point(from.X + dx / 2, from.Y));
+                Mouse(area, "OnMouseMove", new Point(from.X + dx, from.Y));
+                Mouse(area, "OnMouseUp", new Point(from.X + dx, from.Y));
+                Application.DoEvents();
+                return TimeSpan.FromSeconds((gantt.DateScaler.StopTime - gantt.DateScaler.StartTime).TotalSeconds * dx / area.Width);
+            }
+            throw new InvalidOperationException("no Gantt row for the transaction");
+        }
+
+        private static void Mouse(Control area, string handler, Point at)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(area, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
         private static List<TransactionPeriod> Periods(Transaction t)
         {
             return t.TransactionPeriods.Cast<TransactionPeriod>().ToList();
@@ -162,6 +208,44 @@ namespace MireNix.Tests
                 Assert.Equal(12000m, Math.Round(amounts.Sum(), 2));
                 Assert.True(amounts[3] > amounts[1] && amounts[1] > amounts[0], string.Join(", ", amounts));
                 Assert.True(amounts[3] > amounts[5] && amounts[5] > amounts[6], string.Join(", ", amounts));
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+    
+        [Fact]
+        public void MovingOrStretchingTheTimeItemOnTheGanttMovesTheTransactionsStartAndStopByWholeDays()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                NewTransaction(shell, out t);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Project project = (Project)t.Parent;
+                ProgramSupport.Answering(() => ClickTab(view, "Gantt"));
+                Gantt gantt = ProgramSupport.AllControls(view).OfType<Gantt>().Single();
+                DateTime start = t.TaskStart, stop = t.TaskStop;
+
+                TimeSpan moved = TimeSpan.Zero;
+                List<string> shown = ProgramSupport.Answering(() => moved = Drag(gantt, project, t, 60, false), Answer);
+
+                Assert.Empty(shown);
+                Assert.True(moved.Days >= 7, moved.ToString());
+                Assert.Equal(start.AddDays(moved.Days), t.TaskStart);
+                Assert.Equal(stop.AddDays(moved.Days), t.TaskStop);
+                Assert.Equal(t.TaskStart, Periods(t).First().PaymentDate.AddDays(t.TaskStart.Day - 1));
+                Assert.Equal(12000m, Periods(t).Sum(p => p.PaymentAmount));
+
+                start = t.TaskStart;
+                stop = t.TaskStop;
+                shown = ProgramSupport.Answering(() => moved = Drag(gantt, project, t, 40, true), Answer);
+
+                Assert.Empty(shown);
+                Assert.Equal(start, t.TaskStart);
+                Assert.Equal(stop.AddDays(moved.Days), t.TaskStop);
             }
             finally
             {
