@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -89,6 +90,47 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>Reads a file with the program's own open code (BinaryFormatter and the binder).</summary>
+        private static T OpenFile<T>(string path)
+        {
+            MethodInfo open = typeof(T).GetMethod("Open", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(string) }, null);
+            return (T)open.Invoke(null, new object[] { path });
+        }
+
+        /// <summary>Fails the test when a file dialog opens where none should.</summary>
+        private static bool NoFileDialog(Form form)
+        {
+            Assert.Null(form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic));
+            return false;
+        }
+
+        /// <summary>The captions of the main window's File menu.</summary>
+        private static string[] FileMenuCaptions(ViewBriveroDCF shell)
+        {
+            ToolStripMenuItem file = (ToolStripMenuItem)shell.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == "File");
+            return file.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+        }
+
+        /// <summary>Clicks the tab of the given window in the main window's tab strip.</summary>
+        private static void SelectTab(ViewBriveroDCF shell, Form window)
+        {
+            TabControl strip = shell.Controls.OfType<TabControl>().Single();
+            strip.SelectedTab = strip.TabPages.Cast<TabPage>().Single(p => p.Text == window.Text);
+            Application.DoEvents();
+        }
+
+        /// <summary>Right-clicks the node in the project explorer and picks the context menu item.</summary>
+        private static void TreeMenu(ViewBriveroDCF shell, TreeNode node, string caption)
+        {
+            TreeView tree = Field<TreeView>(shell, "treeView");
+            tree.SelectedNode = node;
+            tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
+            ToolStripItem item = tree.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == caption);
+            item.PerformClick();
+            tree.ContextMenuStrip.Close();
+            Application.DoEvents();
+        }
+
         /// <summary>A new master project with one blank project whose transaction costs the given amount.</summary>
         private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, double amount)
         {
@@ -149,6 +191,136 @@ namespace MireNix.Tests
                 Transaction transaction = project.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks");
                 Assert.Equal(12345, ((CostDollar)transaction.Cost).Dollar);
                 Assert.Contains(shell.MdiChildren, f => f is ViewProject);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void SaveAsksForAFileOnceThenWritesToItWithoutAsking()
+        {
+            string path = NewPath("save.qmp");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell, 100);
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save"), FileDialogAnswer(path));
+                Assert.True(File.Exists(path));
+                Assert.StartsWith("save.qmp - ", shell.Text);
+
+                ((CostDollar)project.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks").Cost).Dollar = 250;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save"), NoFileDialog);
+
+                Project saved = OpenFile<MasterProject>(path).Projects.Cast<Project>().Single();
+                Assert.Equal(250, ((CostDollar)saved.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks").Cost).Dollar);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void CloseMasterProjectSavesWhenAskedAndClearsTheWindowsAndTree()
+        {
+            string path = NewPath("close.qmp");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                NewMasterProjectWithProject(shell, 100);
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Close Master Project"),
+                    f => ProgramSupport.ClickButton(f, "Yes") || FileDialogAnswer(path)(f));
+
+                Assert.Contains(shown, m => m.Contains("Save changes to 'New Master Project'?"));
+                Assert.Single(OpenFile<MasterProject>(path).Projects.Cast<Project>());
+                Assert.Null(BriveroState.Instance.MasterProject);
+                Assert.Empty(shell.MdiChildren);
+                Assert.Empty(Field<TreeNode>(shell, "rootNode").Nodes);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void ProjectSavedAsAFileIsSavedAgainWithoutAskingAndAddsBackAsAnExistingProject()
+        {
+            string path = NewPath("site.qpj");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell, 100);
+                SelectTab(shell, shell.MdiChildren.OfType<ViewProject>().Single());
+                Assert.Contains("Save 'New Project.qpj' As...", FileMenuCaptions(shell));
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save 'New Project.qpj' As..."), FileDialogAnswer(path));
+                Assert.True(File.Exists(path));
+
+                ((CostDollar)project.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks").Cost).Dollar = 300;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save 'New Project.qpj'"), NoFileDialog);
+
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add Existing Project..."), FileDialogAnswer(path));
+                Project added = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Last();
+                Assert.NotSame(project, added);
+                Assert.Equal(2, BriveroState.Instance.MasterProject.Projects.Count);
+                Assert.Equal(300, ((CostDollar)added.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks").Cost).Dollar);
+                Assert.Equal(2, shell.MdiChildren.OfType<ViewProject>().Count());
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void TabsSwitchTheCurrentDocumentAndAHiddenWindowOpensAgainFromTheTree()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell, 100);
+                ViewMasterProject master = shell.MdiChildren.OfType<ViewMasterProject>().Single();
+                ViewProject display = shell.MdiChildren.OfType<ViewProject>().Single();
+                PropertyGrid grid = Field<PropertyGrid>(shell, "calmeviaPropertyGrid");
+
+                SelectTab(shell, master);
+                Assert.Same(BriveroState.Instance.MasterProject, grid.SelectedObject);
+                Assert.Contains("Save All Projects", FileMenuCaptions(shell));
+
+                SelectTab(shell, display);
+                Assert.Same(project, grid.SelectedObject);
+                Assert.Same(project, BriveroState.Instance.CurrentProject);
+
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Close"));
+                Assert.False(display.Visible);
+                Assert.Contains(display, shell.MdiChildren);
+
+                TreeMenu(shell, Field<TreeNode>(project, "treeNode"), "Open Display");
+                Assert.True(display.Visible);
+                Assert.Same(display, shell.ActiveMdiChild);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void MasterProjectPropertiesShowsTheItemClickedInTheWorksheet()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                NewMasterProjectWithProject(shell, 100);
+                C1.Win.C1FlexGrid.C1FlexGrid worksheet = Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell.MdiChildren.OfType<ViewProject>().Single(), "workSheetEntry");
+                worksheet.Row = Enumerable.Range(0, worksheet.Rows.Count).First(r => worksheet.Rows[r].UserData != null);
+                object selected = worksheet.Rows[worksheet.Row].UserData;
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(worksheet, new object[] { EventArgs.Empty });
+
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."));
+                Assert.Same(selected, Field<PropertyGrid>(shell, "calmeviaPropertyGrid").SelectedObject);
             }
             finally
             {

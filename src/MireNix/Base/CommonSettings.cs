@@ -298,12 +298,12 @@ namespace MireNix.Base
             }
         }
 		/// <summary>
-		/// Returns the text after the last backslash, or the whole path if there is none. For
-		/// example, "C:\Jobs\Site.qpj" gives "Site.qpj".
+		/// Returns the text after the last backslash (or slash, as paths read under Mono), or the
+		/// whole path if there is none. For example, "C:\Jobs\Site.qpj" gives "Site.qpj".
 		/// </summary>
 		public string GetFileNameAndExt()
 		{
-			string separatorStrings = "\\";
+			string separatorStrings = "\\/";
 			string[] splitStrings;
 			splitStrings = this.savePath.Split(separatorStrings.ToCharArray());
 			return splitStrings[splitStrings.Length-1];
