@@ -29,7 +29,8 @@ namespace MireNix.Tests
 
         /// <summary>
         /// File > New > Use Blank Master Project, then File > Add New > Use Blank Project with
-        /// the Construction trade put in Cost 1 of the report setup; the missing ProjectNormal.qpt
+        /// the Construction trade put in Cost 1 and Sales in Other Income of the report setup; the
+        /// missing ProjectNormal.qpt
         /// is reported and a blank project is built from the report setup.
         /// </summary>
         private ViewProject OpenProject(ViewBriveroDCF shell)
@@ -46,6 +47,8 @@ namespace MireNix.Tests
                 if (pool.Items.Count == 0) return false;
                 pool.SelectedItem = "Construction";
                 ((Button)controls.First(c => c.Name == "button4")).PerformClick();
+                ((ListBox)controls.First(c => c.Name == "lbAllRevenue")).SelectedItem = "Sales";
+                ((Button)controls.First(c => c.Name == "button1")).PerformClick();
                 ((Button)controls.First(c => c.Name == "btnOK")).PerformClick();
                 return true;
             });
@@ -117,10 +120,10 @@ namespace MireNix.Tests
             }
         }
 
-        /// <summary>Adds a transaction to the project's trade, as job 19 does.</summary>
-        private static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view)
+        /// <summary>Adds a transaction to the trade (Construction unless named), as job 19 does.</summary>
+        private static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view, string trade = "Construction")
         {
-            SelectWorksheetRow(view, d => d is WorkBreakDown);
+            SelectWorksheetRow(view, d => d is WorkBreakDown && ((WorkBreakDown)d).Description == trade);
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Transaction"));
             return BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>().Last();
         }
@@ -433,6 +436,35 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Chooses the cost type in Transaction Entry, types the percentage and clicks the "..."
+        /// button, which opens the relationships dialog.
+        /// </summary>
+        private static void Relate(ViewProject view, string costType, decimal percentage)
+        {
+            ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
+            Choose(costs, costType);
+            Control rate = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageOfDetails");
+            Enter(rate, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)rate).Value = percentage);
+            ((Button)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageButton")).PerformClick();
+        }
+
+        /// <summary>Answers the relationships dialog: ticks the transaction's Use cell, then OK.</summary>
+        private static Func<Form, bool> RelateTo(Transaction related)
+        {
+            return f =>
+            {
+                if (!(f is ViewRelationShip)) return false;
+                RelationshipSelector selector = ProgramSupport.AllControls(f).OfType<RelationshipSelector>().First();
+                int row = Enumerable.Range(0, selector.Rows.Count).FirstOrDefault(r => selector.Rows[r].UserData == related);
+                if (row == 0) return ProgramSupport.ClickButton(f, "Cancel");
+                selector.Select(row, 3);
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(selector, new object[] { new KeyEventArgs(Keys.Space) });
+                ProgramSupport.ClickButton(f, "OK");
+                return true;
+            };
+        }
+
+        /// <summary>
         /// Job 23: a "% of" cost whose "..." button relates it to another transaction costs the
         /// typed percentage of that transaction, in its periods and in the trade's total.
         /// </summary>
@@ -451,23 +483,7 @@ namespace MireNix.Tests
                 Transaction fee = AddTransaction(shell, view);
                 fee.Description = "100~Supervision";
 
-                List<string> shown = ProgramSupport.Answering(() =>
-                {
-                    ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
-                    Choose(costs, "% of");
-                    Control percentage = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageOfDetails");
-                    Enter(percentage, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)percentage).Value = 10m);
-                    ((Button)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "percentageButton")).PerformClick();
-                }, f =>
-                {
-                    if (!(f is ViewRelationShip)) return false;
-                    RelationshipSelector selector = ProgramSupport.AllControls(f).OfType<RelationshipSelector>().First();
-                    int row = Enumerable.Range(0, selector.Rows.Count).First(r => selector.Rows[r].UserData == works);
-                    selector.Select(row, 3);
-                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(selector, new object[] { new KeyEventArgs(Keys.Space) });
-                    ProgramSupport.ClickButton(f, "OK");
-                    return true;
-                });
+                List<string> shown = ProgramSupport.Answering(() => Relate(view, "% of", 10m), RelateTo(works));
 
                 foreach (string m in shown) output.WriteLine(m);
                 Assert.Empty(shown);
@@ -619,6 +635,40 @@ namespace MireNix.Tests
                 Assert.Equal(Math.Round(totals["Annually"] * 12, 2), totals["Monthly"]);
                 Assert.Equal(totals["Monthly"], transaction.TransactionPeriods.Total());
                 Assert.Equal(totals["Monthly"], ((Account)transaction.Account).Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Job 23, the "Capitalisation Rate" cost: the related transaction's amount divided by
+        /// the rate typed, with the timing fixed to the first pattern.
+        /// </summary>
+        [Fact]
+        public void CapitalisationRateIsTheRelatedAmountOverTheRate()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction rent = AddTransaction(shell, view, "Sales");
+                ProgramSupport.Answering(() => EnterAmount(view, 50000m));
+                rent.Description = "100~Rent";
+                Transaction value = AddTransaction(shell, view, "Sales");
+                value.Description = "100~Value";
+
+                List<string> shown = ProgramSupport.Answering(() => Relate(view, "Capitalisation Rate", 5m), RelateTo(rent));
+
+                Assert.Empty(shown);
+                CostCapitalisationRate cost = Assert.IsType<CostCapitalisationRate>(value.Cost);
+                Assert.Equal(1000000m, cost.Total());
+                Assert.Equal(1000000m, value.TransactionPeriods.Total());
+                Assert.False(ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "recurrenceDetails").Enabled);
             }
             finally
             {
