@@ -131,6 +131,25 @@ namespace MireNix.Tests
             Application.DoEvents();
         }
 
+        /// <summary>
+        /// Answers a wizard of the given title: each named row gets its value, as typed in the
+        /// value column, then OK.
+        /// </summary>
+        private static Func<Form, bool> WizardAnswer(string title, Dictionary<string, string> values)
+        {
+            return form =>
+            {
+                if (!(form is ViewWizard) || form.Text != title) return false;
+                DataGridView grid = ProgramSupport.AllControls(form).OfType<DataGridView>().First();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    string name = row.Cells[0].Value.ToString().TrimEnd(' ', '*');
+                    if (values.ContainsKey(name)) row.Cells[1].Value = values[name];
+                }
+                return ProgramSupport.ClickButton(form, "OK");
+            };
+        }
+
         /// <summary>A new master project with one blank project whose transaction costs the given amount.</summary>
         private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, double amount)
         {
@@ -321,6 +340,57 @@ namespace MireNix.Tests
 
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."));
                 Assert.Same(selected, Field<PropertyGrid>(shell, "calmeviaPropertyGrid").SelectedObject);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void MasterProjectWizardMakesAMasterProjectWithStatesABenchmarkAndRates()
+        {
+            CSVCheckingExistent.CheckAndCreateCSV();
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Func<Form, bool> details = WizardAnswer("Master Project Wizard", new Dictionary<string, string> { { "Description", "Harbour Estate" }, { "Company", "Harbour Pty Ltd" } });
+                Func<Form, bool> goal = WizardAnswer("Goals Wizard", new Dictionary<string, string> { { "Description", "Target" } });
+                Func<Form, bool> rate = WizardAnswer("Rates Wizard", new Dictionary<string, string> { { "Description", "Land Tax" } });
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Master Project Wizard"), f => details(f) || goal(f) || rate(f));
+
+                MasterProject master = BriveroState.Instance.MasterProject;
+                Assert.Equal("Harbour Estate", master.Description);
+                Assert.Equal("Harbour Pty Ltd", master.Company);
+                Assert.NotEmpty(master.StateRegions.Cast<State>());
+                Assert.Same(master.StateRegions[0], master.StateRegion);
+                Assert.Equal("Target", master.BenchMark.Description);
+                Assert.Contains(master.Rates.Cast<Rate>(), r => r.Description == "Land Tax");
+                Assert.Contains(shell.MdiChildren, f => f is ViewMasterProject);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void NewProjectWizardMakesAPropertyManagerProjectWithItsDates()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                DateTime starts = new DateTime(2027, 3, 1), stops = new DateTime(2029, 6, 30);
+                Func<Form, bool> wizard = WizardAnswer("New Project Wizard", new Dictionary<string, string> {
+                    { "Description", "Site B" }, { "Project Starts", starts.ToShortDateString() }, { "Project Stops", stops.ToShortDateString() }, { "Report Template", "Property Manager" } });
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f => wizard(f) || ReportSetupAnswer(f));
+
+                Project project = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
+                Assert.Equal("Site B", project.Description);
+                Assert.Equal(starts, project.ProjectStarts);
+                Assert.Same(BriveroState.Instance.MasterProject.Rates, project.Rates);
+                Assert.Contains(shell.MdiChildren, f => f is ViewProject && f.Text == "Site B");
             }
             finally
             {
