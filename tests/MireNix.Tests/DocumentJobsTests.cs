@@ -150,6 +150,22 @@ namespace MireNix.Tests
             };
         }
 
+        /// <summary>
+        /// Types a value into the property grid's row of the given label, as the grid commits
+        /// an edited row.
+        /// </summary>
+        private static void EditGridRow(PropertyGrid grid, string label, object value)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            Func<GridItem, IEnumerable<GridItem>> all = null;
+            all = item => new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(i => all(i)));
+            GridItem row = all(root).First(i => i.GridItemType == GridItemType.Property && i.Label == label);
+            object[] arguments = { value, null };
+            Assert.True((bool)row.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(row, arguments), (string)arguments[1]);
+            Application.DoEvents();
+        }
+
         /// <summary>A new master project with one blank project whose transaction costs the given amount.</summary>
         private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, double amount)
         {
@@ -391,6 +407,31 @@ namespace MireNix.Tests
                 Assert.Equal(starts, project.ProjectStarts);
                 Assert.Same(BriveroState.Instance.MasterProject.Rates, project.Rates);
                 Assert.Contains(shell.MdiChildren, f => f is ViewProject && f.Text == "Site B");
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void EditingInThePropertyGridChangesTheMasterProjectAndRenamesTheProjectWindow()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell, 100);
+                PropertyGrid grid = Field<PropertyGrid>(shell, "calmeviaPropertyGrid");
+
+                SelectTab(shell, shell.MdiChildren.OfType<ViewMasterProject>().Single());
+                EditGridRow(grid, "Company", "Harbour Pty Ltd");
+                Assert.Equal("Harbour Pty Ltd", BriveroState.Instance.MasterProject.Company);
+
+                ViewProject display = shell.MdiChildren.OfType<ViewProject>().Single();
+                SelectTab(shell, display);
+                EditGridRow(grid, "Description", "Site C");
+                Assert.Equal("Site C", project.Description);
+                Assert.Equal("Site C", display.Text);
             }
             finally
             {
