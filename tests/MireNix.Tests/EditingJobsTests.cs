@@ -676,5 +676,40 @@ namespace MireNix.Tests
                 if (file != null) System.IO.File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// Job 18, an assumption pop-up: unticking "Or project assumption?" on the hurdle rate
+        /// makes the project use its own hurdle, and the percent typed is stored divided by 100.
+        /// </summary>
+        [Fact]
+        public void HurdleRatePopupSetsTheProjectsOwnHurdleInPercent()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                List<Control> panel = ProgramSupport.AllControls(view.viewProjectEntry1).ToList();
+                Infragistics.Win.Misc.UltraDropDownButton hurdle = (Infragistics.Win.Misc.UltraDropDownButton)panel.First(c => c.Name == "hurdleRateEntry");
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    hurdle.DropDown();
+                    ((CheckBox)panel.First(c => c.Name == "useMasterProjectAssumption")).Checked = false;
+                    Control percent = panel.First(c => c.Name == "percentageDetails");
+                    Enter(percent, () => ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)percent).Value = 15d);
+                    hurdle.CloseUp();
+                });
+
+                foreach (string m in shown) output.WriteLine(m);
+                Assert.Equal(Brivero.DCF.CommonAssumptionEnum.Project, project.HurdleUsage);
+                Assert.Equal(0.15, project.Hurdle, 6);
+                Assert.StartsWith((0.15).ToString("P"), hurdle.Text);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
     }
 }
