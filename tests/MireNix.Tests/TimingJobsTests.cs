@@ -97,13 +97,11 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Drags the transaction's time item on the Gantt with the mouse by dx pixels, from its
-        /// middle (a move) or from its right edge (a resize of the stop). Returns the time the
-        /// pixels stand for at the Gantt's scale.
+        /// Where the transaction's time item lies on the Gantt's time item area: its middle, or
+        /// just inside its right edge.
         /// </summary>
-        private static TimeSpan Drag(Gantt gantt, Project project, Transaction t, int dx, bool stopEdge)
+        private static Point ItemPoint(Gantt gantt, Control area, Project project, Transaction t, bool stopEdge)
         {
-            Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
             int scrollY = (int)typeof(Gantt).GetProperty("ScrollY", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gantt);
             foreach (object row in (System.Collections.IEnumerable)typeof(Gantt).GetMethod("Rows", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gantt, null))
             {
@@ -113,15 +111,42 @@ namespace MireNix.Tests
                 int top = (int)row.GetType().GetField("Y").GetValue(row) - scrollY;
                 int height = (int)row.GetType().GetField("Height").GetValue(row);
                 Rectangle rect = (Rectangle)typeof(Gantt).GetMethod("ItemRect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gantt, new object[] { item, 0, area.Width, top, height });
-                Point from = new Point(stopEdge ? rect.Right - 1 : rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
-                Mouse(area, "OnMouseDown", from);
-                Mouse(area, "OnMouseMove", new Point(from.X + dx / 2, from.Y));
-                Mouse(area, "OnMouseMove", new Point(from.X + dx, from.Y));
-                Mouse(area, "OnMouseUp", new Point(from.X + dx, from.Y));
-                Application.DoEvents();
-                return TimeSpan.FromSeconds((gantt.DateScaler.StopTime - gantt.DateScaler.StartTime).TotalSeconds * dx / area.Width);
+                return new Point(stopEdge ? rect.Right - 1 : rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
             }
             throw new InvalidOperationException("no Gantt row for the transaction");
+        }
+
+        /// <summary>Presses the left mouse button at from, moves to to in two steps and lets go.</summary>
+        private static void Drag(Control area, Point from, Point to)
+        {
+            Mouse(area, "OnMouseDown", from);
+            Mouse(area, "OnMouseMove", new Point((from.X + to.X) / 2, (from.Y + to.Y) / 2));
+            Mouse(area, "OnMouseMove", to);
+            Mouse(area, "OnMouseUp", to);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Drags the transaction's time item by dx pixels, from its middle (a move) or from its
+        /// right edge (a resize of the stop). Returns the time the pixels stand for at the Gantt's
+        /// scale.
+        /// </summary>
+        private static TimeSpan Drag(Gantt gantt, Project project, Transaction t, int dx, bool stopEdge)
+        {
+            Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
+            Point from = ItemPoint(gantt, area, project, t, stopEdge);
+            Drag(area, from, new Point(from.X + dx, from.Y));
+            return TimeSpan.FromSeconds((gantt.DateScaler.StopTime - gantt.DateScaler.StartTime).TotalSeconds * dx / area.Width);
+        }
+
+        /// <summary>Clicks the toolbar button of the tool with the given key.</summary>
+        private static void ClickTool(Control view, string key)
+        {
+            ToolStripItem item = ProgramSupport.AllControls(view).OfType<ToolStrip>().Where(s => !(s is MenuStrip))
+                .SelectMany(s => s.Items.Cast<ToolStripItem>())
+                .First(i => !(i is ToolStripSeparator) && i.Tag is Infragistics.Win.UltraWinToolbars.ToolBase && ((Infragistics.Win.UltraWinToolbars.ToolBase)i.Tag).Key == key);
+            item.PerformClick();
+            Application.DoEvents();
         }
 
         private static void Mouse(Control area, string handler, Point at)
@@ -246,6 +271,68 @@ namespace MireNix.Tests
                 Assert.Empty(shown);
                 Assert.Equal(start, t.TaskStart);
                 Assert.Equal(stop.AddDays(moved.Days), t.TaskStop);
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+    
+        [Fact]
+        public void LinkTaskDrawnFromOneTimeItemToAnotherStartsTheSecondTransactionAtTheFirstsStop()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction first;
+                NewTransaction(shell, out first);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Project project = (Project)first.Parent;
+                Transaction second = null;
+                ProgramSupport.Answering(() =>
+                {
+                    second = project.NewTransaction();
+                    ((CostDollar)second.Cost).Dollar = 3000;
+                    second.TaskStop = project.ProjectStarts.AddDays(29);
+                });
+                ProgramSupport.Answering(() => ClickTab(view, "Gantt"));
+                Gantt gantt = ProgramSupport.AllControls(view).OfType<Gantt>().Single();
+                Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
+
+                ProgramSupport.Answering(() => ClickTool(view, "LinkTasks"));
+                List<string> shown = ProgramSupport.Answering(() => Drag(area, ItemPoint(gantt, area, project, first, false), ItemPoint(gantt, area, project, second, false)), Answer);
+
+                Assert.Empty(shown);
+                Assert.Equal(first.TaskStop, second.TaskStart);
+                Assert.Equal(first.TaskStop.AddDays(29), second.TaskStop);
+                Assert.Equal(1, project.TimeLinks.Count);
+                Assert.Equal(3000m, Periods(second).Sum(p => p.PaymentAmount));
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ZoomInShowsAShorterSpanOfTheGanttAndZoomOutALongerOne()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                NewTransaction(shell, out t);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                ProgramSupport.Answering(() => ClickTab(view, "Gantt"));
+                Gantt gantt = ProgramSupport.AllControls(view).OfType<Gantt>().Single();
+                TimeSpan shown = gantt.DateScaler.StopTime - gantt.DateScaler.StartTime;
+
+                ProgramSupport.Answering(() => ClickTool(view, "ZoomIn"));
+                TimeSpan zoomedIn = gantt.DateScaler.StopTime - gantt.DateScaler.StartTime;
+                ProgramSupport.Answering(() => ClickTool(view, "ZoomOut"));
+
+                Assert.True(zoomedIn < shown, zoomedIn + " after Zoom In, " + shown + " before");
+                Assert.Equal(shown, gantt.DateScaler.StopTime - gantt.DateScaler.StartTime);
             }
             finally
             {

@@ -2062,7 +2062,7 @@ namespace MireNix.Views
                 // Zoom acts only while the Gantt tab is active.
                 if (ultraTabControl1.ActiveTab.TabPage == tabPageGantt)
                 {
-                    Extension.ZoomInAndOut(gantt1.DateScaler, true);
+                    Extension.ZoomInAndOut(gantt1.DateScaler, false);
                 }
             }
             catch (System.Exception ex)
@@ -2078,7 +2078,7 @@ namespace MireNix.Views
             {
                 if (ultraTabControl1.ActiveTab.TabPage == tabPageGantt)
                 {
-                    Extension.ZoomInAndOut(gantt1.DateScaler, false);
+                    Extension.ZoomInAndOut(gantt1.DateScaler, true);
                 }
             }
             catch (System.Exception ex)
