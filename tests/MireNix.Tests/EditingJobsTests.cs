@@ -711,5 +711,44 @@ namespace MireNix.Tests
                 Close(shell);
             }
         }
+
+        /// <summary>
+        /// Job 25 with several worksheet rows selected: the question counts the selected
+        /// transactions that a "% of" cost depends on, and Yes removes them all.
+        /// </summary>
+        [Fact]
+        public void DeletingSeveralRowsCountsTheDependenciesAndRemovesThem()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction works = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 20000m));
+                works.Description = "100~Earthworks";
+                Transaction fee = AddTransaction(shell, view);
+                fee.Description = "100~Supervision";
+                ProgramSupport.Answering(() => Relate(view, "% of", 10m), RelateTo(works));
+                Account trade = (Account)works.Account;
+                WorkSheetEntry sheet = SelectWorksheetRow(view, d => d == works);
+                int other = Enumerable.Range(0, sheet.Rows.Count).First(r => sheet.Rows[r].UserData == fee);
+                sheet.Select(sheet.Row, 0, other, 0);
+                Application.DoEvents();
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Delete"),
+                    f => ProgramSupport.ClickButton(f, "Yes"));
+
+                Assert.Contains(shown, m => m.Contains("1/2 selected transaction(s) have a dependency."));
+                Assert.Empty(BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>());
+                Assert.Equal(0m, trade.Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }

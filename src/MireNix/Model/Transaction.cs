@@ -23,7 +23,7 @@ using System.Linq;
 
 	[Serializable()]
 	[TypeConverter(typeof(Base.BriveroDCFConverter))]
-	public class Transaction:Base.BriveroBaseItemClass
+	public class Transaction:Base.BriveroBaseItemClass, Base.IInnerData
 	{
 		protected bool inserted = false;
 		protected bool display = true;
