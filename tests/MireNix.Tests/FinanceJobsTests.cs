@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivero;
+using Brivero.DCF;
+using MireNix.Base;
+using MireNix.Model;
+using MireNix.Views;
+using Xunit;
+
+namespace MireNix.Tests
+{
+    /// <summary>
+    /// Finance and taxes (jobs 29-39): syndicates, loans, the financing dialog, the finance
+    /// calculation, rates, goals, GST, stamp duty and cost escalation.
+    /// </summary>
+    public class FinanceJobsTests
+    {
+        /// <summary>
+        /// File > New > Use Blank Master Project, then File > Add New > Use Blank Project with the
+        /// report setup taken as it comes; gives the project made.
+        /// </summary>
+        private static Project NewMasterProjectWithProject(ViewBriveroDCF shell)
+        {
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
+            {
+                if (!(f is MireNix.Reporting.ReportSetup1)) return false;
+                List<Control> controls = ProgramSupport.AllControls(f).ToList();
+                ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
+                ((Button)controls.First(c => c.Name == "button4")).PerformClick();
+                return ProgramSupport.ClickButton(f, "OK");
+            });
+            return (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
+        }
+
+        /// <summary>
+        /// Disposes the project windows, then the main window; a question to save the master
+        /// project is answered No. Mono's own MDI window manager throws while MDI children go
+        /// (a fault of Mono, not of the program): only those errors are passed over here.
+        /// </summary>
+        private static void CloseAndDispose(ViewBriveroDCF shell)
+        {
+            System.Threading.ThreadExceptionEventHandler monoMdi = (o, e) =>
+            {
+                if (!(e.Exception is NullReferenceException) || !e.Exception.StackTrace.Contains("System.Windows.Forms.Mdi"))
+                    throw e.Exception;
+            };
+            Application.ThreadException += monoMdi;
+            try
+            {
+                ProgramSupport.Answering(() =>
+                {
+                    try
+                    {
+                        foreach (Form child in shell.MdiChildren.OfType<ViewProject>().ToList()) child.Dispose();
+                        Application.DoEvents();
+                    }
+                    finally
+                    {
+                        shell.Dispose();
+                    }
+                }, f => ProgramSupport.ClickButton(f, "No"));
+            }
+            finally
+            {
+                Application.ThreadException -= monoMdi;
+            }
+        }
+
+        /// <summary>
+        /// Answers a wizard: each named row gets its value, as typed in the value column, then OK.
+        /// </summary>
+        private static Func<Form, bool> FillWizard(Dictionary<string, string> values)
+        {
+            return f =>
+            {
+                if (!(f is ViewWizard)) return false;
+
+                DataGridView grid = ProgramSupport.AllControls(f).OfType<DataGridView>().First();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    string name = row.Cells[0].Value.ToString().TrimEnd(' ', '*');
+                    if (values.ContainsKey(name)) row.Cells[1].Value = values[name];
+                }
+                return ProgramSupport.ClickButton(f, "OK");
+            };
+        }
+
+        [Fact]
+        public void NewSyndicateAddsASyndicateToTheProjectsFinancing()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Syndicate..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank syndicate" } }));
+
+                Assert.Empty(shown);
+                Syndicate syndicate = project.Financing.Cast<Syndicate>().Single();
+                Assert.Equal("Bank syndicate", syndicate.Description);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void NewLoanAddsALoanToTheChosenSyndicateAndPointsToThePropertiesPanel()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Syndicate..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank syndicate" } }));
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Loan..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Construction loan" }, { "Facility Is", "DrawnAsRequired" }, { "Facility Amount", "250000" } }));
+
+                Loan loan = (Loan)Assert.Single(project.Financing.Cast<Syndicate>().Single().Loans);
+                Assert.Equal("Construction loan", loan.Description);
+                Assert.Equal(LoanTypeEnum.DrawnAsRequired, loan.FacilityIs);
+                Assert.Equal(250000m, loan.FacilityAmount.Total());
+                Assert.Contains(shown, m => m.Contains("Project Properties Panel"));
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void RatesWizardAddsARateWhosePercentIsReadAsAWholePercent()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                MasterProject masterProject = BriveroState.Instance.MasterProject;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Rates...", "Rates Wizard"),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank Bill" }, { "Effective From", new DateTime(2020, 1, 1).ToShortDateString() }, { "Rate %", "7.5" } }));
+
+                Rate rate = masterProject.Rates.Cast<Rate>().Single(r => r.Description == "Bank Bill");
+                Assert.Equal(0.075, rate.PercentageRate(new DateTime(2021, 6, 1), 0), 10);
+                Assert.Equal(0.095, rate.PercentageRate(new DateTime(2021, 6, 1), 0.02), 10);
+                // Before the profile takes effect only the margin counts.
+                Assert.Equal(0.02, rate.PercentageRate(new DateTime(2019, 12, 31), 0.02), 10);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void RatesProfileKeepsTypedProfilesAndTheLatestEffectiveOneApplies()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Rate rate = BriveroState.Instance.MasterProject.Rates.Cast<Rate>().First();
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Rates...", "Rates Profile"), f =>
+                {
+                    if (!(f is viewRateProfile)) return false;
+                    List<Control> controls = ProgramSupport.AllControls(f).ToList();
+                    ((ListBox)controls.First(c => c.Name == "lstRates")).SelectedItem = rate;
+                    DataGridView grid = (DataGridView)controls.First(c => c.Name == "dgvProfiles");
+                    grid.Rows.Clear();
+                    grid.Rows.Add(new DateTime(2020, 7, 1), 4.0);
+                    grid.Rows.Add(new DateTime(2020, 1, 1), 3.0);
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+
+                Assert.Equal(2, rate.RateProfiles.Count);
+                Assert.Equal(0.03, rate.PercentageRate(new DateTime(2020, 3, 1), 0), 10);
+                Assert.Equal(0.04, rate.PercentageRate(new DateTime(2020, 7, 1), 0), 10);
+                Assert.Equal(0.04, rate.PercentageRate(new DateTime(2025, 1, 1), 0), 10);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void GoalsWizardAddsAGoalToTheMasterProject()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                MasterProject masterProject = BriveroState.Instance.MasterProject;
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Goals..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Target" }, { "Profit Or Loss", "1500000" }, { "Internal Rate Of Return %", "18" } }));
+
+                Assert.Empty(shown);
+                Goal goal = masterProject.Goals.Cast<Goal>().Single(g => g.Description == "Target");
+                Assert.Equal(1500000m, goal.ProfitAndLoss.ProfitOrLoss.Amount);
+                Assert.Equal(0.18, goal.KeyIndicators.InternalRateOfReturn.PercentageAmount, 10);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void FinancingButtonOfTheProjectEntryOpensTheFinancingDialogThatAddsSyndicatesLoansAndEquity()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Button financing = (Button)ProgramSupport.AllControls(view.viewProjectEntry1).First(c => c.Name == "financingEntry");
+                // The button is on a tab of the project entry, brought to the front as a user would.
+                for (Control c = financing; c.Parent != null; c = c.Parent)
+                    if (c is TabPage && c.Parent is TabControl) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                Application.DoEvents();
+                Assert.True(financing.CanSelect);
+                List<string> shown = ProgramSupport.Answering(() => financing.PerformClick(), f =>
+                {
+                    if (!(f is ViewFinancing)) return false;
+                    ProgramSupport.ClickButton(f, "Add Syndicate");
+                    ProgramSupport.ClickButton(f, "Add Loan");
+                    ProgramSupport.ClickButton(f, "Add Equity");
+                    return ProgramSupport.ClickButton(f, "Close");
+                });
+
+                Assert.Empty(shown);
+                Syndicate syndicate = project.Financing.Cast<Syndicate>().Single();
+                Assert.Equal("Syndicate 1", syndicate.Description);
+                Assert.Equal(new[] { "Loan 1", "Equity 2" }, syndicate.Loans.Cast<LoanBase>().Select(l => l.Description).ToArray());
+                Assert.IsType<Equity>(syndicate.Loans[1]);
+                Assert.Equal(project.Financing.ItemsDisplay(), financing.Text);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void GstIsTheRateInForceOnThePaymentDateOnTaxExclusiveAmountsOnly()
+        {
+            TaxGST gst = new TaxGST();
+            gst.TaxRates.Add(new RateProfile(new DateTime(2025, 1, 1), 0.15));
+
+            Assert.Equal(100m, new TransactionPeriod(gst, new DateTime(2010, 3, 1), 1000m, ConsumptionTypeEnum.Exclusive).TotalConsumptionTax());
+            // A refund or credit still gives tax of the same size.
+            Assert.Equal(100m, new TransactionPeriod(gst, new DateTime(2010, 3, 1), -1000m, ConsumptionTypeEnum.Exclusive).TotalConsumptionTax());
+            Assert.Equal(150m, new TransactionPeriod(gst, new DateTime(2025, 6, 1), 1000m, ConsumptionTypeEnum.Exclusive).TotalConsumptionTax());
+            // Before the tax began, and on amounts not taxed, there is none.
+            Assert.Equal(0m, new TransactionPeriod(gst, new DateTime(2000, 6, 30), 1000m, ConsumptionTypeEnum.Exclusive).TotalConsumptionTax());
+            Assert.Equal(0m, new TransactionPeriod(gst, new DateTime(2010, 3, 1), 1000m, ConsumptionTypeEnum.None).TotalConsumptionTax());
+        }
+
+        [Fact]
+        public void StampDutyFollowsTheRateTableInForceAndItsCalculationType()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                TaxDutyManager duty = new TaxDutyManager();
+                TaxDutyEffectiveness table = new TaxDutyEffectiveness();
+                table.EffectiveDate = new DateTime(2000, 1, 1);
+                DutiablePercentage lower = new DutiablePercentage();
+                lower.LimitLower = 0;
+                lower.LimitUpper = 100000;
+                lower.Percentage = 0.01;
+                DutiablePercentage upper = new DutiablePercentage();
+                upper.LimitLower = 100000;
+                upper.Percentage = 3;
+                table.Thresholds.Add(lower);
+                table.Thresholds.Add(upper);
+                duty.DutyEffectiveness.Add(table);
+                DateTime start = new DateTime(2021, 3, 1);
+
+                // Accumulated: 1% of the first 100,000 and 3% of the 400,000 above it.
+                Assert.Equal(13000m, duty.DutyCalculation(500000m, start));
+                Assert.Equal(500m, duty.DutyCalculation(50000m, start));
+                // No table is in force before its effective date.
+                Assert.Equal(0m, duty.DutyCalculation(500000m, new DateTime(1999, 12, 1)));
+
+                duty.DutyCalculateType = DutyCalculateTypeEnum.TieredTopRate;
+                Assert.Equal(15000m, duty.DutyCalculation(500000m, start));
+                Assert.Equal(500m, duty.DutyCalculation(50000m, start));
+
+                duty.DutyCalculateType = DutyCalculateTypeEnum.TieredFlatRate;
+                Assert.Equal(15000m, duty.DutyCalculation(500000m, start));
+                Assert.Equal(500m, duty.DutyCalculation(50000m, start));
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void EscalationGrowsACostByTheRateDailyCompoundedOverAYear()
+        {
+            Rate cpi = new Rate();
+            cpi.Description = "CPI";
+            cpi.RateProfiles.Add(new RateProfile(new DateTime(2020, 1, 1), 0.05));
+            cpi.RateProfiles.Add(new RateProfile(new DateTime(2021, 1, 1), 0.10));
+            CostEscalationRate escalation = new CostEscalationRate();
+
+            // Without a rate the cost stays as it is.
+            Assert.Equal(1000m, escalation.CalculationEscalculation(new DateTime(2020, 6, 1), 1000m));
+
+            escalation.RateParameter = cpi;
+            decimal fivePercent = 1000m * (decimal)Math.Pow(1 + 0.05 / 365, 365);
+            decimal tenPercent = (decimal)Math.Pow(1 + 0.10 / 365, 365);
+            Assert.Equal(1051.27m, Math.Round(fivePercent, 2));
+            // The rate in force in the month of the date, for one year.
+            Assert.Equal(fivePercent, escalation.CalculationEscalculation(new DateTime(2020, 12, 31), 1000m));
+            Assert.Equal(1000m * tenPercent, escalation.CalculationEscalculation(new DateTime(2021, 1, 15), 1000m));
+            // Index 0 compounds a year for each rate that took effect before the date's month.
+            Assert.Equal(fivePercent * tenPercent, escalation.CalculationEscalculation(new DateTime(2021, 2, 1), 1000m, 0));
+            Assert.Equal(fivePercent, escalation.CalculationEscalculation(new DateTime(2021, 1, 20), 1000m, 0));
+            Assert.Equal(1000m, escalation.CalculationEscalculation(new DateTime(2019, 6, 1), 1000m));
+        }
+    }
+}
