@@ -750,5 +750,45 @@ namespace MireNix.Tests
                 if (file != null) System.IO.File.Delete(file);
             }
         }
+
+        /// <summary>
+        /// Job 26 for a "% of" transaction: the copy keeps the relationships and costs the same
+        /// percentage of them.
+        /// </summary>
+        [Fact]
+        public void DuplicatingAPercentOfTransactionKeepsItsRelationships()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction works = AddTransaction(shell, view);
+                ProgramSupport.Answering(() => EnterAmount(view, 20000m));
+                works.Description = "100~Earthworks";
+                Transaction fee = AddTransaction(shell, view);
+                fee.Description = "100~Supervision";
+                ProgramSupport.Answering(() => Relate(view, "% of", 10m), RelateTo(works));
+                SelectWorksheetRow(view, d => d == fee);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Duplicate"));
+
+                Assert.Empty(shown);
+                Transaction copy = BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>().Last();
+                Assert.NotSame(fee, copy);
+                CostPercentageOf cost = Assert.IsType<CostPercentageOf>(copy.Cost);
+                Assert.NotSame(fee.Cost, cost);
+                Assert.Equal(((CostPercentageOf)fee.Cost).Relationships.Cast<object>(), cost.Relationships.Cast<object>());
+                Assert.Contains(works, cost.Relationships.Cast<object>());
+                Assert.Equal(2000m, cost.Total());
+                Assert.Equal(24000m, ((Account)works.Account).Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
     }
 }
