@@ -30,8 +30,7 @@ namespace MireNix.Tests
         /// <summary>
         /// File > New > Use Blank Master Project, then File > Add New > Use Blank Project with
         /// the Construction trade put in Cost 1 and Sales in Other Income of the report setup; the
-        /// missing ProjectNormal.qpt
-        /// is reported and a blank project is built from the report setup.
+        /// missing ProjectNormal.qpt is reported and a blank project is built from the report setup.
         /// </summary>
         private ViewProject OpenProject(ViewBriveroDCF shell)
         {
