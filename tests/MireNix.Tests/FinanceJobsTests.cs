@@ -21,7 +21,7 @@ namespace MireNix.Tests
         /// File > New > Use Blank Master Project, then File > Add New > Use Blank Project with the
         /// report setup taken as it comes; gives the project made.
         /// </summary>
-        private static Project NewMasterProjectWithProject(ViewBriveroDCF shell)
+        private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, string financeCategory = null)
         {
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
@@ -30,6 +30,11 @@ namespace MireNix.Tests
                 List<Control> controls = ProgramSupport.AllControls(f).ToList();
                 ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
                 ((Button)controls.First(c => c.Name == "button4")).PerformClick();
+                if (financeCategory != null)
+                {
+                    ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = financeCategory;
+                    ((Button)controls.First(c => c.Name == "btnFinanceLeft")).PerformClick();
+                }
                 return ProgramSupport.ClickButton(f, "OK");
             });
             return (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
@@ -323,6 +328,59 @@ namespace MireNix.Tests
             Assert.Equal(fivePercent * tenPercent, escalation.CalculationEscalculation(new DateTime(2021, 2, 1), 1000m, 0));
             Assert.Equal(fivePercent, escalation.CalculationEscalculation(new DateTime(2021, 1, 20), 1000m, 0));
             Assert.Equal(1000m, escalation.CalculationEscalculation(new DateTime(2019, 6, 1), 1000m));
+        }
+
+        [Fact]
+        public void FinanceCalculationDrawsTheLoanForCostsAndChargesInterestOnTheBalance()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                // The finance costs go to a cost category of their own, chosen in the report setup.
+                BriveroState.Instance.dtCostCentre.Rows.Add("800", "Interest", "Finance", "C");
+                Project project = NewMasterProjectWithProject(shell, "Finance");
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks";
+                ((CostDollar)transaction.Cost).Dollar = 120000;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Syndicate..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank" } }));
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Loan..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Construction loan" }, { "Facility Is", "DrawnAsRequired" }, { "Facility Amount", "500000" } }));
+                Syndicate syndicate = project.Financing.Cast<Syndicate>().Single();
+                Loan loan = (Loan)syndicate.Loans[0];
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    loan.InterestMarginUse = false;
+                    loan.InterestRate = 12;
+                    project.Financier = syndicate;
+                    project.Calculate();
+                });
+
+                Assert.Empty(shown);
+                List<LoanPeriod> periods = loan.Drawdowns.Cast<LoanPeriod>().ToList();
+                Assert.Equal(13, periods.Count);
+                Assert.Equal(120000m, loan.TotalDrawDowns);
+                // The first period bears no interest; each later one is charged on the balance
+                // owed so far at the twelfth root of the yearly rate, interest added to the balance.
+                Assert.Equal(0m, periods[0].Interest());
+                Assert.Equal(120000 * (Math.Pow(1.12, 1.0 / 12) - 1), (double)periods[1].Interest(), 6);
+                Assert.Equal(380000m, periods[1].OpeningBalance());
+                // Twelve months of that compound to the yearly rate.
+                Assert.Equal(14400m, Math.Round(loan.TotalInterest, 2));
+                Assert.Equal(134400m, Math.Round(periods[12].CummulativeBalance(), 2));
+
+                // A nominal rate is a plain twelfth a month.
+                ProgramSupport.Answering(() =>
+                {
+                    loan.InterestRateUse = RateAnualisationEnum.Nominal;
+                    project.Calculate();
+                });
+                Assert.Equal(1200m, loan.Drawdowns.Cast<LoanPeriod>().ElementAt(1).Interest());
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
         }
     }
 }
