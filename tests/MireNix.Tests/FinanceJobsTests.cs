@@ -382,5 +382,78 @@ namespace MireNix.Tests
                 CloseAndDispose(shell);
             }
         }
+
+        [Fact]
+        public void AutomaticRepaymentIsTheAnnuityOfTheMonthsCountedInclusively()
+        {
+            LoanPeriod period = new LoanPeriod();
+            // 1% a month over January to March: 1000 / 2.941 = 340.02 a month.
+            period.LoanAutoReplayment(new DateTime(2021, 1, 1), new DateTime(2021, 3, 31), 1000m, 0.12);
+            Assert.Equal(340.02m, Math.Round(period.MortgagePayment(), 2));
+            // Over a year the annuity at 1% a month is 8.885 a month per 100.
+            period.LoanAutoReplayment(new DateTime(2021, 1, 1), new DateTime(2021, 12, 1), 100m, 0.12);
+            Assert.Equal(8.88m, Math.Round(period.MortgagePayment(), 2));
+            // Without interest there is no annuity and nothing is set to be repaid.
+            period.LoanAutoReplayment(new DateTime(2021, 1, 1), new DateTime(2021, 3, 31), 1000m, 0);
+            Assert.Equal(0m, period.MortgagePayment());
+            Assert.Throws<ArgumentException>(() => period.LoanAutoReplayment(new DateTime(2021, 4, 1), new DateTime(2021, 3, 31), 1000m, 0.12));
+        }
+
+        /// <summary>The context a property grid gives an editor: the object whose property is edited.</summary>
+        private class EditedObject : System.ComponentModel.ITypeDescriptorContext
+        {
+            private readonly object instance;
+            internal EditedObject(object instance) { this.instance = instance; }
+            public object Instance { get { return instance; } }
+            public System.ComponentModel.IContainer Container { get { return null; } }
+            public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() { return true; }
+            public object GetService(Type serviceType) { return null; }
+        }
+
+        [Fact]
+        public void LoanExpensesEditorPicksTheExpensesALoanFinancesOnlyWhenTheSyndicateFinancesSelectedExpenses()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks";
+                ((CostDollar)transaction.Cost).Dollar = 120000;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Syndicate..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank" } }));
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Loan..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Construction loan" } }));
+                Syndicate syndicate = project.Financing.Cast<Syndicate>().Single();
+                Loan loan = (Loan)syndicate.Loans[0];
+                // The property grid's editor of the loan's Finance Items.
+                System.Drawing.Design.UITypeEditor editor = (System.Drawing.Design.UITypeEditor)System.ComponentModel.TypeDescriptor.GetProperties(loan)["FinanceItems"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+
+                List<string> shown = ProgramSupport.Answering(() => editor.EditValue(new EditedObject(loan), null, loan.FinanceItems));
+                Assert.Contains(shown, m => m.Contains("only available when syndicate property 'FinanceFrom' is set to 'Selected Expenses'"));
+                Assert.Empty(loan.FinanceItems);
+
+                syndicate.FinanceFrom = FundFromEnum.SelectedExpenses;
+                ProgramSupport.Answering(() => editor.EditValue(new EditedObject(loan), null, loan.FinanceItems), f =>
+                {
+                    if (!(f is ViewLoanFinancing)) return false;
+                    MireNix.Controls.RelationshipSelector selector = ProgramSupport.AllControls(f).OfType<MireNix.Controls.RelationshipSelector>().Single();
+                    int row = selector.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData == transaction).Index;
+                    // The Use box of the expense is ticked with the space bar, as a user would.
+                    selector.Select(row, 3);
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(selector, new object[] { new KeyEventArgs(Keys.Space) });
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+                // The expense is picked; the groups it fills are ticked with it.
+                Assert.Contains(transaction, loan.FinanceItems.Cast<object>());
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
     }
 }
