@@ -120,6 +120,50 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Sets an axis as the user does: drops the axis button down, opens the list of accounts
+        /// and transactions, picks the item, sets the deviation span and closes the popup again.
+        /// </summary>
+        private static void ChooseAxis(List<Control> controls, string buttonName, object item, int percent)
+        {
+            Infragistics.Win.UltraWinEditors.UltraNumericEditor span = controls.OfType<Infragistics.Win.UltraWinEditors.UltraNumericEditor>().Single(c => c.Name == "axisChange");
+            Infragistics.Win.UltraWinEditors.UltraComboEditor combo = controls.OfType<Infragistics.Win.UltraWinEditors.UltraComboEditor>().Single(c => c.Name == "axisSelection");
+            Infragistics.Win.Misc.UltraDropDownButton button = controls.OfType<Infragistics.Win.Misc.UltraDropDownButton>().Single(b => b.Name == buttonName);
+            button.DropDown();
+            Application.DoEvents();
+            typeof(ComboBox).GetMethod("OnDropDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+            combo.SelectedItem = combo.Items.Cast<Infragistics.Win.ValueListItem>().First(i => i.DataValue == item);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+            span.Value = percent;
+            button.CloseUp();
+            Application.DoEvents();
+        }
+
+        /// <summary>Clicks the tab of the named page in the project window, and the tabs of the pages around it first.</summary>
+        private static void OpenTab(Control view, string pageName)
+        {
+            List<Control> pages = new List<Control>();
+            for (Control c = ProgramSupport.AllControls(view).Single(x => x.Name == pageName); c != null && c != view; c = c.Parent)
+                if (c is Infragistics.Win.UltraWinTabControl.UltraTabPageControl) pages.Insert(0, c);
+            foreach (Control page in pages)
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = ProgramSupport.AllControls(view).OfType<Infragistics.Win.UltraWinTabControl.UltraTabControl>()
+                    .First(t => t.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().Any(tab => tab.TabPage == page));
+                tabs.SelectedTab = tabs.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().First(tab => tab.TabPage == page);
+                ClickOn(tabs);
+            }
+        }
+
+        /// <summary>A Developer project whose one cost transaction is Earthworks of 25,000.</summary>
+        private static Transaction AddEarthworks(Project project)
+        {
+            Transaction transaction = project.NewTransaction();
+            transaction.Description = "Earthworks~Bulk excavation";
+            ((CostDollar)transaction.Cost).Dollar = 25000;
+            project.Refresh();
+            return transaction;
+        }
+
+        /// <summary>
         /// Disposes the main window, its project windows first: Mono's MDI client throws when a
         /// child leaves it while the main window itself is being disposed.
         /// </summary>
@@ -585,6 +629,87 @@ namespace MireNix.Tests
             {
                 CloseMainWindow(shell);
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void SensitivityTableVariesTheChosenCostAcrossTheGrid()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                Transaction transaction = AddEarthworks(project);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.Sensitivity.ControlSensitivityTable table = ProgramSupport.AllControls(view).OfType<Controls.Sensitivity.ControlSensitivityTable>().Single();
+
+                OpenTab(view, "ultraTabPageSensitivityTable");
+                List<Control> controls = ProgramSupport.AllControls(table).ToList();
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    ChooseAxis(controls, "uddHorAxis", transaction, 10);
+                    ChooseAxis(controls, "uddVerAxis", transaction.Account, 5);
+                    ProgramSupport.AllControls(table).OfType<Infragistics.Win.Misc.UltraButton>().Single(b => b.Name == "calculate").PerformClick();
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal(12, table.grid.Rows.Count);
+                Assert.Equal(new[] { "-30%", "0%", "30%" }, new[] { table.grid[0, 1], table.grid[0, 4], table.grid[0, 7] });
+                Assert.Equal(new[] { "-15%", "0%", "15%" }, new[] { table.grid[1, 0], table.grid[4, 0], table.grid[7, 0] });
+                // The first output line is the net present value after finance: the cost alone, less or more by the steps.
+                Func<int, int, string> npv = (r, c) => ((string)table.grid[r, c]).Split('\r')[0];
+                Assert.Contains("17,500", npv(4, 1));
+                Assert.Contains("25,000", npv(4, 4));
+                Assert.Contains("32,500", npv(4, 7));
+                // The vertical axis's account holds the same transaction, whose change the horizontal step replaces.
+                Assert.Contains("25,000", npv(1, 4));
+                Assert.Contains("Earthworks~Bulk excavation", (string)table.grid[9, 2]);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
+        public void SensitivityGraphsDrawALinePerStepOfTheChosenItem()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                Transaction transaction = AddEarthworks(project);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.Sensitivity.ControlSensitivityGraphs graphs = ProgramSupport.AllControls(view).OfType<Controls.Sensitivity.ControlSensitivityGraphs>().First();
+
+                OpenTab(view, "ultraTabPageSensitivityGraphs");
+                List<Control> controls = ProgramSupport.AllControls(graphs).ToList();
+                Infragistics.Win.Misc.UltraDropDownButton graph = controls.OfType<Infragistics.Win.Misc.UltraDropDownButton>().Single(b => b.Name == "ultraDropDownButton1");
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    // The axes and Calculate sit in the popup of the Graph button.
+                    graph.DropDown();
+                    Application.DoEvents();
+                    ChooseAxis(controls, "ultraDropDownButton2", transaction, 10);
+                    ChooseAxis(controls, "ultraDropDownButton3", transaction.Account, 5);
+                    controls.OfType<Infragistics.Win.Misc.UltraButton>().Single(b => b.Name == "calculate").PerformClick();
+                    graph.CloseUp();
+                    Application.DoEvents();
+                });
+
+                Assert.Empty(shown);
+                Dundas.Charting.WinControl.Chart chart = ProgramSupport.AllControls(graphs).OfType<Dundas.Charting.WinControl.Chart>().Single();
+                Assert.Equal(3, chart.Series.Count);
+                foreach (Dundas.Charting.WinControl.Series line in chart.Series)
+                {
+                    List<Dundas.Charting.WinControl.DataPoint> points = line.Points.Cast<Dundas.Charting.WinControl.DataPoint>().ToList();
+                    Assert.Equal(new double[] { -30, -20, -10, 0, 10, 20, 30 }, points.Select(pt => Math.Round(pt.XValue)));
+                    Assert.Equal(new double[] { -17500, -25000, -32500 }, new[] { points[0], points[3], points[6] }.Select(pt => Math.Round(pt.YValues[0])));
+                }
+            }
+            finally
+            {
+                CloseMainWindow(shell);
             }
         }
     }
