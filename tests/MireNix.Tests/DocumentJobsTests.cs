@@ -438,5 +438,79 @@ namespace MireNix.Tests
                 CloseAndDispose(shell);
             }
         }
+
+        [Fact]
+        public void OpeningAFileThatIsNoMasterProjectShowsTheErrorAndOpensNothing()
+        {
+            string path = NewPath("notes.qmp");
+            File.WriteAllText(path, "not a master project");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Open Master Project..."), FileDialogAnswer(path));
+
+                Assert.Contains(shown, m => m.Contains("Error importing data"));
+                Assert.Contains(shown, m => m.Contains("Unexpected file format"));
+                Assert.Null(BriveroState.Instance.MasterProject);
+                Assert.Empty(shell.MdiChildren);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void WithoutTheNormalTemplateANewMasterProjectTakesTheBlankDefaults()
+        {
+            ProgramSupport.PrepareProgramFolder();
+            string template = Path.Combine(Application.StartupPath, "MasterNormal.qmt");
+            byte[] saved = File.ReadAllBytes(template);
+            File.Delete(template);
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+
+                MasterProject master = BriveroState.Instance.MasterProject;
+                Assert.Equal("New Master Project", master.Description);
+                Assert.Contains(master.StateRegions.Cast<State>(), st => st.Description == "New South Wales");
+                Assert.NotEmpty(master.Rates.Cast<Rate>());
+                Assert.Contains(shell.MdiChildren, f => f is ViewMasterProject);
+            }
+            finally
+            {
+                File.WriteAllBytes(template, saved);
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
+        public void ReportSetupWithNoTradeChosenIsRefusedAndCancelAddsNoProject()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                bool pressedOk = false;
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
+                {
+                    if (f.GetType().Name != "ReportSetup1") return false;
+                    // OK is pressed after this answer returns, so that the message box it
+                    // shows gets answered too.
+                    if (!pressedOk) { pressedOk = true; f.BeginInvoke((Action)(() => ProgramSupport.ClickButton(f, "OK"))); return false; }
+                    if (Application.OpenForms.Cast<Form>().Any(o => o != f && o.Modal && o.Visible)) return false;
+                    return ProgramSupport.ClickButton(f, "Cancel");
+                });
+
+                Assert.Contains(shown, m => m.Contains("Please select at least one Trade"));
+                Assert.Empty(BriveroState.Instance.MasterProject.Projects.Cast<Project>());
+                Assert.DoesNotContain(shell.MdiChildren, f => f is ViewProject);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
     }
 }
