@@ -712,5 +712,28 @@ namespace MireNix.Tests
                 CloseMainWindow(shell);
             }
         }
+
+        [Fact]
+        public void PrintPreviewAndExportToExcelRefuseWithoutAPrinterOrAGrid()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                NewMasterProjectWithDeveloperProject(shell);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                OpenTab(view, "tabPageGraphs");
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Tools", "Export Grid to Excel"));
+                shown.AddRange(ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print Preview")));
+
+                Assert.Equal(2, shown.Count);
+                Assert.Contains("To use this feature a grid must be visible.", shown[0]);
+                Assert.Contains("You don't have any printers installed", shown[1]);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
     }
 }
