@@ -735,5 +735,35 @@ namespace MireNix.Tests
                 CloseMainWindow(shell);
             }
         }
+
+        [Fact]
+        public void ExportGridToExcelFromTheMasterProjectWindowWritesTheComparison()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "mirenix-comparison-" + Guid.NewGuid().ToString("N") + ".xls");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                NewMasterProjectWithDeveloperProject(shell);
+                shell.MdiChildren.OfType<ViewMasterProject>().Single().Activate();
+                Application.DoEvents();
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Tools", "Export Grid to Excel"), SaveFileAnswer(path));
+
+                Assert.Empty(shown);
+                using (FileStream file = File.OpenRead(path))
+                {
+                    NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(file).GetSheet(BriveroState.Instance.MasterProject.Description);
+                    Assert.NotNull(sheet);
+                    List<string> cells = Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)).Where(r => r != null)
+                        .SelectMany(r => r.Cells.Select(c => c.ToString())).ToList();
+                    Assert.Contains("Tower", cells);
+                }
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+                File.Delete(path);
+            }
+        }
     }
 }
