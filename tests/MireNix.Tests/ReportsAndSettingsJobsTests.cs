@@ -664,6 +664,11 @@ namespace MireNix.Tests
                 // The vertical axis's account holds the same transaction, whose change the horizontal step replaces.
                 Assert.Contains("25,000", npv(1, 4));
                 Assert.Contains("Earthworks~Bulk excavation", (string)table.grid[9, 2]);
+
+                // Reset puts the deviation spans back to none.
+                controls.OfType<Infragistics.Win.Misc.UltraButton>().Single(b => b.Name == "reset").PerformClick();
+                Assert.Equal(0, project.SensitivityTable.AxisHorizontal.Changed);
+                Assert.Equal(0, project.SensitivityTable.AxisVertical.Changed);
             }
             finally
             {
