@@ -269,7 +269,9 @@ namespace MireNix.Views
             }
             finally
             {
-                Application.Exit();
+                // Exit is posted to run after this handler: Mono fails when the application
+                // exits inside the main window's own Closing event.
+                BeginInvoke(new MethodInvoker(Application.Exit));
             }
         }
 
