@@ -512,5 +512,24 @@ namespace MireNix.Tests
                 CloseAndDispose(shell);
             }
         }
+
+        [Fact]
+        public void ExitClosesTheMasterProjectAndTheMainWindow()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Exit"), f => ProgramSupport.ClickButton(f, "No"));
+
+                Assert.Contains(shown, m => m.Contains("Save changes to 'New Master Project'?"));
+                Assert.Null(BriveroState.Instance.MasterProject);
+                Assert.True(shell.IsDisposed);
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
     }
 }
