@@ -250,6 +250,12 @@ namespace MireNix.Tests
 
                 Project saved = OpenFile<MasterProject>(path).Projects.Cast<Project>().Single();
                 Assert.Equal(250, ((CostDollar)saved.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks").Cost).Dollar);
+
+                // Save As again starts in the saved file's folder.
+                string copy = NewPath("save-copy.qmp");
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save As..."), FileDialogAnswer(copy));
+                Assert.True(File.Exists(copy));
+                Assert.StartsWith("save-copy.qmp - ", shell.Text);
             }
             finally
             {
