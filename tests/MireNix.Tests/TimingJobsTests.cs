@@ -75,7 +75,9 @@ namespace MireNix.Tests
         private static void Edit(Control editor, object value)
         {
             typeof(Control).GetMethod("OnEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
-            editor.GetType().GetProperty("Value").SetValue(editor, value);
+            Type type = editor.GetType();
+            while (type.GetProperty("Value", BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance) == null) type = type.BaseType;
+            type.GetProperty("Value", BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance).SetValue(editor, value);
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
@@ -305,7 +307,7 @@ namespace MireNix.Tests
                 Assert.Empty(shown);
                 Assert.Equal(first.TaskStop, second.TaskStart);
                 Assert.Equal(first.TaskStop.AddDays(29), second.TaskStop);
-                Assert.Equal(1, project.TimeLinks.Count);
+                Assert.Single(project.TimeLinks.Cast<object>());
                 Assert.Equal(3000m, Periods(second).Sum(p => p.PaymentAmount));
             }
             finally
@@ -333,6 +335,49 @@ namespace MireNix.Tests
 
                 Assert.True(zoomedIn < shown, zoomedIn + " after Zoom In, " + shown + " before");
                 Assert.Equal(shown, gantt.DateScaler.StopTime - gantt.DateScaler.StartTime);
+            }
+            finally
+            {
+                shell.Dispose();
+            }
+        }
+    
+        /// <summary>Answers the irregular payment dialog: a payment of amount on date, then OK.</summary>
+        private static Func<Form, bool> Payment(decimal amount, DateTime date)
+        {
+            return form =>
+            {
+                if (!(form is ViewIrregularEntry)) return Answer(form);
+                Click(form, "Payment of");
+                UltraOptionSet options = ProgramSupport.AllControls(form).OfType<UltraOptionSet>().Single();
+                // The payment editor sits on the option set's third row.
+                Edit(options.Controls.OfType<UltraCurrencyEditor>().OrderBy(c => c.Top).Last(), amount);
+                Edit(ProgramSupport.AllControls(form).OfType<UltraDateTimeEditor>().Single(), date);
+                return ProgramSupport.ClickButton(form, "OK");
+            };
+        }
+
+        [Fact]
+        public void IrregularPaymentsAddedWithTheEntryDialogBecomeTheTransactionsPeriods()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                DateTime start = t.TaskStart;
+                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
+                ProgramSupport.Answering(() => Choose(recurrence, "Irregular Pattern"), Answer);
+                Assert.IsType<RecurrenceStyleIrregular>(t.Recurrence);
+                Assert.Empty(t.TransactionPeriods.Cast<object>());
+                Button add = ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add");
+
+                List<string> shown = ProgramSupport.Answering(() => add.PerformClick(), Payment(8000m, start.AddDays(100)));
+                shown.AddRange(ProgramSupport.Answering(() => add.PerformClick(), Payment(4000m, start.AddDays(40))));
+
+                Assert.Empty(shown);
+                Assert.Equal(new[] { start.AddDays(40), start.AddDays(100) }, Periods(t).Select(p => p.PaymentDate));
+                Assert.Equal(new[] { 4000m, 8000m }, Periods(t).Select(p => p.PaymentAmount));
             }
             finally
             {
