@@ -20,6 +20,16 @@ namespace MireNix.Tests
     /// </summary>
     public class TimingJobsTests
     {
+        private static readonly List<string> saved = new List<string>();
+
+        /// <summary>Disposes the main window and removes the master project files the test saved.</summary>
+        private static void Close(ViewBriveroDCF shell)
+        {
+            shell.Dispose();
+            foreach (string path in saved) System.IO.File.Delete(path);
+            saved.Clear();
+        }
+
         /// <summary>
         /// Answers the report setup (Construction into Costs 1, then OK), and Mono's save file
         /// dialog (a form owned by the dialog) with a file in the temporary folder: each
@@ -36,7 +46,9 @@ namespace MireNix.Tests
             FieldInfo owner = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
             FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
             if (dialog == null) return false;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "timing_" + Guid.NewGuid().ToString("N") + ".qmp");
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "timing_" + Guid.NewGuid().ToString("N") + ".qmp");
+            saved.Add(path);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = path;
             ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
             return true;
         }
@@ -200,7 +212,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
 
@@ -238,7 +250,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
     
@@ -276,7 +288,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
     
@@ -312,7 +324,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
 
@@ -338,7 +350,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
     
@@ -381,7 +393,7 @@ namespace MireNix.Tests
             }
             finally
             {
-                shell.Dispose();
+                Close(shell);
             }
         }
     }
