@@ -396,5 +396,49 @@ namespace MireNix.Tests
                 Close(shell);
             }
         }
+    
+        [Fact]
+        public void AnIrregularTransactionCanNeitherBeLinkedNorMovedOnTheGantt()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction first;
+                NewTransaction(shell, out first);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Project project = (Project)first.Parent;
+                Transaction second = null;
+                ProgramSupport.Answering(() =>
+                {
+                    second = project.NewTransaction();
+                    ((CostDollar)second.Cost).Dollar = 3000;
+                });
+                ViewTransactionEntry entry = ProgramSupport.AllControls(view).OfType<ViewTransactionEntry>().First(v => v.TransactionItem == second);
+                ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), "Irregular Pattern"), Answer);
+                DateTime paid = second.TaskStart.AddDays(200);
+                ProgramSupport.Answering(() => ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add").PerformClick(), Payment(3000m, paid));
+                DateTime start = second.TaskStart, stop = second.TaskStop;
+                ProgramSupport.Answering(() => ClickTab(view, "Gantt"));
+                Gantt gantt = ProgramSupport.AllControls(view).OfType<Gantt>().Single();
+                Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
+
+                ProgramSupport.Answering(() => ClickTool(view, "LinkTasks"));
+                List<string> shown = ProgramSupport.Answering(() => Drag(area, ItemPoint(gantt, area, project, first, false), ItemPoint(gantt, area, project, second, false)), Answer);
+
+                Assert.Equal(new[] { "MireNix: This task cannot be linked as it contains an Irregular Pattern" }, shown);
+                Assert.Empty(project.TimeLinks.Cast<object>());
+
+                ProgramSupport.Answering(() => ClickTool(view, "LinkTasks"));
+                ProgramSupport.Answering(() => Drag(gantt, project, second, 60, false), Answer);
+
+                Assert.Equal(start, second.TaskStart);
+                Assert.Equal(stop, second.TaskStop);
+                Assert.Equal(new[] { paid }, Periods(second).Select(p => p.PaymentDate));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
     }
 }
