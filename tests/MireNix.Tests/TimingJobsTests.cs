@@ -209,6 +209,17 @@ namespace MireNix.Tests
                 Assert.Equal(new DateTime(projectStop.Year, projectStop.Month, 1), periods.Last().PaymentDate);
                 Assert.Equal(13, periods.Count);
                 Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+
+                // Ended after four occurrences: four months of $3,000 from the start's month.
+                shown = ProgramSupport.Answering(() =>
+                {
+                    Click(panel, "End after                 occurences");
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(c => c.Parent.Controls.OfType<RadioButton>().Any(r => r.Text == "End at project stop")), 4);
+                }, Answer);
+                Assert.Empty(shown);
+                periods = Periods(t);
+                Assert.Equal(Enumerable.Range(0, 4).Select(m => new DateTime(start.Year, start.Month, 1).AddMonths(m)), periods.Select(p => p.PaymentDate));
+                Assert.All(periods, p => Assert.Equal(3000m, p.PaymentAmount));
             }
             finally
             {
