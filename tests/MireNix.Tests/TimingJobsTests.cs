@@ -296,6 +296,14 @@ namespace MireNix.Tests
                 Assert.Empty(shown);
                 Assert.Equal(start, t.TaskStart);
                 Assert.Equal(stop.AddDays(moved.Days), t.TaskStop);
+
+                // A stop dragged back past the start would collapse the item: refused.
+                start = t.TaskStart;
+                stop = t.TaskStop;
+                ProgramSupport.Answering(() => Drag(gantt, project, t, -2000, true), Answer);
+
+                Assert.Equal(start, t.TaskStart);
+                Assert.Equal(stop, t.TaskStop);
             }
             finally
             {
