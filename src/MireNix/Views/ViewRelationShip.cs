@@ -22,7 +22,8 @@ namespace MireNix.Views
 		private System.Windows.Forms.Panel panelButtons;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
-		private readonly CostPercentageOf percentageOf;
+		/// <summary>The list that the ticked rows replace on OK.</summary>
+		private readonly ArrayList selection;
 		#endregion
 
 		#region Constructor
@@ -31,15 +32,23 @@ namespace MireNix.Views
 		/// both groups shown neither is any transaction that already refers back to the owner.
 		/// </summary>
 		public ViewRelationShip(Project project, Cost cost, RelationShipDisplayEnum relationShipDisplay)
+			: this(project, cost is CostPercentageOf ? ((CostPercentageOf)cost).Relationships : null, relationShipDisplay, cost == null ? null : cost.parent)
+		{
+		}
+
+		/// <summary>
+		/// Lists the project's items of the given kind with those in selection ticked; the owner
+		/// transaction is left out.
+		/// </summary>
+		protected ViewRelationShip(Project project, ArrayList selection, RelationShipDisplayEnum relationShipDisplay, object owner)
 		{
 			InitializeComponent();
 
-			this.percentageOf = cost as CostPercentageOf;
-			object owner = cost == null ? null : cost.parent;
+			this.selection = selection;
 
 			this.relationshipSelector.Project = project;
 			this.relationshipSelector.InitiateLayout();
-			this.relationshipSelector.SelectedItems = this.percentageOf == null ? new ArrayList() : new ArrayList(this.percentageOf.Relationships);
+			this.relationshipSelector.SelectedItems = selection == null ? new ArrayList() : new ArrayList(selection);
 			this.relationshipSelector.MasterItem = owner;
 			this.relationshipSelector.InitaliseDetails(relationShipDisplay, owner as Transaction);
 		}
@@ -109,10 +118,10 @@ namespace MireNix.Views
 		{
 			try
 			{
-				if (this.percentageOf != null)
+				if (this.selection != null)
 				{
-					this.percentageOf.Relationships.Clear();
-					this.percentageOf.Relationships.AddRange(this.relationshipSelector.SelectedItems);
+					this.selection.Clear();
+					this.selection.AddRange(this.relationshipSelector.SelectedItems);
 				}
 				this.DialogResult = DialogResult.OK;
 				this.Close();
