@@ -501,7 +501,7 @@ namespace MireNix.Tests
                 bool pressedOk = false;
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
                 {
-                    if (f.GetType().Name != "ReportSetup1") return false;
+                    if (f.GetType().Name != "ReportSetup1") return ProgramSupport.Expecting("Please select at least one Trade")(f);
                     // OK is pressed after this answer returns, so that the message box it
                     // shows gets answered too.
                     if (!pressedOk) { pressedOk = true; f.BeginInvoke((Action)(() => ProgramSupport.ClickButton(f, "OK"))); return false; }

@@ -421,7 +421,7 @@ namespace MireNix.Tests
                 Assert.Equal(transaction.TaskStart.AddDays(89).Date, transaction.TaskStop.Date);
                 Assert.Equal(9000m, transaction.TransactionPeriods.Total());
 
-                shown = ProgramSupport.Answering(() => Enter(duration, () => duration.Value = 400));
+                shown = ProgramSupport.Answering(() => Enter(duration, () => duration.Value = 400), ProgramSupport.Expecting("outside the Project Start and Stop dates"));
 
                 Assert.Contains(shown, m => m.Contains("outside the Project Start and Stop dates"));
                 Assert.Equal(90, Convert.ToInt32(duration.Value));

@@ -102,6 +102,22 @@ namespace MireNix.Tests
             return true;
         }
 
+        /// <summary>
+        /// An answer that closes the message box whose text has the given part, as an error box
+        /// that the test expects.
+        /// </summary>
+        internal static Func<Form, bool> Expecting(string part)
+        {
+            return form =>
+            {
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (text == null || !text.GetValue(form).ToString().Contains(part)) return false;
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+                return true;
+            };
+        }
+
         internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
@@ -114,12 +130,13 @@ namespace MireNix.Tests
         /// <summary>
         /// Runs the action and answers each modal window it opens, as a user would: a Windows
         /// Forms timer finds the open modal form and hands it to answer. A message box is
-        /// closed with its default answer unless answer takes it. Returns the text of each
-        /// message box.
+        /// closed with its default answer unless answer takes it; an error box that answer does
+        /// not take fails the test. Returns the text of each message box.
         /// </summary>
         internal static List<string> Answering(Action action, Func<Form, bool> answer = null)
         {
             List<string> shown = new List<string>();
+            List<string> errors = new List<string>();
             HashSet<Form> seen = new HashSet<Form>();
             using (Timer timer = new Timer { Interval = 100 })
             {
@@ -138,6 +155,9 @@ namespace MireNix.Tests
                         }
                         if (text != null)
                         {
+                            FieldInfo icon = form.GetType().GetField("icon_image", BindingFlags.Instance | BindingFlags.NonPublic);
+                            if (icon.GetValue(form) == System.Drawing.SystemIcons.Error)
+                                errors.Add(text.GetValue(form).ToString());
                             form.DialogResult = DialogResult.OK;
                             form.Close();
                         }
@@ -146,6 +166,8 @@ namespace MireNix.Tests
                 timer.Start();
                 action();
             }
+            if (errors.Count > 0)
+                throw new Xunit.Sdk.XunitException("Unexpected error box: " + string.Join(" | ", errors));
             return shown;
         }
     }

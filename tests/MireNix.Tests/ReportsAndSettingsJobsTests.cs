@@ -180,7 +180,7 @@ namespace MireNix.Tests
             Assert.False(File.Exists(Path.Combine(Application.StartupPath, "feaso.key")));
 
             bool passed = true;
-            List<string> shown = ProgramSupport.Answering(() => passed = SecurityHelper.CheckSecurty());
+            List<string> shown = ProgramSupport.Answering(() => passed = SecurityHelper.CheckSecurty(), ProgramSupport.Expecting("Your serial key is invalid"));
 
             Assert.False(passed);
             Assert.Single(shown);
@@ -193,7 +193,7 @@ namespace MireNix.Tests
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"));
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"), ProgramSupport.Expecting("Cannot find the MireNix_Help.chm file"));
 
                 Assert.Single(shown);
                 Assert.Contains("Cannot find the MireNix_Help.chm file", shown[0]);
@@ -729,7 +729,7 @@ namespace MireNix.Tests
                 OpenTab(view, "tabPageGraphs");
 
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Tools", "Export Grid to Excel"));
-                shown.AddRange(ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print Preview")));
+                shown.AddRange(ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print Preview"), ProgramSupport.Expecting("You don't have any printers installed")));
 
                 Assert.Equal(2, shown.Count);
                 Assert.Contains("To use this feature a grid must be visible.", shown[0]);
