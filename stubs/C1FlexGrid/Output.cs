@@ -187,6 +187,14 @@ namespace C1.Win.C1FlexGrid
             if (bodyRows == null) Prepare(bounds.Width);
             page++;
             Graphics g = e.Graphics;
+            // On the printer's own page (drawn at its resolution, unlike a preview's bitmap) Mono
+            // places text in points whatever the page unit, so the page is drawn in points scaled
+            // to hundredths of an inch, where text and lines agree.
+            if (g.DpiX == e.PageSettings.PrinterResolution.X)
+            {
+                g.PageUnit = GraphicsUnit.Point;
+                g.ScaleTransform(0.72f, 0.72f);
+            }
             int top = bounds.Top, bottom = bounds.Bottom;
             if (!string.IsNullOrEmpty(Header))
             {

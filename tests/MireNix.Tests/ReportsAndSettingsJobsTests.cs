@@ -541,53 +541,82 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void PrintBuildsTheChosenGridsPagesWithTheProjectsHeader()
+        public void PrintPrintsTheChosenGridWithTheProjectsHeaderToThePrinter()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            // The printer stand-in (stubs/printer) writes what is printed as a PDF under ~/PDF.
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            DateTime started = DateTime.Now.AddSeconds(-1);
+            string pdf = null;
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                project.HeaderFooter.HeaderLeft = "Tower feasibility";
+                AddEarthworks(project);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
+                ClickOn(dcf);
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
+                    f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "OK"));
+
+                Assert.Empty(shown);
+                for (int i = 0; i < 60 && pdf == null; i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    pdf = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").FirstOrDefault(p => File.GetLastWriteTime(p) >= started) : null;
+                }
+                Assert.NotNull(pdf);
+                System.Diagnostics.Process text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                string printed = text.StandardOutput.ReadToEnd();
+                text.WaitForExit();
+                Assert.Contains("Tower feasibility", printed);
+                Assert.Contains("Bulk excavation", printed);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+                if (pdf != null) File.Delete(pdf);
+            }
+        }
+
+        [Fact]
+        public void PageSetupKeepsOrientationAndMarginsForThePreviewOfTheWorksheet()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
                 Project project = NewMasterProjectWithDeveloperProject(shell);
-                project.HeaderFooter.HeaderLeft = "Tower feasibility";
+                AddEarthworks(project);
                 ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
-                Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
-                ClickOn(dcf);
 
-                // There is no printer here: the printer dialog is cancelled, then the document
-                // that the tool set up is paged onto a bitmap.
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
-                    f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "Cancel"));
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Page Setup..."), f =>
+                {
+                    List<Control> controls = ProgramSupport.AllControls(f).ToList();
+                    if (!controls.Any(c => c.Name == "radio_landscape")) return false;
+                    ((RadioButton)controls.Single(c => c.Name == "radio_landscape")).Checked = true;
+                    controls.Single(c => c.Name == "textbox_left").Text = "30";
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+                OpenTab(view, "tabPageDataInput");
+                System.Drawing.Printing.PageSettings previewed = null;
+                int pages = 0;
+                shown.AddRange(ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print Preview"), f =>
+                {
+                    if (!(f is PrintPreviewDialog)) return false;
+                    Application.DoEvents();
+                    PrintPreviewDialog preview = (PrintPreviewDialog)f;
+                    previewed = preview.Document.DefaultPageSettings;
+                    Array pageInfos = (Array)typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(preview.PrintPreviewControl);
+                    pages = pageInfos == null ? 0 : pageInfos.Length;
+                    f.Close();
+                    return true;
+                }));
 
                 Assert.Empty(shown);
-                Assert.StartsWith("Tower feasibility", dcf.PrintParameters.Header);
-                System.Drawing.Printing.PrintDocument document = dcf.PrintParameters.PrintDocument;
-                MethodInfo beginPrint = typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnBeginPrint", BindingFlags.Instance | BindingFlags.NonPublic);
-                MethodInfo printPage = typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic);
-                beginPrint.Invoke(document, new object[] { new System.Drawing.Printing.PrintEventArgs() });
-                System.Drawing.Rectangle margins = new System.Drawing.Rectangle(50, 50, 727, 1000);
-                int pages = 0, headerInk = 0, bodyInk = 0;
-                System.Drawing.Printing.PrintPageEventArgs page;
-                do
-                {
-                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(827, 1100))
-                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
-                    {
-                        g.Clear(System.Drawing.Color.White);
-                        page = new System.Drawing.Printing.PrintPageEventArgs(g, margins, new System.Drawing.Rectangle(0, 0, 827, 1100), null);
-                        printPage.Invoke(document, new object[] { page });
-                        if (pages++ == 0)
-                        {
-                            for (int x = 50; x < 777; x += 2)
-                            {
-                                for (int y = 50; y < 62; y++) if (bitmap.GetPixel(x, y).R < 128) headerInk++;
-                                for (int y = 100; y < 1000; y += 7) if (bitmap.GetPixel(x, y).R < 128) bodyInk++;
-                            }
-                        }
-                    }
-                } while (page.HasMorePages && pages < 50);
-
-                Assert.InRange(pages, 1, 49);
-                Assert.True(headerInk > 0, "the header line is printed");
-                Assert.True(bodyInk > 0, "the grid's cells are printed");
+                Assert.True(previewed.Landscape);
+                Assert.InRange(previewed.Margins.Left, 117, 119);
+                Assert.True(pages > 0, "the preview shows the worksheet's pages");
             }
             finally
             {
@@ -719,7 +748,7 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void PrintPreviewAndExportToExcelRefuseWithoutAPrinterOrAGrid()
+        public void ExportGridToExcelRefusesWithoutAGrid()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
@@ -729,11 +758,9 @@ namespace MireNix.Tests
                 OpenTab(view, "tabPageGraphs");
 
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Tools", "Export Grid to Excel"));
-                shown.AddRange(ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print Preview"), ProgramSupport.Expecting("You don't have any printers installed")));
 
-                Assert.Equal(2, shown.Count);
+                Assert.Single(shown);
                 Assert.Contains("To use this feature a grid must be visible.", shown[0]);
-                Assert.Contains("You don't have any printers installed", shown[1]);
             }
             finally
             {

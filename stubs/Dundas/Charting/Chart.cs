@@ -139,6 +139,14 @@ namespace Dundas.Charting.WinControl
             Size size = chart.Width > 0 && chart.Height > 0 ? chart.Size : m.Size;
             float scale = Math.Min((float)m.Width / size.Width, (float)m.Height / size.Height);
             System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+            // On the printer's own page (drawn at its resolution, unlike a preview's bitmap) Mono
+            // places text in points whatever the page unit, so the page is drawn in points scaled
+            // to hundredths of an inch, where text and lines agree.
+            if (e.Graphics.DpiX == e.PageSettings.PrinterResolution.X)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             e.Graphics.TranslateTransform(m.Left, m.Top);
             e.Graphics.ScaleTransform(scale, scale);
             ChartPainter.Paint(chart, e.Graphics, new Rectangle(Point.Empty, size));
