@@ -264,6 +264,23 @@ namespace MireNix.Tests
             Assert.Equal(0m, new TransactionPeriod(gst, new DateTime(2010, 3, 1), 1000m, ConsumptionTypeEnum.None).TotalConsumptionTax());
         }
 
+        /// <summary>
+        /// Clicks the "..." button of the main window's property grid row with the given label,
+        /// the grid showing the object given.
+        /// </summary>
+        private static void ClickGridRowButton(ViewBriveroDCF shell, object shown, string label)
+        {
+            System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            PropertyGrid grid = (PropertyGrid)typeof(ViewBriveroDCF).GetField("calmeviaPropertyGrid", hidden).GetValue(shell);
+            grid.SelectedObject = shown;
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            grid.SelectedGridItem = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == label);
+            object view = typeof(PropertyGrid).GetField("property_grid_view", hidden).GetValue(grid);
+            view.GetType().GetMethod("DialogButtonClicked", hidden).Invoke(view, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         [Fact]
         public void StampDutyFollowsTheRateTableInForceAndItsCalculationType()
         {
@@ -273,16 +290,23 @@ namespace MireNix.Tests
                 TaxDutyManager duty = new TaxDutyManager();
                 TaxDutyEffectiveness table = new TaxDutyEffectiveness();
                 table.EffectiveDate = new DateTime(2000, 1, 1);
-                DutiablePercentage lower = new DutiablePercentage();
-                lower.LimitLower = 0;
-                lower.LimitUpper = 100000;
-                lower.Percentage = 0.01;
-                DutiablePercentage upper = new DutiablePercentage();
-                upper.LimitLower = 100000;
-                upper.Percentage = 3;
-                table.Thresholds.Add(lower);
-                table.Thresholds.Add(upper);
                 duty.DutyEffectiveness.Add(table);
+                // The thresholds are added in the property grid: the row's "..." opens its
+                // collection editor, each Add gives a band whose values are typed, then OK.
+                List<string> shown = ProgramSupport.Answering(() => ClickGridRowButton(shell, table, "Thresholds"), f =>
+                {
+                    if (!f.Text.EndsWith("Collection Editor")) return false;
+                    PropertyGrid band = ProgramSupport.AllControls(f).OfType<PropertyGrid>().Single();
+                    ProgramSupport.ClickButton(f, "Add");
+                    ((DutiablePercentage)band.SelectedObject).LimitUpper = 100000;
+                    ((DutiablePercentage)band.SelectedObject).Percentage = 0.01;
+                    ProgramSupport.ClickButton(f, "Add");
+                    ((DutiablePercentage)band.SelectedObject).LimitLower = 100000;
+                    ((DutiablePercentage)band.SelectedObject).Percentage = 3;
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+                Assert.Empty(shown);
+                Assert.Equal(2, table.Thresholds.Count);
                 DateTime start = new DateTime(2021, 3, 1);
 
                 // Accumulated: 1% of the first 100,000 and 3% of the 400,000 above it.

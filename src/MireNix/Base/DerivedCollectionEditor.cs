@@ -15,15 +15,9 @@ namespace MireNix.Base
     /// </summary>
     public class DerivedCollectionEditor : CollectionEditor
     {
-        /// <summary>
-        /// Kept because the switch below keys on this type's simple name.
-        /// </summary>
-        private readonly Type itemType;
-
         public DerivedCollectionEditor(Type t)
             : base(t)
         {
-            this.itemType = t;
         }
 
         protected override Type[] CreateNewItemTypes()
@@ -33,14 +27,16 @@ namespace MireNix.Base
         }
 
         /// <summary>
-        /// Matches on the type's Name only, so renaming a collection class silently drops it to the
-        /// empty case. Any other collection gets an empty array, leaving no item kinds to add.
+        /// Matches on the collection type's Name only, so renaming a collection class silently
+        /// drops it to the empty case. Any other collection gets an empty array, leaving no item
+        /// kinds to add. The base constructor calls this before a constructor of this class could
+        /// set a field, so the switch reads the collection type that the base class holds.
         /// </summary>
         private Type[] CreateableDutyObjects()
         {
             Type[] returnedTypes = new Type[0];
 
-            switch (itemType.Name)
+            switch (CollectionType.Name)
             {
                 case "LoanCollection":
                     returnedTypes = new Type[2];
