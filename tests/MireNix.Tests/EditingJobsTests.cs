@@ -120,7 +120,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>Adds a transaction to the trade (Construction unless named), as job 19 does.</summary>
-        private static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view, string trade = "Construction")
+        internal static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view, string trade = "Construction")
         {
             SelectWorksheetRow(view, d => d is WorkBreakDown && ((WorkBreakDown)d).Description == trade);
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Transaction"));
@@ -128,7 +128,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>Picks the combo item with the given text as a user does.</summary>
-        private static void Choose(ComboBox combo, string text)
+        internal static void Choose(ComboBox combo, string text)
         {
             combo.SelectedIndex = Enumerable.Range(0, combo.Items.Count).First(i => combo.GetItemText(combo.Items[i]) == text);
             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
@@ -438,7 +438,7 @@ namespace MireNix.Tests
         /// Chooses the cost type in Transaction Entry, types the percentage and clicks the "..."
         /// button, which opens the relationships dialog.
         /// </summary>
-        private static void Relate(ViewProject view, string costType, decimal percentage)
+        internal static void Relate(ViewProject view, string costType, decimal percentage)
         {
             ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
             Choose(costs, costType);
@@ -448,7 +448,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>Answers the relationships dialog: ticks the transaction's Use cell, then OK.</summary>
-        private static Func<Form, bool> RelateTo(Transaction related)
+        internal static Func<Form, bool> RelateTo(Transaction related)
         {
             return f =>
             {

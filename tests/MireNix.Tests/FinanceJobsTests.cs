@@ -329,6 +329,54 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// Job 38: a "Duty Calculation" of 100 % of a land purchase, related to it in the
+        /// Relationships dialog, costs the state's stamp duty on the purchase and is paid the
+        /// duty's delay after it.
+        /// </summary>
+        [Fact]
+        public void DutyCalculationIsPaidItsDelayAfterTheRelatedPurchase()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                MasterProject master = BriveroState.Instance.MasterProject;
+                master.StateRegion = (State)master.StateRegions[0];
+                TaxDutyManager duty = new TaxDutyManager();
+                duty.Description = "Stamp duty";
+                TaxDutyEffectiveness table = new TaxDutyEffectiveness();
+                table.EffectiveDate = new DateTime(2000, 1, 1);
+                DutiablePercentage band = new DutiablePercentage();
+                band.Percentage = 0.04;
+                table.Thresholds.Add(band);
+                duty.DutyEffectiveness.Add(table);
+                master.StateRegion.TaxesAndDuties.Add(duty);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Transaction land = project.NewTransaction();
+                ((CostDollar)land.Cost).Dollar = 500000;
+                land.TaskStart = new DateTime(project.ProjectStarts.Year, project.ProjectStarts.Month, 1).AddMonths(2);
+                Transaction stampDuty = EditingJobsTests.AddTransaction(shell, view);
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    EditingJobsTests.Relate(view, "Duty Calculation", 100m);
+                    EditingJobsTests.Choose((ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dutySelectionDetails"), "Stamp duty");
+                }, EditingJobsTests.RelateTo(land));
+
+                Assert.Empty(shown);
+                Assert.Equal(20000m, stampDuty.Cost.Total());
+                DateTime due = land.TaskStart.AddDays(table.PaymentRequired);
+                TransactionPeriod paid = Assert.Single(stampDuty.TransactionPeriods.Cast<TransactionPeriod>());
+                Assert.Equal(20000m, paid.PaymentAmount);
+                Assert.Equal(new DateTime(due.Year, due.Month, 1), new DateTime(paid.PaymentDate.Year, paid.PaymentDate.Month, 1));
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
         [Fact]
         public void EscalationGrowsACostByTheRateDailyCompoundedOverAYear()
         {

@@ -176,7 +176,9 @@ namespace MireNix.Model
 
 		/// <summary>
 		/// Each period is paid the linked transactions' payments in the same calendar month, times
-		/// percentage; a capitalisation rate cost divides by it instead (income over yield).
+		/// percentage; a capitalisation rate cost divides by it instead (income over yield). A duty
+		/// calculation falls due its payment delay after the linked payments, so a period takes
+		/// those due in its month and is paid their share of the duty.
 		/// </summary>
 		public virtual void ApplyDollarsToTransactionPeriodsRelationship(TransactionPeriodCollection tpc, decimal value, ArrayList relationships, decimal percentage, Transaction trans)
 		{
@@ -190,13 +192,20 @@ namespace MireNix.Model
 						linked.AddRange(((Transaction)obj).TransactionPeriods.Cast<TransactionPeriod>());
 					}
 				}
+				CostDutyCalculation duty = trans.Cost as CostDutyCalculation;
+				int delay = duty != null && duty.DutyCalculation != null && duty.DutyCalculation.DutyEffectiveness.Count > 0 ? duty.DutyCalculation.DutyEffectiveness[0].PaymentRequired : 0;
+				decimal linkedTotal = linked.Sum(c => c.PaymentAmount);
 
 				foreach (TransactionPeriod item in tpc)
 				{
-					decimal payment = linked.Where(c => c.PaymentDate.Year == item.PaymentDate.Year && c.PaymentDate.Month == item.PaymentDate.Month).Sum(c => c.PaymentAmount);
+					decimal payment = linked.Where(c => c.PaymentDate.AddDays(delay).Year == item.PaymentDate.Year && c.PaymentDate.AddDays(delay).Month == item.PaymentDate.Month).Sum(c => c.PaymentAmount);
 					if (trans.Cost is CostCapitalisationRate)
 					{
 						item.paymentAmount = payment / percentage;
+					}
+					else if (duty != null)
+					{
+						item.paymentAmount = linkedTotal == 0 ? 0 : duty.Total() * payment / linkedTotal;
 					}
 					else
 					{

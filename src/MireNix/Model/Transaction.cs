@@ -664,14 +664,14 @@ using System.Linq;
 
 				if (this.recurrenceStyle is RecurrenceStyleFixed)
 				{
-					if (this.cost is CostCapitalisationRate && ((CostCapitalisationRate)this.cost).Relationships.Count > 0)
+					if ((this.cost is CostCapitalisationRate || this.cost is CostDutyCalculation) && ((CostPercentageOf)this.cost).Relationships.Count > 0)
 					{
 						DateTime ccrStart = this.taskStart;
 						DateTime ccrEnd = this.taskStop;
 
 						// The exact type-name test picks plain Transaction objects only; derived
 						// types such as TransactionSystem are left out.
-						List<Transaction> ccrSubTransactions = ((CostCapitalisationRate)this.cost).Relationships.ToArray().Where(c => { return c.GetType().Name == "Transaction"; }).Cast<Transaction>().ToList();
+						List<Transaction> ccrSubTransactions = ((CostPercentageOf)this.cost).Relationships.ToArray().Where(c => { return c.GetType().Name == "Transaction"; }).Cast<Transaction>().ToList();
 						if (ccrSubTransactions.Count > 0)
 						{
 							// The range is widened to span every plain Transaction linked to the
