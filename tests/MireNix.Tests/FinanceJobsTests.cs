@@ -24,20 +24,31 @@ namespace MireNix.Tests
         private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, string financeCategory = null)
         {
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
-            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
-            {
-                if (!(f is MireNix.Reporting.ReportSetup1)) return false;
-                List<Control> controls = ProgramSupport.AllControls(f).ToList();
-                ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
-                ((Button)controls.First(c => c.Name == "button4")).PerformClick();
-                if (financeCategory != null)
-                {
-                    ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = financeCategory;
-                    ((Button)controls.First(c => c.Name == "btnFinanceLeft")).PerformClick();
-                }
-                return ProgramSupport.ClickButton(f, "OK");
-            });
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f => ReportSetup(f, null, financeCategory));
             return (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
+        }
+
+        /// <summary>
+        /// Answers the report setup: Construction goes to the costs, and the categories named to
+        /// the sales and the finance costs, then OK.
+        /// </summary>
+        private static bool ReportSetup(Form f, string salesCategory, string financeCategory = null)
+        {
+            if (!(f is MireNix.Reporting.ReportSetup1)) return false;
+            List<Control> controls = ProgramSupport.AllControls(f).ToList();
+            ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
+            ((Button)controls.First(c => c.Name == "button4")).PerformClick();
+            if (salesCategory != null)
+            {
+                ((ListBox)controls.First(c => c.Name == "lbAllRevenue")).SelectedItem = salesCategory;
+                ((Button)controls.First(c => c.Name == "button1")).PerformClick();
+            }
+            if (financeCategory != null)
+            {
+                ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = financeCategory;
+                ((Button)controls.First(c => c.Name == "btnFinanceLeft")).PerformClick();
+            }
+            return ProgramSupport.ClickButton(f, "OK");
         }
 
         /// <summary>
@@ -279,6 +290,60 @@ namespace MireNix.Tests
             object view = typeof(PropertyGrid).GetField("property_grid_view", hidden).GetValue(grid);
             view.GetType().GetMethod("DialogButtonClicked", hidden).Invoke(view, new object[] { null, EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Job 37 on the Cash Flow tab: a project from the New Project Wizard uses the master
+        /// project's consumption tax, whose quarters pay GST paid back and collected GST in their
+        /// months; the GST refund row adds up to its total.
+        /// </summary>
+        [Fact]
+        public void GstRefundAndPaymentAppearInTheirMonthsOfTheCashFlow()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Func<Form, bool> wizard = FillWizard(new Dictionary<string, string> { { "Description", "Site" }, { "Project Starts", new DateTime(2027, 1, 1).ToShortDateString() },
+                    { "Project Stops", new DateTime(2027, 12, 31).ToShortDateString() }, { "Report Template", "Property Manager" } });
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f => wizard(f) || ReportSetup(f, "Sales"));
+                Project project = (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
+                Assert.Same(BriveroState.Instance.MasterProject.FederalTaxes, project.ConsumptionTax);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                ProgramSupport.Answering(() =>
+                {
+                    Transaction cost = project.NewTransaction();
+                    ((CostDollar)cost.Cost).Dollar = 200000;
+                    ((CostDollar)cost.Cost).ConsumptionTax = ConsumptionTypeEnum.Exclusive;
+                    cost.TaskStart = new DateTime(2027, 2, 1);
+                    Transaction sale = project.NewTransaction((MireNix.Ledger.Account)project.Ledger.CashAccounts.Income.SubAccounts[0]);
+                    ((CostDollar)sale.Cost).Dollar = 900000;
+                    ((CostDollar)sale.Cost).ConsumptionTax = ConsumptionTypeEnum.Exclusive;
+                    sale.TaskStart = new DateTime(2027, 11, 1);
+                });
+
+                // The Cash Flow tab is clicked, which refreshes its grid.
+                Func<string, object> field = name => typeof(ViewProject).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)field("ultraTabControl1");
+                tabs.SelectedTab = tabs.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().First(t => t.Text == "Cash Flow");
+                List<string> shown = ProgramSupport.Answering(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tabs, new object[] { EventArgs.Empty }));
+
+                Assert.Empty(shown);
+                C1.Win.C1FlexGrid.C1FlexGrid dcf = (C1.Win.C1FlexGrid.C1FlexGrid)field("dcf");
+                C1.Win.C1FlexGrid.Row refund = dcf.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData is MireNix.Reporting.ReportGroupTotal && r[0].ToString().EndsWith("Refund"));
+                // Column 2 is the total, then a column for each month from January 2027.
+                List<decimal> months = Enumerable.Range(3, dcf.Cols.Count - 3).Select(c => Convert.ToDecimal(refund[c])).ToList();
+                Assert.Equal(-70000m, Convert.ToDecimal(refund[2]));
+                Assert.Equal(-70000m, months.Sum());
+                // The first quarter's refund is lodged on 28 April and paid 14 days later, in May;
+                // the last quarter's GST is paid on 28 February 2028.
+                Assert.Equal(20000m, months[4]);
+                Assert.Equal(-90000m, months[13]);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
         }
 
         [Fact]

@@ -435,6 +435,14 @@ namespace MireNix.Views
             p.goals = BriveroState.Instance.MasterProject.Goals;
             p.rates = BriveroState.Instance.MasterProject.Rates;
             p.states = BriveroState.Instance.MasterProject.StateRegions;
+            // The project uses the master project's consumption tax, whose quarterly reporting
+            // periods are made from the current project's dates: a tax without any takes them
+            // from the first project joined.
+            if (BriveroState.Instance.MasterProject.FederalTaxes.TaxPeriods.Count == 0)
+            {
+                BriveroState.Instance.CurrentProject = p;
+                BriveroState.Instance.MasterProject.InitaliseReportingPeriods();
+            }
         }
         #endregion
 
