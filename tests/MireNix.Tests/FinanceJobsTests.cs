@@ -24,20 +24,31 @@ namespace MireNix.Tests
         private static Project NewMasterProjectWithProject(ViewBriveroDCF shell, string financeCategory = null)
         {
             ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
-            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f =>
-            {
-                if (!(f is MireNix.Reporting.ReportSetup1)) return false;
-                List<Control> controls = ProgramSupport.AllControls(f).ToList();
-                ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
-                ((Button)controls.First(c => c.Name == "button4")).PerformClick();
-                if (financeCategory != null)
-                {
-                    ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = financeCategory;
-                    ((Button)controls.First(c => c.Name == "btnFinanceLeft")).PerformClick();
-                }
-                return ProgramSupport.ClickButton(f, "OK");
-            });
+            ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "Use Blank Project"), f => ReportSetup(f, null, financeCategory));
             return (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
+        }
+
+        /// <summary>
+        /// Answers the report setup: Construction goes to the costs, and the categories named to
+        /// the sales and the finance costs, then OK.
+        /// </summary>
+        private static bool ReportSetup(Form f, string salesCategory, string financeCategory = null)
+        {
+            if (!(f is MireNix.Reporting.ReportSetup1)) return false;
+            List<Control> controls = ProgramSupport.AllControls(f).ToList();
+            ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = "Construction";
+            ((Button)controls.First(c => c.Name == "button4")).PerformClick();
+            if (salesCategory != null)
+            {
+                ((ListBox)controls.First(c => c.Name == "lbAllRevenue")).SelectedItem = salesCategory;
+                ((Button)controls.First(c => c.Name == "button1")).PerformClick();
+            }
+            if (financeCategory != null)
+            {
+                ((ListBox)controls.First(c => c.Name == "lbAllCost")).SelectedItem = financeCategory;
+                ((Button)controls.First(c => c.Name == "btnFinanceLeft")).PerformClick();
+            }
+            return ProgramSupport.ClickButton(f, "OK");
         }
 
         /// <summary>
@@ -264,6 +275,77 @@ namespace MireNix.Tests
             Assert.Equal(0m, new TransactionPeriod(gst, new DateTime(2010, 3, 1), 1000m, ConsumptionTypeEnum.None).TotalConsumptionTax());
         }
 
+        /// <summary>
+        /// Clicks the "..." button of the main window's property grid row with the given label,
+        /// the grid showing the object given.
+        /// </summary>
+        private static void ClickGridRowButton(ViewBriveroDCF shell, object shown, string label)
+        {
+            System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            PropertyGrid grid = (PropertyGrid)typeof(ViewBriveroDCF).GetField("calmeviaPropertyGrid", hidden).GetValue(shell);
+            grid.SelectedObject = shown;
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            grid.SelectedGridItem = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == label);
+            object view = typeof(PropertyGrid).GetField("property_grid_view", hidden).GetValue(grid);
+            view.GetType().GetMethod("DialogButtonClicked", hidden).Invoke(view, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Job 37 on the Cash Flow tab: a project from the New Project Wizard uses the master
+        /// project's consumption tax, whose quarters pay GST paid back and collected GST in their
+        /// months; the GST refund row adds up to its total.
+        /// </summary>
+        [Fact]
+        public void GstRefundAndPaymentAppearInTheirMonthsOfTheCashFlow()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Func<Form, bool> wizard = FillWizard(new Dictionary<string, string> { { "Description", "Site" }, { "Project Starts", new DateTime(2027, 1, 1).ToShortDateString() },
+                    { "Project Stops", new DateTime(2027, 12, 31).ToShortDateString() }, { "Report Template", "Property Manager" } });
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f => wizard(f) || ReportSetup(f, "Sales"));
+                Project project = (Project)Assert.Single(BriveroState.Instance.MasterProject.Projects);
+                Assert.Same(BriveroState.Instance.MasterProject.FederalTaxes, project.ConsumptionTax);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                ProgramSupport.Answering(() =>
+                {
+                    Transaction cost = project.NewTransaction();
+                    ((CostDollar)cost.Cost).Dollar = 200000;
+                    ((CostDollar)cost.Cost).ConsumptionTax = ConsumptionTypeEnum.Exclusive;
+                    cost.TaskStart = new DateTime(2027, 2, 1);
+                    Transaction sale = project.NewTransaction((MireNix.Ledger.Account)project.Ledger.CashAccounts.Income.SubAccounts[0]);
+                    ((CostDollar)sale.Cost).Dollar = 900000;
+                    ((CostDollar)sale.Cost).ConsumptionTax = ConsumptionTypeEnum.Exclusive;
+                    sale.TaskStart = new DateTime(2027, 11, 1);
+                });
+
+                // The Cash Flow tab is clicked, which refreshes its grid.
+                Func<string, object> field = name => typeof(ViewProject).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)field("ultraTabControl1");
+                tabs.SelectedTab = tabs.Tabs.Cast<Infragistics.Win.UltraWinTabControl.UltraTab>().First(t => t.Text == "Cash Flow");
+                List<string> shown = ProgramSupport.Answering(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tabs, new object[] { EventArgs.Empty }));
+
+                Assert.Empty(shown);
+                C1.Win.C1FlexGrid.C1FlexGrid dcf = (C1.Win.C1FlexGrid.C1FlexGrid)field("dcf");
+                C1.Win.C1FlexGrid.Row refund = dcf.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData is MireNix.Reporting.ReportGroupTotal && r[0].ToString().EndsWith("Refund"));
+                // Column 2 is the total, then a column for each month from January 2027.
+                List<decimal> months = Enumerable.Range(3, dcf.Cols.Count - 3).Select(c => Convert.ToDecimal(refund[c])).ToList();
+                Assert.Equal(-70000m, Convert.ToDecimal(refund[2]));
+                Assert.Equal(-70000m, months.Sum());
+                // The first quarter's refund is lodged on 28 April and paid 14 days later, in May;
+                // the last quarter's GST is paid on 28 February 2028.
+                Assert.Equal(20000m, months[4]);
+                Assert.Equal(-90000m, months[13]);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
         [Fact]
         public void StampDutyFollowsTheRateTableInForceAndItsCalculationType()
         {
@@ -273,16 +355,23 @@ namespace MireNix.Tests
                 TaxDutyManager duty = new TaxDutyManager();
                 TaxDutyEffectiveness table = new TaxDutyEffectiveness();
                 table.EffectiveDate = new DateTime(2000, 1, 1);
-                DutiablePercentage lower = new DutiablePercentage();
-                lower.LimitLower = 0;
-                lower.LimitUpper = 100000;
-                lower.Percentage = 0.01;
-                DutiablePercentage upper = new DutiablePercentage();
-                upper.LimitLower = 100000;
-                upper.Percentage = 3;
-                table.Thresholds.Add(lower);
-                table.Thresholds.Add(upper);
                 duty.DutyEffectiveness.Add(table);
+                // The thresholds are added in the property grid: the row's "..." opens its
+                // collection editor, each Add gives a band whose values are typed, then OK.
+                List<string> shown = ProgramSupport.Answering(() => ClickGridRowButton(shell, table, "Thresholds"), f =>
+                {
+                    if (!f.Text.EndsWith("Collection Editor")) return false;
+                    PropertyGrid band = ProgramSupport.AllControls(f).OfType<PropertyGrid>().Single();
+                    ProgramSupport.ClickButton(f, "Add");
+                    ((DutiablePercentage)band.SelectedObject).LimitUpper = 100000;
+                    ((DutiablePercentage)band.SelectedObject).Percentage = 0.01;
+                    ProgramSupport.ClickButton(f, "Add");
+                    ((DutiablePercentage)band.SelectedObject).LimitLower = 100000;
+                    ((DutiablePercentage)band.SelectedObject).Percentage = 3;
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+                Assert.Empty(shown);
+                Assert.Equal(2, table.Thresholds.Count);
                 DateTime start = new DateTime(2021, 3, 1);
 
                 // Accumulated: 1% of the first 100,000 and 3% of the 400,000 above it.
@@ -298,6 +387,54 @@ namespace MireNix.Tests
                 duty.DutyCalculateType = DutyCalculateTypeEnum.TieredFlatRate;
                 Assert.Equal(15000m, duty.DutyCalculation(500000m, start));
                 Assert.Equal(500m, duty.DutyCalculation(50000m, start));
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        /// <summary>
+        /// Job 38: a "Duty Calculation" of 100 % of a land purchase, related to it in the
+        /// Relationships dialog, costs the state's stamp duty on the purchase and is paid the
+        /// duty's delay after it.
+        /// </summary>
+        [Fact]
+        public void DutyCalculationIsPaidItsDelayAfterTheRelatedPurchase()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                MasterProject master = BriveroState.Instance.MasterProject;
+                master.StateRegion = (State)master.StateRegions[0];
+                TaxDutyManager duty = new TaxDutyManager();
+                duty.Description = "Stamp duty";
+                TaxDutyEffectiveness table = new TaxDutyEffectiveness();
+                table.EffectiveDate = new DateTime(2000, 1, 1);
+                DutiablePercentage band = new DutiablePercentage();
+                band.Percentage = 0.04;
+                table.Thresholds.Add(band);
+                duty.DutyEffectiveness.Add(table);
+                master.StateRegion.TaxesAndDuties.Add(duty);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Transaction land = project.NewTransaction();
+                ((CostDollar)land.Cost).Dollar = 500000;
+                land.TaskStart = new DateTime(project.ProjectStarts.Year, project.ProjectStarts.Month, 1).AddMonths(2);
+                Transaction stampDuty = EditingJobsTests.AddTransaction(shell, view);
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    EditingJobsTests.Relate(view, "Duty Calculation", 100m);
+                    EditingJobsTests.Choose((ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dutySelectionDetails"), "Stamp duty");
+                }, EditingJobsTests.RelateTo(land));
+
+                Assert.Empty(shown);
+                Assert.Equal(20000m, stampDuty.Cost.Total());
+                DateTime due = land.TaskStart.AddDays(table.PaymentRequired);
+                TransactionPeriod paid = Assert.Single(stampDuty.TransactionPeriods.Cast<TransactionPeriod>());
+                Assert.Equal(20000m, paid.PaymentAmount);
+                Assert.Equal(new DateTime(due.Year, due.Month, 1), new DateTime(paid.PaymentDate.Year, paid.PaymentDate.Month, 1));
             }
             finally
             {
