@@ -149,9 +149,10 @@ namespace PlexityHide.GTP
             set { selected.Clear(); if (value != null) selected.Add(value); Repaint(); }
         }
 
-        /// <summary>The selected time items (an ArrayList of TimeItem).</summary>
-        public ArrayList GetSelectedTimeItems()
+        /// <summary>The selected link while one is selected, else the selected time items (an ArrayList of TimeItem).</summary>
+        public object GetSelectedTimeItems()
         {
+            if (selectedLink != null) return selectedLink;
             return new ArrayList(selected);
         }
 

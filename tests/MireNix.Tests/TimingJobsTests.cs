@@ -340,6 +340,24 @@ namespace MireNix.Tests
                 Assert.Equal(first.TaskStop.AddDays(29), second.TaskStop);
                 Assert.Single(project.TimeLinks.Cast<object>());
                 Assert.Equal(3000m, Periods(second).Sum(p => p.PaymentAmount));
+
+                // A double-click on the link's line, just right of the first item, opens the
+                // Transaction Link dialog; its link style restyles the link.
+                Point onLink = ItemPoint(gantt, area, project, first, true);
+                onLink.X += 5;
+                shown = ProgramSupport.Answering(() =>
+                {
+                    Mouse(area, "OnMouseDown", onLink);
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { EventArgs.Empty });
+                }, f =>
+                {
+                    if (f.Text != "Transaction Link") return Answer(f);
+                    Choose(ProgramSupport.AllControls(f).OfType<UltraComboEditor>().Single(c => c.FindStringExact("StartToStart") >= 0), "StartToStart");
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal(TimeItemLinkStyle.StartToStart, gantt.TimeItemLinks[0].TimeItemLinkStyle);
             }
             finally
             {
