@@ -407,7 +407,7 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void IrregularPaymentsAddedWithTheEntryDialogBecomeTheTransactionsPeriods()
+        public void IrregularPaymentsAddedWithTheEntryDialogBecomeTheTransactionsPeriodsAndRemoveTakesOneOut()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
@@ -421,12 +421,22 @@ namespace MireNix.Tests
                 Assert.Empty(t.TransactionPeriods.Cast<object>());
                 Button add = ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add");
 
-                List<string> shown = ProgramSupport.Answering(() => add.PerformClick(), Payment(8000m, start.AddDays(100)));
+                List<string> shown = ProgramSupport.Answering(() => add.PerformClick(), Payment(5000m, start.AddDays(100)));
                 shown.AddRange(ProgramSupport.Answering(() => add.PerformClick(), Payment(4000m, start.AddDays(40))));
+                shown.AddRange(ProgramSupport.Answering(() => add.PerformClick(), Payment(3000m, start.AddDays(70))));
 
                 Assert.Empty(shown);
+                Assert.Equal(new[] { start.AddDays(40), start.AddDays(70), start.AddDays(100) }, Periods(t).Select(p => p.PaymentDate));
+                Assert.Equal(new[] { 4000m, 3000m, 5000m }, Periods(t).Select(p => p.PaymentAmount));
+
+                // Remove on the second row, answered Yes, takes that payment out of the periods.
+                ProgramSupport.AllControls(entry).OfType<IrregularResult>().Single().Select(2, 0);
+                shown = ProgramSupport.Answering(() => ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Remove").PerformClick(),
+                    f => ProgramSupport.ClickButton(f, "Yes") || Answer(f));
+
+                Assert.Equal(new[] { "MireNix - Irregular pattern: Delete 'New Item'?" }, shown);
                 Assert.Equal(new[] { start.AddDays(40), start.AddDays(100) }, Periods(t).Select(p => p.PaymentDate));
-                Assert.Equal(new[] { 4000m, 8000m }, Periods(t).Select(p => p.PaymentAmount));
+                Assert.Equal(new[] { 4000m, 5000m }, Periods(t).Select(p => p.PaymentAmount));
             }
             finally
             {

@@ -115,7 +115,7 @@ namespace MireNix.Controls
             
             decimal subamount;
             subamount = 0;
-            Brivero.DCF.Model.IrregularCollection d = ((RecurrenceStyleIrregular)transation.recurrenceStyle).IrregularItems;
+            Brivero.DCF.Model.IrregularCollection d = rsi.IrregularItems;
 
             if (transation.cost.ToString() == "$/Unit")
             {

@@ -953,8 +953,7 @@ using System.Linq;
 					((RecurrenceStyleLease)this.recurrenceStyle).CalculateRecurrenceLease(week, cost.Total(), this.taskStart, this.taskStop, projectStop, transactionPeriods, gst, cte, p.dayOfTheWeek);
 				}
 
-				// Rounding to whole units is applied only when no escalation is set, because the
-				// balancing step compares against the unescalated cost.Total().
+				// Rounding to whole units is applied only when no escalation is set.
 				if (this.Recurrence.costEscalation as CostEscalationNotRequired != null)
 				{
 					bool isIncludeRoundingBalance = this.recurrenceStyle is RecurrenceStyleFixed ||
@@ -968,6 +967,7 @@ using System.Linq;
 						if (this.transactionPeriods != null && this.transactionPeriods.Count > 1)
 						{
 							decimal totalWithoutFractionPart = 0;
+							decimal periodsTotal = Math.Round(this.transactionPeriods.Total(), 2);
 
 							// Every period but the last is rounded half away from zero, so 0.5
 							// becomes 1 and -0.5 becomes -1.
@@ -977,11 +977,12 @@ using System.Linq;
 								totalWithoutFractionPart = totalWithoutFractionPart + Math.Round(this.transactionPeriods[i].paymentAmount, 0, MidpointRounding.AwayFromZero);
 							}
 
-							// The last period absorbs the difference between the full total and
-							// the rounded earlier periods, so the periods still sum exactly to
-							// cost.Total(). Example: three periods of 333.33 on a total of 1000
-							// become 333, 333 and 334.
-							this.transactionPeriods[this.transactionPeriods.Count - 1].paymentAmount = cost.Total() - totalWithoutFractionPart;
+							// The last period absorbs the difference between the periods' own total
+							// (to the cent) and the rounded earlier periods, so the periods still sum
+							// to what they came to: three periods of 333.3333 become 333, 333 and
+							// 334. A lease's rents or irregular payments that do not come to
+							// cost.Total() keep their own total.
+							this.transactionPeriods[this.transactionPeriods.Count - 1].paymentAmount = periodsTotal - totalWithoutFractionPart;
 						}
 					}
 				}
