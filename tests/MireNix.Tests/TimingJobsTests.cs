@@ -265,6 +265,117 @@ namespace MireNix.Tests
             }
         }
     
+        /// <summary>The take-up panel's editor that sits in the given label or on the given line of its options.</summary>
+        private static UltraNumericEditor TakeUpFigure(ViewTakeupRate panel, Func<UltraNumericEditor, bool> where)
+        {
+            return ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(where);
+        }
+
+        [Fact]
+        public void TakeUpRateSpreadsTheAmountToTheProjectStopByTheRateTakenUpEachDay()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
+                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "Take-up Rate"), Answer);
+                ViewTakeupRate panel = ProgramSupport.AllControls(entry).OfType<ViewTakeupRate>().Single();
+
+                // 20% on completion, 20% more every 2 months, until 80%.
+                shown.AddRange(ProgramSupport.Answering(() =>
+                {
+                    Edit(TakeUpFigure(panel, c => c.Parent.Text.StartsWith("Inital starting")), 20);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 28 && c.Left == 100), 20.0);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 28 && c.Left == 320), 2);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 54), 80.0);
+                }, Answer));
+
+                Assert.Empty(shown);
+                Assert.IsType<RecurrenceStyleTakeUpRate>(t.Recurrence);
+                DateTime start = t.TaskStart, projectStop = ((Project)t.Parent).ProjectStops;
+                List<TransactionPeriod> periods = Periods(t);
+                Assert.Equal(Enumerable.Range(0, (projectStop - start).Days + 1).Select(d => start.AddDays(d)), periods.Select(p => p.PaymentDate));
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+                // A day at 20% gets a quarter of a day at 80%, to the dollar.
+                decimal first = periods[0].PaymentAmount, full = periods.First(p => p.PaymentDate == start.AddMonths(6)).PaymentAmount;
+                Assert.All(periods.TakeWhile(p => p.PaymentDate < start.AddMonths(2)), p => Assert.Equal(first, p.PaymentAmount));
+                Assert.All(periods.Where(p => p.PaymentDate >= start.AddMonths(6)).Reverse().Skip(1), p => Assert.Equal(full, p.PaymentAmount));
+                Assert.InRange(full, 4 * first - 2, 4 * first + 2);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        [Fact]
+        public void VariableTakeUpFollowsItsRatesProfiles()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), "Take-up Rate"), Answer);
+                DateTime start = t.TaskStart;
+                Rate rate = new Rate();
+                rate.RateProfiles.Add(new RateProfile(start.AddMonths(1), 0.3));
+                rate.RateProfiles.Add(new RateProfile(start.AddMonths(4), 0.6));
+
+                ProgramSupport.Answering(() => ((RecurrenceStyleTakeUpRate)t.Recurrence).TakeUpRate = new TakeupRateVariable { VariableRate = rate }, Answer);
+
+                // Nothing is taken up before the first profile; from the second one a day gets twice as much.
+                List<TransactionPeriod> periods = Periods(t);
+                Assert.Equal(start.AddMonths(1), periods[0].PaymentDate);
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+                decimal low = periods[0].PaymentAmount, high = periods.First(p => p.PaymentDate == start.AddMonths(4)).PaymentAmount;
+                Assert.InRange(high, 2 * low - 1, 2 * low + 1);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        [Fact]
+        public void LeasePaysTheMonthlyOrAnnualFigureEachMonthAndTheCapitalisedSaleOnTheSaleDate()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
+                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "Lease"), Answer);
+                DateTime start = t.TaskStart;
+
+                // $12,000 a year is $1,000 in each of the six months to the transaction stop.
+                Assert.IsType<RecurrenceStyleLease>(t.Recurrence);
+                Assert.Equal(Enumerable.Range(0, 6).Select(m => start.AddMonths(m)), Periods(t).Select(p => p.PaymentDate));
+                Assert.All(Periods(t), p => Assert.Equal(1000m, p.PaymentAmount));
+
+                // $12,000 a month, sold after three months at 6%: 144,000 / 0.06.
+                ViewLeaseSimple panel = ProgramSupport.AllControls(entry).OfType<ViewLeaseSimple>().Single();
+                shown.AddRange(ProgramSupport.Answering(() =>
+                {
+                    Choose(ProgramSupport.AllControls(panel).OfType<UltraComboEditor>().Single(c => c.FindStringExact("Monthly figure entered.") >= 0), "Monthly figure entered.");
+                    Choose(ProgramSupport.AllControls(panel).OfType<UltraComboEditor>().Single(c => c.FindStringExact("Sell on specified date.") >= 0), "Sell on specified date.");
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(), 6.0);
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraDateTimeEditor>().Single(), start.AddMonths(3));
+                }, Answer));
+
+                Assert.Empty(shown);
+                Assert.Equal(Enumerable.Range(0, 4).Select(m => start.AddMonths(m)), Periods(t).Select(p => p.PaymentDate));
+                Assert.Equal(new[] { 12000m, 12000m, 12000m, 2400000m }, Periods(t).Select(p => p.PaymentAmount));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
         [Fact]
         public void MovingOrStretchingTheTimeItemOnTheGanttMovesTheTransactionsStartAndStopByWholeDays()
         {

@@ -597,6 +597,8 @@ namespace MireNix.Controls
             this.recurrenceDetails.Items.Add("Fixed Pattern");
             this.recurrenceDetails.Items.Add("Irregular Pattern");
             this.recurrenceDetails.Items.Add("S-Curve");
+            this.recurrenceDetails.Items.Add("Take-up Rate");
+            this.recurrenceDetails.Items.Add("Lease");
         }
 
         private void LoadAccountCombo(System.Collections.ArrayList itemsToAdd)

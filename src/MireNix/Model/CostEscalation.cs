@@ -129,42 +129,56 @@ namespace MireNix.Model
 		}
 
 		/// <summary>
-		/// Steps one day at a time from date to stop, both included. The take-up percentage moves
-		/// on at each recurrence of an incremental take-up; every day with units available gets a
-		/// period for those units at initalDollars each.
+		/// Spreads initalDollars over the days from date to stop, both included, in proportion to
+		/// the take-up rate in force on each day. An incremental take-up starts at its initial
+		/// rate and moves on by its rate at each recurrence until the maintainable rate; a
+		/// variable take-up follows the profiles of its rate. Days with no take-up get no period.
 		/// </summary>
 		public virtual void ApplyTakeupToTransactionPeriods(DateTime date, DateTime stop, decimal initalDollars, TakeUpRateBase turb, TransactionPeriodCollection tpc, TaxGST taxGST, ConsumptionTypeEnum conType, DayOfWeek startingDay)
 		{
 			try
 			{
-				if (turb is TakeUpRateIncremental)
+				System.Collections.Generic.List<DateTime> days = new System.Collections.Generic.List<DateTime>();
+				System.Collections.Generic.List<decimal> rates = new System.Collections.Generic.List<decimal>();
+				TakeUpRateIncremental tup = turb as TakeUpRateIncremental;
+				double percentage = 0;
+				DateTime processDate = date;
+				if (tup != null)
 				{
-					TakeUpRateIncremental tup = (TakeUpRateIncremental)turb;
-					double percentage = 0;
-
 					// The flag is static, so it is reset before the first week day is looked for.
 					TakeUpRateIncremental.startingDayFound = false;
-					DateTime processDate = tup.FindFirstWeekDay(date, startingDay);
+					processDate = tup.FindFirstWeekDay(date, startingDay);
 
 					if (tup.ratePer == RatePerEnum.Week)
 					{
 						percentage = tup.NextPercentage(percentage);
 					}
+				}
 
-					while (stop.Subtract(date).TotalDays >= 0)
+				while (stop.Subtract(date).TotalDays >= 0)
+				{
+					if (tup != null && date == processDate)
 					{
-						if (date == processDate)
-						{
-							percentage = tup.NextPercentage(percentage);
-							processDate = tup.NextRecurrence(date, startingDay);
-						}
-						decimal availableUnits = turb.UnitsAvailable(percentage, initalDollars);
-						if (availableUnits > 0)
-						{
-							tpc.AddTransaction(taxGST, date, availableUnits, conType);
-						}
-						date = date.AddDays(1);
+						percentage = tup.NextPercentage(percentage);
+						processDate = tup.NextRecurrence(date, startingDay);
 					}
+					else if (turb is TakeupRateVariable)
+					{
+						Rate rate = ((TakeupRateVariable)turb).rate;
+						percentage = rate == null ? 0 : rate.PercentageRate(date, 0);
+					}
+					if (percentage > 0)
+					{
+						days.Add(date);
+						rates.Add((decimal)percentage);
+					}
+					date = date.AddDays(1);
+				}
+
+				decimal total = rates.Sum();
+				for (int i = 0; i < days.Count; i++)
+				{
+					tpc.AddTransaction(taxGST, days[i], initalDollars * rates[i] / total, conType);
 				}
 			}
 			catch (Exception e)

@@ -445,7 +445,7 @@ namespace MireNix.Model
             return "Take-up Rate";
         }
         /// <summary>
-        /// Unlike the other setters, this neither sets a parent nor recalculates.
+        /// Unlike the other setters, this sets no parent.
         /// </summary>
         public TakeUpRateBase TakeUpRate {
 
@@ -458,6 +458,7 @@ namespace MireNix.Model
                 }
                 takeupRate = value;
                 Register(true, takeupRate);
+                Calculate();
             }
         }
 
