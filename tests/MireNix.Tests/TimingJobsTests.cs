@@ -83,6 +83,12 @@ namespace MireNix.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Chooses the Transaction Entry panel's Recurrence; returns the message boxes shown.</summary>
+        private static List<string> ChooseRecurrence(ViewTransactionEntry entry, string text)
+        {
+            return ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), text), Answer);
+        }
+
         /// <summary>Enters an editor, types the value and leaves it.</summary>
         private static void Edit(Control editor, object value)
         {
@@ -235,9 +241,8 @@ namespace MireNix.Tests
             {
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
 
-                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "S-Curve"), Answer);
+                List<string> shown = ChooseRecurrence(entry, "S-Curve");
 
                 Assert.Empty(shown);
                 Assert.IsType<RecurrenceStyleSCurve>(t.Recurrence);
@@ -272,15 +277,14 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void TakeUpRateSpreadsTheAmountToTheProjectStopByTheRateTakenUpEachDay()
+        public void TakeUpRateSpreadsTheAmountToTheProjectStopByTheIncrementalOrVariableRateTakenUpEachDay()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
-                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "Take-up Rate"), Answer);
+                List<string> shown = ChooseRecurrence(entry, "Take-up Rate");
                 ViewTakeupRate panel = ProgramSupport.AllControls(entry).OfType<ViewTakeupRate>().Single();
 
                 // 20% on completion, 20% more every 2 months, until 80%.
@@ -303,31 +307,16 @@ namespace MireNix.Tests
                 Assert.All(periods.TakeWhile(p => p.PaymentDate < start.AddMonths(2)), p => Assert.Equal(first, p.PaymentAmount));
                 Assert.All(periods.Where(p => p.PaymentDate >= start.AddMonths(6)).Reverse().Skip(1), p => Assert.Equal(full, p.PaymentAmount));
                 Assert.InRange(full, 4 * first - 2, 4 * first + 2);
-            }
-            finally
-            {
-                Close(shell);
-            }
-        }
 
-        [Fact]
-        public void VariableTakeUpFollowsItsRatesProfiles()
-        {
-            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
-            try
-            {
-                Transaction t;
-                ViewTransactionEntry entry = NewTransaction(shell, out t);
-                ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), "Take-up Rate"), Answer);
-                DateTime start = t.TaskStart;
+                // A variable take-up follows its rate's profiles: nothing before the first, and
+                // from the second one a day gets twice as much.
                 Rate rate = new Rate();
                 rate.RateProfiles.Add(new RateProfile(start.AddMonths(1), 0.3));
                 rate.RateProfiles.Add(new RateProfile(start.AddMonths(4), 0.6));
+                shown = ProgramSupport.Answering(() => ((RecurrenceStyleTakeUpRate)t.Recurrence).TakeUpRate = new TakeupRateVariable { VariableRate = rate }, Answer);
 
-                ProgramSupport.Answering(() => ((RecurrenceStyleTakeUpRate)t.Recurrence).TakeUpRate = new TakeupRateVariable { VariableRate = rate }, Answer);
-
-                // Nothing is taken up before the first profile; from the second one a day gets twice as much.
-                List<TransactionPeriod> periods = Periods(t);
+                Assert.Empty(shown);
+                periods = Periods(t);
                 Assert.Equal(start.AddMonths(1), periods[0].PaymentDate);
                 Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
                 decimal low = periods[0].PaymentAmount, high = periods.First(p => p.PaymentDate == start.AddMonths(4)).PaymentAmount;
@@ -347,8 +336,7 @@ namespace MireNix.Tests
             {
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
-                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "Lease"), Answer);
+                List<string> shown = ChooseRecurrence(entry, "Lease");
                 DateTime start = t.TaskStart;
 
                 // $12,000 a year is $1,000 in each of the six months to the transaction stop.
@@ -526,8 +514,7 @@ namespace MireNix.Tests
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
                 DateTime start = t.TaskStart;
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
-                ProgramSupport.Answering(() => Choose(recurrence, "Irregular Pattern"), Answer);
+                ChooseRecurrence(entry, "Irregular Pattern");
                 Assert.IsType<RecurrenceStyleIrregular>(t.Recurrence);
                 Assert.Empty(t.TransactionPeriods.Cast<object>());
                 Button add = ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add");
@@ -572,7 +559,7 @@ namespace MireNix.Tests
                     ((CostDollar)second.Cost).Dollar = 3000;
                 });
                 ViewTransactionEntry entry = ProgramSupport.AllControls(view).OfType<ViewTransactionEntry>().First(v => v.TransactionItem == second);
-                ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), "Irregular Pattern"), Answer);
+                ChooseRecurrence(entry, "Irregular Pattern");
                 DateTime paid = second.TaskStart.AddDays(200);
                 ProgramSupport.Answering(() => ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add").PerformClick(), Payment(3000m, paid));
                 DateTime start = second.TaskStart, stop = second.TaskStop;
