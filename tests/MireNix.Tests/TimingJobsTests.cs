@@ -83,6 +83,12 @@ namespace MireNix.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Chooses the Transaction Entry panel's Recurrence; returns the message boxes shown.</summary>
+        private static List<string> ChooseRecurrence(ViewTransactionEntry entry, string text)
+        {
+            return ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), text), Answer);
+        }
+
         /// <summary>Enters an editor, types the value and leaves it.</summary>
         private static void Edit(Control editor, object value)
         {
@@ -235,9 +241,8 @@ namespace MireNix.Tests
             {
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
 
-                List<string> shown = ProgramSupport.Answering(() => Choose(recurrence, "S-Curve"), Answer);
+                List<string> shown = ChooseRecurrence(entry, "S-Curve");
 
                 Assert.Empty(shown);
                 Assert.IsType<RecurrenceStyleSCurve>(t.Recurrence);
@@ -265,6 +270,100 @@ namespace MireNix.Tests
             }
         }
     
+        /// <summary>The take-up panel's editor that sits in the given label or on the given line of its options.</summary>
+        private static UltraNumericEditor TakeUpFigure(ViewTakeupRate panel, Func<UltraNumericEditor, bool> where)
+        {
+            return ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(where);
+        }
+
+        [Fact]
+        public void TakeUpRateSpreadsTheAmountToTheProjectStopByTheIncrementalOrVariableRateTakenUpEachDay()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                List<string> shown = ChooseRecurrence(entry, "Take-up Rate");
+                ViewTakeupRate panel = ProgramSupport.AllControls(entry).OfType<ViewTakeupRate>().Single();
+
+                // 20% on completion, 20% more every 2 months, until 80%.
+                shown.AddRange(ProgramSupport.Answering(() =>
+                {
+                    Edit(TakeUpFigure(panel, c => c.Parent.Text.StartsWith("Inital starting")), 20);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 28 && c.Left == 100), 20.0);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 28 && c.Left == 320), 2);
+                    Edit(TakeUpFigure(panel, c => c.Parent is UltraOptionSet && c.Top == 54), 80.0);
+                }, Answer));
+
+                Assert.Empty(shown);
+                Assert.IsType<RecurrenceStyleTakeUpRate>(t.Recurrence);
+                DateTime start = t.TaskStart, projectStop = ((Project)t.Parent).ProjectStops;
+                List<TransactionPeriod> periods = Periods(t);
+                Assert.Equal(Enumerable.Range(0, (projectStop - start).Days + 1).Select(d => start.AddDays(d)), periods.Select(p => p.PaymentDate));
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+                // A day at 20% gets a quarter of a day at 80%, to the dollar.
+                decimal first = periods[0].PaymentAmount, full = periods.First(p => p.PaymentDate == start.AddMonths(6)).PaymentAmount;
+                Assert.All(periods.TakeWhile(p => p.PaymentDate < start.AddMonths(2)), p => Assert.Equal(first, p.PaymentAmount));
+                Assert.All(periods.Where(p => p.PaymentDate >= start.AddMonths(6)).Reverse().Skip(1), p => Assert.Equal(full, p.PaymentAmount));
+                Assert.InRange(full, 4 * first - 2, 4 * first + 2);
+
+                // A variable take-up follows its rate's profiles: nothing before the first, and
+                // from the second one a day gets twice as much.
+                Rate rate = new Rate();
+                rate.RateProfiles.Add(new RateProfile(start.AddMonths(1), 0.3));
+                rate.RateProfiles.Add(new RateProfile(start.AddMonths(4), 0.6));
+                shown = ProgramSupport.Answering(() => ((RecurrenceStyleTakeUpRate)t.Recurrence).TakeUpRate = new TakeupRateVariable { VariableRate = rate }, Answer);
+
+                Assert.Empty(shown);
+                periods = Periods(t);
+                Assert.Equal(start.AddMonths(1), periods[0].PaymentDate);
+                Assert.Equal(12000m, periods.Sum(p => p.PaymentAmount));
+                decimal low = periods[0].PaymentAmount, high = periods.First(p => p.PaymentDate == start.AddMonths(4)).PaymentAmount;
+                Assert.InRange(high, 2 * low - 1, 2 * low + 1);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        [Fact]
+        public void LeasePaysTheMonthlyOrAnnualFigureEachMonthAndTheCapitalisedSaleOnTheSaleDate()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                List<string> shown = ChooseRecurrence(entry, "Lease");
+                DateTime start = t.TaskStart;
+
+                // $12,000 a year is $1,000 in each of the six months to the transaction stop.
+                Assert.IsType<RecurrenceStyleLease>(t.Recurrence);
+                Assert.Equal(Enumerable.Range(0, 6).Select(m => start.AddMonths(m)), Periods(t).Select(p => p.PaymentDate));
+                Assert.All(Periods(t), p => Assert.Equal(1000m, p.PaymentAmount));
+
+                // $12,000 a month, sold after three months at 6%: 144,000 / 0.06.
+                ViewLeaseSimple panel = ProgramSupport.AllControls(entry).OfType<ViewLeaseSimple>().Single();
+                shown.AddRange(ProgramSupport.Answering(() =>
+                {
+                    Choose(ProgramSupport.AllControls(panel).OfType<UltraComboEditor>().Single(c => c.FindStringExact("Monthly figure entered.") >= 0), "Monthly figure entered.");
+                    Choose(ProgramSupport.AllControls(panel).OfType<UltraComboEditor>().Single(c => c.FindStringExact("Sell on specified date.") >= 0), "Sell on specified date.");
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(), 6.0);
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraDateTimeEditor>().Single(), start.AddMonths(3));
+                }, Answer));
+
+                Assert.Empty(shown);
+                Assert.Equal(Enumerable.Range(0, 4).Select(m => start.AddMonths(m)), Periods(t).Select(p => p.PaymentDate));
+                Assert.Equal(new[] { 12000m, 12000m, 12000m, 2400000m }, Periods(t).Select(p => p.PaymentAmount));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
         [Fact]
         public void MovingOrStretchingTheTimeItemOnTheGanttMovesTheTransactionsStartAndStopByWholeDays()
         {
@@ -340,6 +439,24 @@ namespace MireNix.Tests
                 Assert.Equal(first.TaskStop.AddDays(29), second.TaskStop);
                 Assert.Single(project.TimeLinks.Cast<object>());
                 Assert.Equal(3000m, Periods(second).Sum(p => p.PaymentAmount));
+
+                // A double-click on the link's line, just right of the first item, opens the
+                // Transaction Link dialog; its link style restyles the link.
+                Point onLink = ItemPoint(gantt, area, project, first, true);
+                onLink.X += 5;
+                shown = ProgramSupport.Answering(() =>
+                {
+                    Mouse(area, "OnMouseDown", onLink);
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { EventArgs.Empty });
+                }, f =>
+                {
+                    if (f.Text != "Transaction Link") return Answer(f);
+                    Choose(ProgramSupport.AllControls(f).OfType<UltraComboEditor>().Single(c => c.FindStringExact("StartToStart") >= 0), "StartToStart");
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal(TimeItemLinkStyle.StartToStart, gantt.TimeItemLinks[0].TimeItemLinkStyle);
             }
             finally
             {
@@ -389,7 +506,7 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void IrregularPaymentsAddedWithTheEntryDialogBecomeTheTransactionsPeriods()
+        public void IrregularPaymentsAddedWithTheEntryDialogBecomeTheTransactionsPeriodsAndRemoveTakesOneOut()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
@@ -397,18 +514,27 @@ namespace MireNix.Tests
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
                 DateTime start = t.TaskStart;
-                UltraComboEditor recurrence = ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails");
-                ProgramSupport.Answering(() => Choose(recurrence, "Irregular Pattern"), Answer);
+                ChooseRecurrence(entry, "Irregular Pattern");
                 Assert.IsType<RecurrenceStyleIrregular>(t.Recurrence);
                 Assert.Empty(t.TransactionPeriods.Cast<object>());
                 Button add = ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add");
 
-                List<string> shown = ProgramSupport.Answering(() => add.PerformClick(), Payment(8000m, start.AddDays(100)));
+                List<string> shown = ProgramSupport.Answering(() => add.PerformClick(), Payment(5000m, start.AddDays(100)));
                 shown.AddRange(ProgramSupport.Answering(() => add.PerformClick(), Payment(4000m, start.AddDays(40))));
+                shown.AddRange(ProgramSupport.Answering(() => add.PerformClick(), Payment(3000m, start.AddDays(70))));
 
                 Assert.Empty(shown);
+                Assert.Equal(new[] { start.AddDays(40), start.AddDays(70), start.AddDays(100) }, Periods(t).Select(p => p.PaymentDate));
+                Assert.Equal(new[] { 4000m, 3000m, 5000m }, Periods(t).Select(p => p.PaymentAmount));
+
+                // Remove on the second row, answered Yes, takes that payment out of the periods.
+                ProgramSupport.AllControls(entry).OfType<IrregularResult>().Single().Select(2, 0);
+                shown = ProgramSupport.Answering(() => ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Remove").PerformClick(),
+                    f => ProgramSupport.ClickButton(f, "Yes") || Answer(f));
+
+                Assert.Equal(new[] { "MireNix - Irregular pattern: Delete 'New Item'?" }, shown);
                 Assert.Equal(new[] { start.AddDays(40), start.AddDays(100) }, Periods(t).Select(p => p.PaymentDate));
-                Assert.Equal(new[] { 4000m, 8000m }, Periods(t).Select(p => p.PaymentAmount));
+                Assert.Equal(new[] { 4000m, 5000m }, Periods(t).Select(p => p.PaymentAmount));
             }
             finally
             {
@@ -433,7 +559,7 @@ namespace MireNix.Tests
                     ((CostDollar)second.Cost).Dollar = 3000;
                 });
                 ViewTransactionEntry entry = ProgramSupport.AllControls(view).OfType<ViewTransactionEntry>().First(v => v.TransactionItem == second);
-                ProgramSupport.Answering(() => Choose(ProgramSupport.AllControls(entry).OfType<UltraComboEditor>().Single(c => c.Name == "recurrenceDetails"), "Irregular Pattern"), Answer);
+                ChooseRecurrence(entry, "Irregular Pattern");
                 DateTime paid = second.TaskStart.AddDays(200);
                 ProgramSupport.Answering(() => ProgramSupport.AllControls(entry).OfType<Button>().Single(b => b.Text == "Add").PerformClick(), Payment(3000m, paid));
                 DateTime start = second.TaskStart, stop = second.TaskStop;
