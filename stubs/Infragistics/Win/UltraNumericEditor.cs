@@ -3,7 +3,9 @@
 // numeric editor (null when empty and Nullable) and a decimal for the currency editor.
 // MaskInput gives the digits and decimals accepted ('n' digit, ',' grouping, '.' decimals, a leading
 // '-' allows negatives; '$' and '%' are shown as they are). MinValue/MaxValue clamp the value when
-// the editor is left. Spin buttons and prompt characters are not drawn.
+// the editor is left. Spin buttons and prompt characters are not drawn. Only an editor that was
+// entered is validated, as under .NET, where a closing form validates its active control only
+// (Mono validates every control of a closing form).
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -27,6 +29,7 @@ namespace Infragistics.Win.UltraWinEditors
         private string prefix = string.Empty;
         private string suffix = string.Empty;
         private bool editing;
+        private bool entered;
         private int settingText;
         private Appearance appearance;
 
@@ -235,6 +238,7 @@ namespace Infragistics.Win.UltraWinEditors
         protected override void OnEnter(EventArgs e)
         {
             editing = true;
+            entered = true;
             ShowValue();
             base.OnEnter(e);
             if (BeforeEnterEditMode != null) BeforeEnterEditMode(this, new CancelEventArgs());
@@ -247,6 +251,18 @@ namespace Infragistics.Win.UltraWinEditors
             ShowValue();
             base.OnLeave(e);
             if (AfterExitEditMode != null) AfterExitEditMode(this, EventArgs.Empty);
+        }
+
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            if (entered) base.OnValidating(e);
+        }
+
+        protected override void OnValidated(EventArgs e)
+        {
+            if (!entered) return;
+            entered = false;
+            base.OnValidated(e);
         }
     }
 

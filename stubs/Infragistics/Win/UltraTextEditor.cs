@@ -1,6 +1,8 @@
 // Stand-in for Infragistics' UltraTextEditor (the real control can't be had here): a TextBox whose
 // Value is its text, with the editor's edit-mode events. BeforeEnterEditMode is raised when it gets
 // the focus; BeforeExitEditMode (cancellable: the focus stays) and AfterExitEditMode when it is left.
+// Only an editor in edit mode leaves it and is validated, as under .NET, where a closing form
+// validates its active control only (Mono validates every control of a closing form).
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -10,6 +12,7 @@ namespace Infragistics.Win.UltraWinEditors
     public class UltraTextEditor : TextBox, ISupportInitialize
     {
         private Appearance appearance;
+        private bool inEditMode;
 
         public event CancelEventHandler BeforeEnterEditMode;
         public event BeforeExitEditModeEventHandler BeforeExitEditMode;
@@ -44,11 +47,13 @@ namespace Infragistics.Win.UltraWinEditors
         protected override void OnEnter(EventArgs e)
         {
             base.OnEnter(e);
+            inEditMode = true;
             if (BeforeEnterEditMode != null) BeforeEnterEditMode(this, new CancelEventArgs());
         }
 
         protected override void OnValidating(CancelEventArgs e)
         {
+            if (!inEditMode) return;
             if (BeforeExitEditMode != null)
             {
                 BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs(false, true);
@@ -60,6 +65,8 @@ namespace Infragistics.Win.UltraWinEditors
 
         protected override void OnValidated(EventArgs e)
         {
+            if (!inEditMode) return;
+            inEditMode = false;
             base.OnValidated(e);
             if (AfterExitEditMode != null) AfterExitEditMode(this, EventArgs.Empty);
         }
