@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using MireNix.Base;
 using MireNix.Model;
+using MireNix.Reporting;
 using MireNix.Views;
 using Xunit;
 
@@ -178,6 +179,18 @@ namespace MireNix.Tests
             return project;
         }
 
+        /// <summary>
+        /// The totals of the project's cash flow reports (GST, net profit before and after
+        /// finance and their cumulatives), as the reports compute them.
+        /// </summary>
+        private static decimal[] CashFlowTotals(Project project)
+        {
+            Func<ReportItemCollection, IEnumerable<ReportItem>> all = null;
+            all = items => items.Cast<ReportItem>().SelectMany(i => new[] { i }.Concat(all(i.ReportItems)));
+            return project.ReportStyles.Cast<ReportStyle>().SelectMany(s => s.Reports.Cast<Report>())
+                .SelectMany(r => all(r.ReportItems)).OfType<ReportGroupTotal>().Select(t => t.Total()).ToArray();
+        }
+
         [Fact]
         public void AddBlankProjectBuildsAProjectFromTheReportSetupAndShowsIt()
         {
@@ -202,10 +215,12 @@ namespace MireNix.Tests
         public void SaveAsThenOpenBringsBackProjectsTransactionsAndFigures()
         {
             string path = NewPath("roundtrip.qmp");
+            decimal[] totals;
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
-                NewMasterProjectWithProject(shell, 12345);
+                Project project = NewMasterProjectWithProject(shell, 12345);
+                totals = CashFlowTotals(project);
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save As..."), FileDialogAnswer(path));
                 Assert.True(File.Exists(path));
                 Assert.False(Field<bool>(BriveroState.Instance.MasterProject, "isDirty"));
@@ -226,6 +241,8 @@ namespace MireNix.Tests
                 Transaction transaction = project.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks");
                 Assert.Equal(12345, ((CostDollar)transaction.Cost).Dollar);
                 Assert.Contains(shell.MdiChildren, f => f is ViewProject);
+                Assert.Contains(-12345m, totals);
+                ProgramSupport.Answering(() => Assert.Equal(totals, CashFlowTotals(project)));
             }
             finally
             {

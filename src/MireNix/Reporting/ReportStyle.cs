@@ -63,7 +63,8 @@ namespace MireNix.Reporting
 		}
 
 		/// <summary>
-		/// Points every report group of this style at the project's time periods.
+		/// Points every report item of this style that works over time (report groups and group
+		/// totals) at the project's time periods; saved files do not carry them.
 		/// </summary>
 		public void ReInitaliseTimePeriod(TimePeriod timePeriod, TimePeriods timePeriods)
 		{
@@ -75,12 +76,9 @@ namespace MireNix.Reporting
 		{
 			foreach (ReportItem item in items)
 			{
-				ReportGroup group = item as ReportGroup;
-				if (group != null)
-				{
-					group.timePeriod = timePeriod;
-					group.timePeriods = timePeriods;
-				}
+				IReportTime timed = item as IReportTime;
+				if (timed != null)
+					timed.SetTimePeriod(timePeriod, timePeriods);
 				ReInitaliseTimePeriod(item.ReportItems, timePeriod, timePeriods);
 			}
 		}
@@ -155,7 +153,7 @@ namespace MireNix.Reporting
 		}
 
 		/// <summary>
-		/// Points the report groups of every style at the project's time periods.
+		/// Points the report groups and group totals of every style at the project's time periods.
 		/// </summary>
 		public void ReInitiateTimePeiod(TimePeriod timePeriod, TimePeriods timePeriods)
 		{
