@@ -288,6 +288,8 @@ namespace MireNix.Tests
             try
             {
                 NewMasterProjectWithProject(shell, 100);
+                // The master project's tab shows the consolidated cash flow of its projects.
+                SelectTab(shell, shell.MdiChildren.OfType<ViewMasterProject>().Single());
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Close Master Project"),
                     f => ProgramSupport.ClickButton(f, "Yes") || FileDialogAnswer(path)(f));
 
@@ -296,6 +298,11 @@ namespace MireNix.Tests
                 Assert.Null(BriveroState.Instance.MasterProject);
                 Assert.Empty(shell.MdiChildren);
                 Assert.Empty(Field<TreeNode>(shell, "rootNode").Nodes);
+
+                // The next master project's comparison and consolidated cash flow start empty.
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Assert.Equal(1, Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell, "viewComparision").Cols.Count);
+                Assert.Equal(2, Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell, "consolidateCashFlowInMasterProject").Rows.Count);
             }
             finally
             {

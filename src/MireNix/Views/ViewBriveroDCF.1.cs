@@ -182,7 +182,8 @@ namespace MireNix.Views
 		/// <summary>
 		/// Closes the master project: its window asks to save a changed master project, and a
 		/// cancelled save keeps it open (CanCloseApplication is then false). Otherwise every
-		/// window is closed and the tree and the state are cleared.
+		/// window is closed and the comparison, the consolidated cash flow, the tree and the state
+		/// are cleared.
 		/// </summary>
 		public void CloseMasterProject()
 		{
@@ -201,6 +202,12 @@ namespace MireNix.Views
 
 			foreach (Form child in this.MdiChildren)
 				child.Close();
+
+			// The comparison grid and the consolidated cash flow are reused by the next master
+			// project: its project columns and the closed projects' figures are cleared.
+			viewComparision.Cols.Count = 1;
+			consolidateCashFlowInMasterProject.Project = new Project();
+			consolidateCashFlowInMasterProject.RefreshDCFColumnsInMasterProject();
 
 			masterProject.CalculateEvent -= new EventHandler(MasterProject_CalculateEvent);
 			masterProject.DateEvent -= new EventHandler(MasterProject_DateEvent);
