@@ -427,6 +427,12 @@ namespace MireNix.Tests
             try
             {
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+
+                // Cancel with nothing entered adds no project, and the wizard does not come back.
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f => f is ViewWizard && ProgramSupport.ClickButton(f, "Cancel"));
+                Assert.Empty(BriveroState.Instance.MasterProject.Projects.Cast<Project>());
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is ViewWizard && f.Visible);
+
                 DateTime starts = new DateTime(2027, 3, 1), stops = new DateTime(2029, 6, 30);
                 Func<Form, bool> wizard = WizardAnswer("New Project Wizard", new Dictionary<string, string> {
                     { "Description", "Site B" }, { "Project Starts", starts.ToShortDateString() }, { "Project Stops", stops.ToShortDateString() }, { "Report Template", "Property Manager" } });

@@ -43,6 +43,10 @@ namespace MireNix.Views
 		/// </summary>
 		private readonly object owner;
 		private readonly List<WizardRow> rows = new List<WizardRow>();
+		/// <summary>
+		/// Whether the values last offered with OK were refused.
+		/// </summary>
+		private bool refused;
 
 		private enum ValueKind
 		{
@@ -100,16 +104,13 @@ namespace MireNix.Views
 
 		#region Public Properties
 		/// <summary>
-		/// Whether every required value is filled and every value is of its kind (a date, a number,
-		/// one of the choices), and a project stops after it starts.
+		/// False when the values last offered with OK were refused (a required value missing, a
+		/// value not of its kind, a project that stops before it starts); true after OK with
+		/// accepted values and after Cancel when nothing was refused.
 		/// </summary>
 		public bool IsValidWizard
 		{
-			get
-			{
-				int row;
-				return CheckValues(out row) == null;
-			}
+			get { return !refused; }
 		}
 		#endregion
 
@@ -490,7 +491,8 @@ namespace MireNix.Views
 				dgvProperties.EndEdit();
 				int row;
 				string problem = CheckValues(out row);
-				if (problem != null)
+				refused = problem != null;
+				if (refused)
 				{
 					BriveroState.MessageDisplay.ErrorMessage(problem);
 					if (row >= 0)
