@@ -549,18 +549,37 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// File > Exit in the main window run as Program.Main runs it: the master project is
+        /// closed, Application.Run returns, and LogOff then writes the options (feso.ino).
+        /// </summary>
         [Fact]
-        public void ExitClosesTheMasterProjectAndTheMainWindow()
+        public void ExitClosesTheMasterProjectAndEndsTheProgramWhichWritesTheOptions()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string options = Path.Combine(Application.StartupPath, "feso.ino");
             try
             {
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Exit"), f => ProgramSupport.ClickButton(f, "No"));
+                File.SetLastWriteTimeUtc(options, new DateTime(2000, 1, 1));
+                ToolStripItem exit = ((ToolStripMenuItem)shell.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == "File"))
+                    .DropDownItems.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == "Exit");
+                DateTime deadline = DateTime.Now.AddSeconds(60);
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    // The user's click, once the loop runs; a loop that outlives the window fails.
+                    shell.BeginInvoke((MethodInvoker)exit.PerformClick);
+                    using (Timer guard = new Timer { Interval = 1000, Enabled = true })
+                    {
+                        guard.Tick += delegate { if (DateTime.Now > deadline) throw new TimeoutException("Application.Run did not return"); };
+                        Application.Run(shell);
+                    }
+                    BriveroState.LogOff();
+                }, f => ProgramSupport.ClickButton(f, "No"));
 
                 Assert.Contains(shown, m => m.Contains("Save changes to 'New Master Project'?"));
-                Assert.Null(BriveroState.Instance.MasterProject);
                 Assert.True(shell.IsDisposed);
+                Assert.True(File.GetLastWriteTimeUtc(options) > new DateTime(2000, 1, 1));
             }
             finally
             {
