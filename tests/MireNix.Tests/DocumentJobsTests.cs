@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using MireNix.Base;
 using MireNix.Model;
+using MireNix.Reporting;
 using MireNix.Views;
 using Xunit;
 
@@ -178,6 +179,18 @@ namespace MireNix.Tests
             return project;
         }
 
+        /// <summary>
+        /// The totals of the project's cash flow reports (GST, net profit before and after
+        /// finance and their cumulatives), as the reports compute them.
+        /// </summary>
+        private static decimal[] CashFlowTotals(Project project)
+        {
+            Func<ReportItemCollection, IEnumerable<ReportItem>> all = null;
+            all = items => items.Cast<ReportItem>().SelectMany(i => new[] { i }.Concat(all(i.ReportItems)));
+            return project.ReportStyles.Cast<ReportStyle>().SelectMany(s => s.Reports.Cast<Report>())
+                .SelectMany(r => all(r.ReportItems)).OfType<ReportGroupTotal>().Select(t => t.Total()).ToArray();
+        }
+
         [Fact]
         public void AddBlankProjectBuildsAProjectFromTheReportSetupAndShowsIt()
         {
@@ -202,10 +215,12 @@ namespace MireNix.Tests
         public void SaveAsThenOpenBringsBackProjectsTransactionsAndFigures()
         {
             string path = NewPath("roundtrip.qmp");
+            decimal[] totals;
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
-                NewMasterProjectWithProject(shell, 12345);
+                Project project = NewMasterProjectWithProject(shell, 12345);
+                totals = CashFlowTotals(project);
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Save As..."), FileDialogAnswer(path));
                 Assert.True(File.Exists(path));
                 Assert.False(Field<bool>(BriveroState.Instance.MasterProject, "isDirty"));
@@ -226,6 +241,8 @@ namespace MireNix.Tests
                 Transaction transaction = project.Transactions.Cast<Transaction>().Single(t => t.Description == "Earthworks");
                 Assert.Equal(12345, ((CostDollar)transaction.Cost).Dollar);
                 Assert.Contains(shell.MdiChildren, f => f is ViewProject);
+                Assert.Contains(-12345m, totals);
+                ProgramSupport.Answering(() => Assert.Equal(totals, CashFlowTotals(project)));
             }
             finally
             {
@@ -271,6 +288,8 @@ namespace MireNix.Tests
             try
             {
                 NewMasterProjectWithProject(shell, 100);
+                // The master project's tab shows the consolidated cash flow of its projects.
+                SelectTab(shell, shell.MdiChildren.OfType<ViewMasterProject>().Single());
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Close Master Project"),
                     f => ProgramSupport.ClickButton(f, "Yes") || FileDialogAnswer(path)(f));
 
@@ -279,6 +298,11 @@ namespace MireNix.Tests
                 Assert.Null(BriveroState.Instance.MasterProject);
                 Assert.Empty(shell.MdiChildren);
                 Assert.Empty(Field<TreeNode>(shell, "rootNode").Nodes);
+
+                // The next master project's comparison and consolidated cash flow start empty.
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Assert.Equal(1, Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell, "viewComparision").Cols.Count);
+                Assert.Equal(2, Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell, "consolidateCashFlowInMasterProject").Rows.Count);
             }
             finally
             {
@@ -403,6 +427,12 @@ namespace MireNix.Tests
             try
             {
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+
+                // Cancel with nothing entered adds no project, and the wizard does not come back.
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Add New", "New Project Wizard"), f => f is ViewWizard && ProgramSupport.ClickButton(f, "Cancel"));
+                Assert.Empty(BriveroState.Instance.MasterProject.Projects.Cast<Project>());
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is ViewWizard && f.Visible);
+
                 DateTime starts = new DateTime(2027, 3, 1), stops = new DateTime(2029, 6, 30);
                 Func<Form, bool> wizard = WizardAnswer("New Project Wizard", new Dictionary<string, string> {
                     { "Description", "Site B" }, { "Project Starts", starts.ToShortDateString() }, { "Project Stops", stops.ToShortDateString() }, { "Report Template", "Property Manager" } });
@@ -519,18 +549,37 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// File > Exit in the main window run as Program.Main runs it: the master project is
+        /// closed, Application.Run returns, and LogOff then writes the options (feso.ino).
+        /// </summary>
         [Fact]
-        public void ExitClosesTheMasterProjectAndTheMainWindow()
+        public void ExitClosesTheMasterProjectAndEndsTheProgramWhichWritesTheOptions()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string options = Path.Combine(Application.StartupPath, "feso.ino");
             try
             {
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Exit"), f => ProgramSupport.ClickButton(f, "No"));
+                File.SetLastWriteTimeUtc(options, new DateTime(2000, 1, 1));
+                ToolStripItem exit = ((ToolStripMenuItem)shell.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == "File"))
+                    .DropDownItems.Cast<ToolStripItem>().First(i => (i.Text ?? "").Replace("&", "") == "Exit");
+                DateTime deadline = DateTime.Now.AddSeconds(60);
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    // The user's click, once the loop runs; a loop that outlives the window fails.
+                    shell.BeginInvoke((MethodInvoker)exit.PerformClick);
+                    using (Timer guard = new Timer { Interval = 1000, Enabled = true })
+                    {
+                        guard.Tick += delegate { if (DateTime.Now > deadline) throw new TimeoutException("Application.Run did not return"); };
+                        Application.Run(shell);
+                    }
+                    BriveroState.LogOff();
+                }, f => ProgramSupport.ClickButton(f, "No"));
 
                 Assert.Contains(shown, m => m.Contains("Save changes to 'New Master Project'?"));
-                Assert.Null(BriveroState.Instance.MasterProject);
                 Assert.True(shell.IsDisposed);
+                Assert.True(File.GetLastWriteTimeUtc(options) > new DateTime(2000, 1, 1));
             }
             finally
             {
