@@ -696,7 +696,8 @@ namespace MireNix.Tests
                     hurdle.DropDown();
                     ((CheckBox)panel.First(c => c.Name == "useMasterProjectAssumption")).Checked = false;
                     Control percent = panel.First(c => c.Name == "percentageDetails");
-                    Enter(percent, () => ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)percent).Value = 15d);
+                    percent.Focus();
+                    percent.Text = "15";
                     hurdle.CloseUp();
                 });
 

@@ -2,9 +2,10 @@
 // (Infragistics.Win.Misc; the real controls can't be had here). The button is a Button with a
 // drop-down arrow. Dropping down first raises DroppingDown (cancellable; the handler may set
 // PopupItem), then shows the PopupControl of the PopupItem (or PopupItemProvider) container under
-// the button in a ToolStripDropDown. When that popup closes, the control goes back to where it was
-// (hidden) and ClosedUp is raised. With the default Style the arrow part drops down and the rest of
-// the button raises Click; with the other styles the whole button drops down.
+// the button in a ToolStripDropDown, inside a ContainerControl so that its controls get Enter and
+// Leave as on a form. When that popup closes, the control focused in it is left, the control goes
+// back to where it was (hidden) and ClosedUp is raised. With the default Style the arrow part drops
+// down and the rest of the button raises Click; with the other styles the whole button drops down.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -90,10 +91,13 @@ namespace Infragistics.Win.Misc
             Size size = popup.Size;
             Font font = popup.Font;
             if (oldParent != null) oldParent.Controls.Remove(popup);
-            popup.Dock = DockStyle.None;
+            popup.Dock = DockStyle.Fill;
             popup.Visible = true;
+            ContainerControl frame = new ContainerControl();
+            frame.Size = size;
+            frame.Controls.Add(popup);
 
-            ToolStripControlHost host = new ToolStripControlHost(popup);
+            ToolStripControlHost host = new ToolStripControlHost(frame);
             host.AutoSize = false;
             host.Margin = Padding.Empty;
             host.Padding = Padding.Empty;
@@ -107,6 +111,8 @@ namespace Infragistics.Win.Misc
             dd.Closed += (s, e) =>
             {
                 dropDown = null;
+                frame.ActiveControl = popup;
+                popup.Parent = null;
                 host.Control.Parent = null;
                 dd.Items.Remove(host);
                 popup.Visible = false;
@@ -118,8 +124,8 @@ namespace Infragistics.Win.Misc
                     popup.Location = oldLocation;
                 }
                 popup.Visible = oldVisible;
-                if (IsHandleCreated && !IsDisposed) BeginInvoke((MethodInvoker)delegate { dd.Dispose(); });
-                else dd.Dispose();
+                if (IsHandleCreated && !IsDisposed) BeginInvoke((MethodInvoker)delegate { dd.Dispose(); frame.Dispose(); });
+                else { dd.Dispose(); frame.Dispose(); }
                 Invalidate();
                 if (ClosedUp != null) ClosedUp(this, EventArgs.Empty);
             };
