@@ -189,8 +189,24 @@ namespace MireNix.Tests
 
                 Project project = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
                 Assert.Same(project, BriveroState.Instance.CurrentProject);
-                Assert.Contains(shell.MdiChildren, f => f is ViewProject);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
                 Assert.True(Field<bool>(BriveroState.Instance.MasterProject, "isDirty"));
+                Assert.True(ProgramSupport.AllControls(shell).OfType<ToolStrip>().Where(s => !(s is MenuStrip)).SelectMany(s => s.Items.Cast<ToolStripItem>())
+                    .Single(i => i.Text == "Recalculate").Enabled);
+
+                // The grids show the Property Manager group names, and the escalation panel
+                // lists the master project's rates.
+                C1.Win.C1FlexGrid.C1FlexGrid dcf = Field<MireNix.Controls.DiscountedCashFlowReport>(view, "dcf");
+                List<string> captions = Enumerable.Range(0, dcf.Rows.Count).Select(r => Convert.ToString(dcf[r, 0]).Trim()).ToList();
+                Assert.Contains("Revenue", captions);
+                Assert.DoesNotContain("new item", captions);
+                Transaction transaction = project.NewTransaction();
+                Application.DoEvents();
+                MireNix.Controls.ViewTransactionEntry entry = ProgramSupport.AllControls(view).OfType<MireNix.Controls.ViewTransactionEntry>().First(v => v.TransactionItem == transaction);
+                Infragistics.Win.UltraWinEditors.UltraComboEditor rates = ProgramSupport.AllControls(entry).OfType<MireNix.Controls.ViewCostEscalation>()
+                    .SelectMany(ProgramSupport.AllControls).OfType<Infragistics.Win.UltraWinEditors.UltraComboEditor>().Single();
+                Assert.Equal(BriveroState.Instance.MasterProject.Rates.Cast<Rate>(), rates.Items.Cast<Infragistics.Win.ValueListItem>().Select(i => i.DataValue).OfType<Rate>());
+                Assert.NotEmpty(BriveroState.Instance.MasterProject.Rates.Cast<Rate>());
             }
             finally
             {

@@ -226,8 +226,8 @@ namespace MireNix.Views
 
 		/// <summary>
 		/// Initiates the project's calculations (a new project builds its report layouts from the
-		/// report set-up map), opens its window, adds it to the explorer under its master project
-		/// and refreshes the comparison.
+		/// report set-up map), opens its window, adds it to the explorer under its master project,
+		/// refreshes the comparison and enables Recalculate.
 		/// </summary>
 		public void DisplayProject(Project value, string map)
 		{
@@ -249,6 +249,7 @@ namespace MireNix.Views
 				display.InitiateDisplay();
 
 				viewComparision.AddRow(value);
+				ultraToolbarsManager1.Tools["RecalculateSubMenu"].SharedProps.Enabled = true;
 			}
 			catch (Exception ex)
 			{

@@ -640,6 +640,8 @@ namespace MireNix.Views
                 Project project = new Project(map, accountOrderCollection);
                 project.Description = "New Project";
                 project.isTemplate = false;
+                project.ReportTemplate = "Property Manager";
+                transferProperties(project);
                 BriveroState.Instance.MasterProject.projects.Add(project);
                 BriveroState.Instance.MasterProject.isDirty = true;
                 BriveroState.Instance.MasterProject.numberChangeData += 1;
