@@ -365,19 +365,28 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void MasterProjectPropertiesShowsTheItemClickedInTheWorksheet()
+        public void MasterProjectPropertiesEditsTheOpenMasterProjectInADialog()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
                 NewMasterProjectWithProject(shell, 100);
-                C1.Win.C1FlexGrid.C1FlexGrid worksheet = Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell.MdiChildren.OfType<ViewProject>().Single(), "workSheetEntry");
-                worksheet.Row = Enumerable.Range(0, worksheet.Rows.Count).First(r => worksheet.Rows[r].UserData != null);
-                object selected = worksheet.Rows[worksheet.Row].UserData;
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(worksheet, new object[] { EventArgs.Empty });
+                string title = null;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."), f =>
+                {
+                    if (!(f is CalmeviaFormBase)) return false;
+                    title = f.Text;
+                    List<Control> panel = ProgramSupport.AllControls(f).ToList();
+                    Control company = panel.First(c => c.Name == "companyDetails");
+                    company.Focus();
+                    company.Text = "Harbour Pty Ltd";
+                    panel.First(c => c.Name == "descriptionDetails").Focus();
+                    f.Close();
+                    return true;
+                });
 
-                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."));
-                Assert.Same(selected, Field<PropertyGrid>(shell, "calmeviaPropertyGrid").SelectedObject);
+                Assert.Equal("New Master Project", title);
+                Assert.Equal("Harbour Pty Ltd", BriveroState.Instance.MasterProject.Company);
             }
             finally
             {

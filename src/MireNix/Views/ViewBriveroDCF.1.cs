@@ -263,12 +263,15 @@ namespace MireNix.Views
 		}
 
 		/// <summary>
-		/// Shows the properties of the selected item in the explorer pane.
+		/// Shows the open master project's details and settings in a dialog titled for it.
 		/// </summary>
 		public void DisplayPropertiesBox()
 		{
-			dcpMainSettings.IsSelectedTab = true;
-			calmeviaPropertyGrid.SelectedObject = BriveroState.Instance.CurrentSelectedItem;
+			ViewMasterProjectEntry entry = new ViewMasterProjectEntry();
+			entry.ControlType = ControlType.Dialog;
+			entry.FormTitle = BriveroState.Instance.MasterProject.Description;
+			entry.MasterProject = BriveroState.Instance.MasterProject;
+			BriveroState.Instance.CreateForm(entry).Dispose();
 		}
 
 		/// <summary>
