@@ -202,8 +202,24 @@ namespace MireNix.Tests
 
                 Project project = BriveroState.Instance.MasterProject.Projects.Cast<Project>().Single();
                 Assert.Same(project, BriveroState.Instance.CurrentProject);
-                Assert.Contains(shell.MdiChildren, f => f is ViewProject);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
                 Assert.True(Field<bool>(BriveroState.Instance.MasterProject, "isDirty"));
+                Assert.True(ProgramSupport.AllControls(shell).OfType<ToolStrip>().Where(s => !(s is MenuStrip)).SelectMany(s => s.Items.Cast<ToolStripItem>())
+                    .Single(i => i.Text == "Recalculate").Enabled);
+
+                // The grids show the Property Manager group names, and the escalation panel
+                // lists the master project's rates.
+                C1.Win.C1FlexGrid.C1FlexGrid dcf = Field<MireNix.Controls.DiscountedCashFlowReport>(view, "dcf");
+                List<string> captions = Enumerable.Range(0, dcf.Rows.Count).Select(r => Convert.ToString(dcf[r, 0]).Trim()).ToList();
+                Assert.Contains("Revenue", captions);
+                Assert.DoesNotContain("new item", captions);
+                Transaction transaction = project.NewTransaction();
+                Application.DoEvents();
+                MireNix.Controls.ViewTransactionEntry entry = ProgramSupport.AllControls(view).OfType<MireNix.Controls.ViewTransactionEntry>().First(v => v.TransactionItem == transaction);
+                Infragistics.Win.UltraWinEditors.UltraComboEditor rates = ProgramSupport.AllControls(entry).OfType<MireNix.Controls.ViewCostEscalation>()
+                    .SelectMany(ProgramSupport.AllControls).OfType<Infragistics.Win.UltraWinEditors.UltraComboEditor>().Single();
+                Assert.Equal(BriveroState.Instance.MasterProject.Rates.Cast<Rate>(), rates.Items.Cast<Infragistics.Win.ValueListItem>().Select(i => i.DataValue).OfType<Rate>());
+                Assert.NotEmpty(BriveroState.Instance.MasterProject.Rates.Cast<Rate>());
             }
             finally
             {
@@ -373,19 +389,28 @@ namespace MireNix.Tests
         }
 
         [Fact]
-        public void MasterProjectPropertiesShowsTheItemClickedInTheWorksheet()
+        public void MasterProjectPropertiesEditsTheOpenMasterProjectInADialog()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
                 NewMasterProjectWithProject(shell, 100);
-                C1.Win.C1FlexGrid.C1FlexGrid worksheet = Field<C1.Win.C1FlexGrid.C1FlexGrid>(shell.MdiChildren.OfType<ViewProject>().Single(), "workSheetEntry");
-                worksheet.Row = Enumerable.Range(0, worksheet.Rows.Count).First(r => worksheet.Rows[r].UserData != null);
-                object selected = worksheet.Rows[worksheet.Row].UserData;
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(worksheet, new object[] { EventArgs.Empty });
+                string title = null;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."), f =>
+                {
+                    if (!(f is CalmeviaFormBase)) return false;
+                    title = f.Text;
+                    List<Control> panel = ProgramSupport.AllControls(f).ToList();
+                    Control company = panel.First(c => c.Name == "companyDetails");
+                    company.Focus();
+                    company.Text = "Harbour Pty Ltd";
+                    panel.First(c => c.Name == "descriptionDetails").Focus();
+                    f.Close();
+                    return true;
+                });
 
-                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."));
-                Assert.Same(selected, Field<PropertyGrid>(shell, "calmeviaPropertyGrid").SelectedObject);
+                Assert.Equal("New Master Project", title);
+                Assert.Equal("Harbour Pty Ltd", BriveroState.Instance.MasterProject.Company);
             }
             finally
             {

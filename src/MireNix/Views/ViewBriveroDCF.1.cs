@@ -233,8 +233,8 @@ namespace MireNix.Views
 
 		/// <summary>
 		/// Initiates the project's calculations (a new project builds its report layouts from the
-		/// report set-up map), opens its window, adds it to the explorer under its master project
-		/// and refreshes the comparison.
+		/// report set-up map), opens its window, adds it to the explorer under its master project,
+		/// refreshes the comparison and enables Recalculate.
 		/// </summary>
 		public void DisplayProject(Project value, string map)
 		{
@@ -256,6 +256,7 @@ namespace MireNix.Views
 				display.InitiateDisplay();
 
 				viewComparision.AddRow(value);
+				ultraToolbarsManager1.Tools["RecalculateSubMenu"].SharedProps.Enabled = true;
 			}
 			catch (Exception ex)
 			{
@@ -269,12 +270,15 @@ namespace MireNix.Views
 		}
 
 		/// <summary>
-		/// Shows the properties of the selected item in the explorer pane.
+		/// Shows the open master project's details and settings in a dialog titled for it.
 		/// </summary>
 		public void DisplayPropertiesBox()
 		{
-			dcpMainSettings.IsSelectedTab = true;
-			calmeviaPropertyGrid.SelectedObject = BriveroState.Instance.CurrentSelectedItem;
+			ViewMasterProjectEntry entry = new ViewMasterProjectEntry();
+			entry.ControlType = ControlType.Dialog;
+			entry.FormTitle = BriveroState.Instance.MasterProject.Description;
+			entry.MasterProject = BriveroState.Instance.MasterProject;
+			BriveroState.Instance.CreateForm(entry).Dispose();
 		}
 
 		/// <summary>
