@@ -495,16 +495,17 @@ namespace MireNix.Tests
 
                 Assert.Empty(shown);
                 List<LoanPeriod> periods = loan.Drawdowns.Cast<LoanPeriod>().ToList();
-                Assert.Equal(13, periods.Count);
+                Assert.Equal(16, periods.Count);
                 Assert.Equal(120000m, loan.TotalDrawDowns);
                 // The first period bears no interest; each later one is charged on the balance
                 // owed so far at the twelfth root of the yearly rate, interest added to the balance.
                 Assert.Equal(0m, periods[0].Interest());
                 Assert.Equal(120000 * (Math.Pow(1.12, 1.0 / 12) - 1), (double)periods[1].Interest(), 6);
                 Assert.Equal(380000m, periods[1].OpeningBalance());
-                // Twelve months of that compound to the yearly rate.
-                Assert.Equal(14400m, Math.Round(loan.TotalInterest, 2));
+                // Twelve months of that compound to the yearly rate; the loan runs on to the
+                // cash flow's end, the last GST quarter's payment.
                 Assert.Equal(134400m, Math.Round(periods[12].CummulativeBalance(), 2));
+                Assert.Equal(120000 * (Math.Pow(1.12, 15.0 / 12) - 1), (double)loan.TotalInterest, 2);
 
                 // A nominal rate is a plain twelfth a month.
                 ProgramSupport.Answering(() =>

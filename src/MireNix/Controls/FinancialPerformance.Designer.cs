@@ -166,7 +166,7 @@ namespace MireNix.Controls
 
                         if (v != null && v.cumulativeBeforeFinanceDataPoint.YValues.Length > 0)
                         {
-                            components += v.CululativeBeforeFinance();
+                            components += (decimal)v.cumulativeBeforeFinanceDataPoint.YValues[0];
                         }
                     }
                     catch
@@ -205,7 +205,7 @@ namespace MireNix.Controls
                     {
                         if (v != null && v.cumulativeBeforeFinanceDataPoint.YValues.Length > 0)
                         {
-                            components += v.CululativeBeforeFinance();
+                            components += (decimal)v.cumulativeBeforeFinanceDataPoint.YValues[0];
                         }
                     }
                     else if (((ReportGroupTotal)reportItem).reportGroupTotals == ReportGroupTotalsEnum.CululativeAfterFinance)
