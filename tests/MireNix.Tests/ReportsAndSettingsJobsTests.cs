@@ -505,10 +505,7 @@ namespace MireNix.Tests
             try
             {
                 Project project = NewMasterProjectWithDeveloperProject(shell);
-                Transaction transaction = project.NewTransaction();
-                transaction.Description = "Earthworks~Bulk excavation";
-                ((CostDollar)transaction.Cost).Dollar = 25000;
-                project.Refresh();
+                Transaction transaction = AddEarthworks(project);
                 ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
                 Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
                 dcf.RefreshData();
@@ -632,10 +629,7 @@ namespace MireNix.Tests
             try
             {
                 Project project = NewMasterProjectWithDeveloperProject(shell);
-                Transaction transaction = project.NewTransaction();
-                transaction.Description = "Earthworks~Bulk excavation";
-                ((CostDollar)transaction.Cost).Dollar = 25000;
-                project.Refresh();
+                Transaction transaction = AddEarthworks(project);
                 string[] header = { "H1", "H2", "P", "H4", "EST", "STG", "PRJ", "H8", "H9", "Harbour estate", "Estate", "Stage one", "Stage", "Tower", "Project", "P3" };
                 Func<Form, bool> save = SaveFileAnswer(path);
 
