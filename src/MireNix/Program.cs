@@ -13,7 +13,8 @@ namespace MireNix
     static class Program
     {
         /// <summary>
-        /// Checks the licence, writes the default tables on first start, then runs the main window.
+        /// Checks the licence, writes the default tables on first start, takes the currency, tax unit
+        /// and week start of the chosen country, then runs the main window.
         /// </summary>
         [STAThread]
         static void Main()
@@ -25,6 +26,7 @@ namespace MireNix
                 return;
 
             CSVCheckingExistent.CheckAndCreateCSV();
+            viewCalmeviaConfiguration.ApplyChosenCountry();
 
             ViewBriveroDCF shell = new ViewBriveroDCF();
             BriveroState.Shell = shell;

@@ -157,13 +157,13 @@ namespace MireNix.Tests
 
         /// <summary>
         /// Chooses the plain amount ("$") in the Cost combo of the transaction entry panel and
-        /// types the amount. The first item is the plain amount, captioned with the currency sign
-        /// that System Configuration sets (none in a fresh session).
+        /// types the amount. The plain amount is captioned with the currency sign of the country
+        /// chosen in System Configuration, Australia's for the shipped defaults.
         /// </summary>
         private static void EnterAmount(ViewProject view, decimal value)
         {
             ComboBox costs = (ComboBox)ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "costDetails");
-            Choose(costs, costs.GetItemText(costs.Items[0]));
+            Choose(costs, "$");
             Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
             Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = value);
         }
@@ -199,7 +199,7 @@ namespace MireNix.Tests
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { EventArgs.Empty });
                 Application.DoEvents();
                 DiscountedCashFlowReport dcf = Field<DiscountedCashFlowReport>(view, "dcf");
-                int total = Enumerable.Range(0, dcf.Cols.Count).First(c => Convert.ToString(dcf[1, c]) == "Total");
+                int total = Enumerable.Range(0, dcf.Cols.Count).First(c => Convert.ToString(dcf[1, c]) == "Total$");
                 int trade = Enumerable.Range(0, dcf.Rows.Count).First(r => Convert.ToString(dcf[r, 0]) == "Construction");
                 Assert.Equal(12000m, Convert.ToDecimal(dcf[trade, total]));
                 Assert.Equal(12000m, Convert.ToDecimal(dcf[trade, total + 1]));
@@ -614,7 +614,7 @@ namespace MireNix.Tests
                 {
                     Enter(duration, () => duration.Value = 200);
                     ComboBox costs = (ComboBox)control("costDetails");
-                    Choose(costs, costs.GetItemText(costs.Items[2]));
+                    Choose(costs, "$/Area");
                     Control amount = control("dollarDetails");
                     Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 10m);
                     Control area = control("areaDetails");

@@ -295,7 +295,8 @@ namespace MireNix.Tests
         /// <summary>
         /// Job 37 on the Cash Flow tab: a project from the New Project Wizard uses the master
         /// project's consumption tax, whose quarters pay GST paid back and collected GST in their
-        /// months; the GST refund row adds up to its total.
+        /// months; the refund row, named with the tax unit of the country chosen at the start,
+        /// adds up to its total.
         /// </summary>
         [Fact]
         public void GstRefundAndPaymentAppearInTheirMonthsOfTheCashFlow()
@@ -330,7 +331,7 @@ namespace MireNix.Tests
 
                 Assert.Empty(shown);
                 C1.Win.C1FlexGrid.C1FlexGrid dcf = (C1.Win.C1FlexGrid.C1FlexGrid)field("dcf");
-                C1.Win.C1FlexGrid.Row refund = dcf.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData is MireNix.Reporting.ReportGroupTotal && r[0].ToString().EndsWith("Refund"));
+                C1.Win.C1FlexGrid.Row refund = dcf.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData is MireNix.Reporting.ReportGroupTotal && r[0].ToString() == "GST Refund");
                 // Column 2 is the total, then a column for each month from January 2027.
                 List<decimal> months = Enumerable.Range(3, dcf.Cols.Count - 3).Select(c => Convert.ToDecimal(refund[c])).ToList();
                 Assert.Equal(-70000m, Convert.ToDecimal(refund[2]));

@@ -54,13 +54,16 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// The main window as Program.Main makes it, with one cost centre class, so that its
+        /// The main window as Program.Main makes it, after the default tables and the chosen
+        /// country's currency, tax unit and week start, with one cost centre class, so that its
         /// Shown handler does not ask for cost centres.
         /// </summary>
         internal static ViewBriveroDCF OpenMainWindow()
         {
             PrepareProgramFolder();
             BriveroState.LogOff();
+            CSVCheckingExistent.CheckAndCreateCSV();
+            viewCalmeviaConfiguration.ApplyChosenCountry();
             ViewBriveroDCF shell = new ViewBriveroDCF();
             BriveroState.Shell = shell;
             DataTable costCentres = BriveroState.Instance.dtCostCentre;

@@ -368,7 +368,6 @@ namespace MireNix.Tests
             object[] before = { taxUnit.GetValue(null), dollar.GetValue(null), weekStart.GetValue(null) };
             KeepingFile("feaso_defaults.dat", () =>
             {
-                CSVCheckingExistent.CheckAndCreateCSV();
                 ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
                 try
                 {
@@ -396,6 +395,14 @@ namespace MireNix.Tests
                     });
 
                     Assert.Contains(BriveroState.Instance.MasterProject.Rates.Cast<Rate>(), r => r.Description == "Build cost index");
+
+                    // Starting again takes the chosen country's currency and tax unit.
+                    shell.Dispose();
+                    taxUnit.SetValue(null, "");
+                    dollar.SetValue(null, "");
+                    shell = ProgramSupport.OpenMainWindow();
+                    Assert.Equal("VAT", taxUnit.GetValue(null));
+                    Assert.Equal("\u00a3", new CostDollar().ToString());
                 }
                 finally
                 {

@@ -284,6 +284,9 @@ namespace MireNix.Tests
             {
                 Transaction t;
                 ViewTransactionEntry entry = NewTransaction(shell, out t);
+                Rate rate = new Rate();
+                rate.Description = "Sales rate";
+                ((Project)t.Parent).Rates.Add(rate);
                 List<string> shown = ChooseRecurrence(entry, "Take-up Rate");
                 ViewTakeupRate panel = ProgramSupport.AllControls(entry).OfType<ViewTakeupRate>().Single();
 
@@ -308,12 +311,15 @@ namespace MireNix.Tests
                 Assert.All(periods.Where(p => p.PaymentDate >= start.AddMonths(6)).Reverse().Skip(1), p => Assert.Equal(full, p.PaymentAmount));
                 Assert.InRange(full, 4 * first - 2, 4 * first + 2);
 
-                // A variable take-up follows its rate's profiles: nothing before the first, and
-                // from the second one a day gets twice as much.
-                Rate rate = new Rate();
+                // A variable take-up follows the profiles of the project's rate chosen "using" it:
+                // nothing before the first, and from the second one a day gets twice as much.
                 rate.RateProfiles.Add(new RateProfile(start.AddMonths(1), 0.3));
                 rate.RateProfiles.Add(new RateProfile(start.AddMonths(4), 0.6));
-                shown = ProgramSupport.Answering(() => ((RecurrenceStyleTakeUpRate)t.Recurrence).TakeUpRate = new TakeupRateVariable { VariableRate = rate }, Answer);
+                shown = ProgramSupport.Answering(() =>
+                {
+                    Click(panel, "using");
+                    Choose(ProgramSupport.AllControls(panel).OfType<UltraComboEditor>().Single(c => c.Parent is UltraOptionSet && c.Top == 2), "Sales rate");
+                }, Answer);
 
                 Assert.Empty(shown);
                 periods = Periods(t);

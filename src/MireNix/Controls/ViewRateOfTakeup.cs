@@ -129,14 +129,16 @@ namespace MireNix.Controls
             this.ResumeLayout();
         }
         /// <summary>
-        /// AfterDisplay must have run first, otherwise the child views are null. Only the
-        /// escalation view receives the transaction.
+        /// AfterDisplay must have run first, otherwise the child views are null. The take-up view
+        /// receives the transaction before its item, so its rate combo is filled when the item
+        /// is shown.
         /// </summary>
         public override void AfterRecurrenceItem()
         {
             base.AfterRecurrenceItem();
 
             costEscalation.RecurrenceItem = recurrenceItem;
+            takeupRateRecurrence.TransactionItem = transaction;
             takeupRateRecurrence.RecurrenceItem = recurrenceItem;
 
             costEscalation.TransactionItem = transaction;

@@ -84,6 +84,7 @@ namespace MireNix.Controls
                     {
                         var tv = (TakeupRateVariable)tur.takeupRate;
                         unitDetails.Value = tv.noUnits;
+                        escalationBasedOn.Value = tv.VariableRate;
                         ControlVisability(false);
                     }
                 }
@@ -134,6 +135,19 @@ namespace MireNix.Controls
             this.loading = false;
 
 
+        }
+
+        /// <summary>
+        /// Loads the project's rates into the variable take-up's rate combo, as the cost
+        /// escalation panel loads its own.
+        /// </summary>
+        public override void AfterTransaction()
+        {
+            base.AfterTransaction();
+            if (this.transaction != null && this.transaction.parent is Project)
+            {
+                ((Project)this.transaction.parent).LoadCollectionDetails(new Rate(), this.escalationBasedOn);
+            }
         }
 
         public override void OnValueChanged(object optionDataValue)

@@ -43,8 +43,11 @@ namespace MireNix.Views
 			loading = true;
 			try
 			{
-				LoadDefaults();
-				LoadCountries();
+				defaults = LoadDefaults();
+				countries = LoadCountries();
+				foreach (List<string> country in countries)
+					cboCountry.Items.Add(country[1]);
+				cboCountry.SelectedIndex = ChosenCountry(defaults, countries);
 				pgDefaults.SelectedObject = new DefaultCollections(defaults);
 			}
 			catch (Exception ex)
@@ -54,6 +57,28 @@ namespace MireNix.Views
 			finally
 			{
 				loading = false;
+			}
+		}
+		#endregion
+
+		#region Public Methods
+		/// <summary>
+		/// Makes the currency, tax unit and week start of the country that this dialog shows as
+		/// chosen those of this session, as its OK does. The start calls it before any settings
+		/// object is made.
+		/// </summary>
+		public static void ApplyChosenCountry()
+		{
+			try
+			{
+				List<List<string>> countries = LoadCountries();
+				int chosen = ChosenCountry(LoadDefaults(), countries);
+				if (chosen >= 0)
+					ApplyCountry(countries[chosen]);
+			}
+			catch (Exception ex)
+			{
+				BriveroState.MessageDisplay.ErrorMessageGeneral(ex);
 			}
 		}
 		#endregion
@@ -149,8 +174,9 @@ namespace MireNix.Views
 		/// Reads the defaults file the way NewBlankMasterProject does; without one (or when it
 		/// cannot be read) the editing starts from new, empty defaults.
 		/// </summary>
-		private void LoadDefaults()
+		private static MainApplicationDCF LoadDefaults()
 		{
+			MainApplicationDCF defaults = null;
 			string fileName = Application.StartupPath + ViewBriveroDCF.fileBlankMasterProject;
 			if (File.Exists(fileName))
 			{
@@ -170,17 +196,18 @@ namespace MireNix.Views
 			}
 			if (defaults == null)
 				defaults = new MainApplicationDCF();
+			return defaults;
 		}
 
 		/// <summary>
-		/// Lists the countries of feaso_countries.csv; the one whose tax unit the defaults carry is
-		/// selected.
+		/// The rows of feaso_countries.csv; none when it is missing.
 		/// </summary>
-		private void LoadCountries()
+		private static List<List<string>> LoadCountries()
 		{
+			List<List<string>> countries = new List<List<string>>();
 			string fileName = Application.StartupPath + "\\feaso_countries.csv";
 			if (!File.Exists(fileName))
-				return;
+				return countries;
 
 			using (Base.CsvReader reader = new Base.CsvReader(fileName, Encoding.Default))
 			{
@@ -189,19 +216,40 @@ namespace MireNix.Views
 					if (reader.Fields.Count < 5)
 						continue;
 					countries.Add(new List<string>(reader.Fields));
-					cboCountry.Items.Add(reader.Fields[1]);
 				}
 			}
+			return countries;
+		}
 
+		/// <summary>
+		/// The position of the country whose tax unit the defaults carry, or -1.
+		/// </summary>
+		private static int ChosenCountry(MainApplicationDCF defaults, List<List<string>> countries)
+		{
 			string taxUnit = defaults.FederalTaxes != null ? defaults.FederalTaxes.Description : null;
 			for (int i = 0; i < countries.Count; i++)
 			{
 				if (!string.IsNullOrEmpty(taxUnit) && countries[i][3] == taxUnit)
-				{
-					cboCountry.SelectedIndex = i;
-					break;
-				}
+					return i;
 			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Makes the country's currency, tax unit and week start those of this session.
+		/// </summary>
+		private static void ApplyCountry(List<string> country)
+		{
+			try
+			{
+				CommonSettings.strDOLLAR = new CultureInfo(country[2]).NumberFormat.CurrencySymbol;
+			}
+			catch (ArgumentException)
+			{
+				// A culture this system does not know leaves the currency as it was.
+			}
+			CommonSettings.strTAXUNIT = country[3];
+			CommonSettings.strWEEKSTART = country[4];
 		}
 
 		/// <summary>
@@ -271,19 +319,7 @@ namespace MireNix.Views
 				}
 
 				if (cboCountry.SelectedIndex >= 0)
-				{
-					List<string> country = countries[cboCountry.SelectedIndex];
-					try
-					{
-						CommonSettings.strDOLLAR = new CultureInfo(country[2]).NumberFormat.CurrencySymbol;
-					}
-					catch (ArgumentException)
-					{
-						// A culture this system does not know leaves the currency as it was.
-					}
-					CommonSettings.strTAXUNIT = country[3];
-					CommonSettings.strWEEKSTART = country[4];
-				}
+					ApplyCountry(countries[cboCountry.SelectedIndex]);
 
 				this.DialogResult = DialogResult.OK;
 				this.Close();
