@@ -396,11 +396,18 @@ namespace MireNix.Tests
             {
                 NewMasterProjectWithProject(shell, 100);
                 string title = null;
+                List<string> seen = new List<string>();
                 ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."), f =>
                 {
                     if (!(f is CalmeviaFormBase)) return false;
                     title = f.Text;
                     List<Control> panel = ProgramSupport.AllControls(f).ToList();
+                    // Each field shows where its page puts it: inside every control around it.
+                    foreach (string name in new[] { "descriptionDetails", "companyDetails", "hurdleRateDetails", "weekRuleDetails" })
+                        for (Control c = panel.First(x => x.Name == name); c != f; c = c.Parent)
+                            if (!c.Parent.ClientRectangle.Contains(c.Bounds)) seen.Add(name + " outside " + c.Parent.Name);
+                    seen.Add(panel.First(c => c.Name == "descriptionDetails").Text);
+                    seen.AddRange(panel.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Text));
                     Control company = panel.First(c => c.Name == "companyDetails");
                     company.Focus();
                     company.Text = "Harbour Pty Ltd";
@@ -410,6 +417,7 @@ namespace MireNix.Tests
                 });
 
                 Assert.Equal("New Master Project", title);
+                Assert.Equal(new[] { "New Master Project", "Details", "Settings" }, seen);
                 Assert.Equal("Harbour Pty Ltd", BriveroState.Instance.MasterProject.Company);
             }
             finally

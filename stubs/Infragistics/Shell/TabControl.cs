@@ -197,6 +197,13 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public void BeginInit() { initializing = true; }
 
+        /// <summary>Lays out the tabs when the control is shown, as the real control does.</summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         public void EndInit()
         {
             initializing = false;
