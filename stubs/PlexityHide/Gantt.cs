@@ -483,6 +483,17 @@ namespace PlexityHide.GTP
         /// </summary>
         public void PrintPage(Graphics g, Rectangle bounds, int gridWidth, int dateScalerHeight, ref bool hasMorePages)
         {
+            // On a printer's page (drawn at its resolution, unlike the screen or a preview's
+            // bitmap) Mono places text in points whatever the page unit, so the page is drawn in
+            // points scaled to hundredths of an inch, where text and lines agree.
+            using (Graphics screen = CreateGraphics())
+            {
+                if (g.DpiX != screen.DpiX)
+                {
+                    g.PageUnit = GraphicsUnit.Point;
+                    g.ScaleTransform(0.72f, 0.72f);
+                }
+            }
             List<RowPos> rows = Rows();
             int gw = Math.Min(gridWidth, bounds.Width / 2);
             Rectangle gridHeader = new Rectangle(bounds.Left, bounds.Top, gw, dateScalerHeight);

@@ -164,6 +164,39 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// File > Print answered with OK, to the printer stand-in (stubs/printer), which writes
+        /// the PDF under ~/PDF; returns what the tool (pdftotext, pdftoppm) writes of the new PDF.
+        /// </summary>
+        private static byte[] Print(ViewBriveroDCF shell, string tool, string options)
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            DateTime started = DateTime.Now.AddSeconds(-1);
+            string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+            List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
+                f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "OK"));
+            Assert.Empty(shown);
+            string pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault(p => File.GetLastWriteTime(p) >= started) : null;
+            }
+            Assert.NotNull(pdf);
+            try
+            {
+                System.Diagnostics.Process run = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(tool, "\"" + pdf + "\" " + options) { UseShellExecute = false, RedirectStandardOutput = true });
+                MemoryStream output = new MemoryStream();
+                run.StandardOutput.BaseStream.CopyTo(output);
+                run.WaitForExit();
+                return output.ToArray();
+            }
+            finally
+            {
+                File.Delete(pdf);
+            }
+        }
+
+        /// <summary>
         /// Disposes the main window, its project windows first: Mono's MDI client throws when a
         /// child leaves it while the main window itself is being disposed.
         /// </summary>
@@ -541,10 +574,6 @@ namespace MireNix.Tests
         public void PrintPrintsTheChosenGridWithTheProjectsHeaderToThePrinter()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
-            // The printer stand-in (stubs/printer) writes what is printed as a PDF under ~/PDF.
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-            DateTime started = DateTime.Now.AddSeconds(-1);
-            string pdf = null;
             try
             {
                 Project project = NewMasterProjectWithDeveloperProject(shell);
@@ -554,26 +583,38 @@ namespace MireNix.Tests
                 Controls.DiscountedCashFlowReport dcf = ProgramSupport.AllControls(view).OfType<Controls.DiscountedCashFlowReport>().First();
                 ClickOn(dcf);
 
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
-                    f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "OK"));
+                string printed = System.Text.Encoding.UTF8.GetString(Print(shell, "pdftotext", "-"));
 
-                Assert.Empty(shown);
-                for (int i = 0; i < 60 && pdf == null; i++)
-                {
-                    System.Threading.Thread.Sleep(500);
-                    pdf = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").FirstOrDefault(p => File.GetLastWriteTime(p) >= started) : null;
-                }
-                Assert.NotNull(pdf);
-                System.Diagnostics.Process text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-                string printed = text.StandardOutput.ReadToEnd();
-                text.WaitForExit();
                 Assert.Contains("Tower feasibility", printed);
                 Assert.Contains("Bulk excavation", printed);
             }
             finally
             {
                 CloseMainWindow(shell);
-                if (pdf != null) File.Delete(pdf);
+            }
+        }
+
+        [Fact]
+        public void PrintPrintsTheGanttWithTheTransactionsAndTheDatesOfItsScale()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                AddEarthworks(project);
+                OpenTab(shell.MdiChildren.OfType<ViewProject>().Single(), "tabPageGantt");
+                // The scale shows the year and quarter of the project's middle whole.
+                DateTime middle = project.ProjectStarts.AddMonths(6);
+
+                string[] printed = System.Text.Encoding.UTF8.GetString(Print(shell, "pdftotext", "-")).Split('\n');
+
+                Assert.Contains(printed, l => l.StartsWith("Earthworks - Bulk"));
+                Assert.Contains(middle.Year.ToString(), printed);
+                Assert.Contains("Q" + ((middle.Month + 2) / 3), printed);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
             }
         }
 
