@@ -619,6 +619,27 @@ namespace MireNix.Tests
         }
 
         [Fact]
+        public void PrintPrintsTheProjectEntryPageWithItsFields()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                NewMasterProjectWithDeveloperProject(shell);
+                OpenTab(shell.MdiChildren.OfType<ViewProject>().Single(), "ultraTabPageProjectEntry");
+
+                byte[] page = Print(shell, "pdftoppm", "-gray -r 50");
+
+                // A grey picture, a byte a pixel: the panel alone prints light with one dark edge
+                // line (under 400 dark pixels); its labels and fields print dark.
+                Assert.True(page.Count(b => b < 128) > 2000, "the page's labels and fields are printed");
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
         public void PageSetupKeepsOrientationAndMarginsForThePreviewOfTheWorksheet()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();

@@ -103,6 +103,35 @@ namespace Infragistics.Win.UltraWinTabControl
     public class UltraTabPageControl : Panel
     {
         public UltraTab Tab { get; internal set; }
+
+        /// <summary>
+        /// Draws the page with the visible controls on it, each at its place (Mono's
+        /// DrawToBitmap draws the page alone).
+        /// </summary>
+        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        {
+            base.DrawToBitmap(bitmap, targetBounds);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                DrawControls(this, g, targetBounds.Location);
+            }
+        }
+
+        private static void DrawControls(Control parent, Graphics g, Point at)
+        {
+            for (int i = parent.Controls.Count - 1; i >= 0; i--)
+            {
+                Control c = parent.Controls[i];
+                if (!c.Visible || c.Width <= 0 || c.Height <= 0) continue;
+                Point place = new Point(at.X + c.Left, at.Y + c.Top);
+                using (Bitmap image = new Bitmap(c.Width, c.Height))
+                {
+                    c.DrawToBitmap(image, new Rectangle(Point.Empty, c.Size));
+                    g.DrawImage(image, place);
+                }
+                DrawControls(c, g, place);
+            }
+        }
     }
 
     /// <summary>The page whose shared controls show on every tab.</summary>
