@@ -21,7 +21,7 @@ namespace MireNix.Tests
     internal static class ProgramSupport
     {
         private static readonly List<string> created = new List<string>();
-        private static readonly string[] shipped = { "feaso_costcentre.txt", "feaso_defaults.dat", "MasterNormal.qmt", "feso.ino", "FeasibilityProjectReport.dotx" };
+        private static readonly string[] shipped = { "feaso_costcentre.txt", "feaso_defaults.dat", "MasterNormal.qmt", "feso.ino", "FeasibilityProjectReport.dotx", "MireNix_Help.chm" };
         private static bool prepared;
 
         /// <summary>

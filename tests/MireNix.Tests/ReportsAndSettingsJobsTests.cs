@@ -226,14 +226,48 @@ namespace MireNix.Tests
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
             try
             {
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"), ProgramSupport.Expecting("Cannot find the MireNix_Help.chm file"));
+                KeepingFile("MireNix_Help.chm", () =>
+                {
+                    File.Delete(Path.Combine(Application.StartupPath, "MireNix_Help.chm"));
+                    List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"), ProgramSupport.Expecting("Cannot find the MireNix_Help.chm file"));
 
-                Assert.Single(shown);
-                Assert.Contains("Cannot find the MireNix_Help.chm file", shown[0]);
+                    Assert.Single(shown);
+                    Assert.Contains("Cannot find the MireNix_Help.chm file", shown[0]);
+                });
             }
             finally
             {
                 shell.Dispose();
+            }
+        }
+
+        [Fact]
+        public void UserGuideOpensTheShippedHelpFileInTheHelpViewer()
+        {
+            // The help viewer that Mono starts is, for this test only, a script that writes down
+            // the file it was given.
+            string given = Path.Combine(Path.GetTempPath(), "mirenix-help-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(given + ".sh", "#!/bin/sh\nprintf '%s' \"$1\" > '" + given + ".tmp' && mv '" + given + ".tmp' '" + given + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + given + ".sh\"").WaitForExit();
+            string viewer = Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", given + ".sh");
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Help", "User Guide"));
+                for (int wait = 0; wait < 100 && !File.Exists(given); wait++) System.Threading.Thread.Sleep(100);
+
+                Assert.Empty(shown);
+                string guide = File.ReadAllText(given);
+                Assert.Equal(Path.Combine(Application.StartupPath, "MireNix_Help.chm"), guide);
+                Assert.Equal("ITSF", new string(File.ReadAllBytes(guide).Take(4).Select(b => (char)b).ToArray()));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+                shell.Dispose();
+                File.Delete(given + ".sh");
+                File.Delete(given);
             }
         }
 
