@@ -48,9 +48,9 @@ namespace MireNix.Base
 						if (v.GetLength(0) > 0)
 							return new Address()
 							{
-								Street = v[0],
-								City = v[1],
-								State = v[2]
+								Street = v[0].Trim(),
+								City = v[1].Trim(),
+								State = v[2].Trim()
 							};
 					}
 					catch
@@ -78,8 +78,8 @@ namespace MireNix.Base
 				if ((destinationType == typeof(string)) && (value is Address))
 				{
 					Address address = (Address)value;
-					// Output uses ", " as the separator, so parsing it back leaves a leading space
-					// on City and State.
+					// Output uses ", " as the separator; parsing it back trims the spaces
+					// from City and State.
 					return address.Street + ", " + address.City + ", " + address.State;
 				}
 				return base.ConvertTo(context, culture, value, destinationType);
