@@ -242,7 +242,7 @@ namespace MireNix.Base
                 }
                 // On OK the cost's owner is recalculated; the returned value is the original
                 // object either way.
-                if (viewRelationShip.ShowDialog() == DialogResult.OK)
+                if (viewRelationShip.ShowDialog() == DialogResult.OK && cost.parent != null)
                 {
                     ((BriveroBaseClass)cost.parent).Calculate();
                 }
@@ -252,7 +252,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                return value;
             }
         }
     }
