@@ -48,9 +48,9 @@ namespace MireNix.Base {
 				return base.ConvertFrom (context, culture, value);
 			}
 			catch (Exception ex) {
-				// Errors are shown here and null is returned, not thrown.
+				// Errors are shown here and then rethrown so the previous value is kept.
 				MessageBox.Show("Cannot convert: " + ex.Message);
-				return null;
+				throw;
 			}
 		}
 	}
