@@ -154,7 +154,7 @@ namespace MireNix.Base
 			try
 			{
 				Console.WriteLine("* Starting opening file on the " + DateTime.Now.ToShortDateString() + " at " + DateTime.Now.ToShortTimeString());
-				objectFileStream = File.Open(fileName, FileMode.Open);
+				objectFileStream = File.Open(fileName, FileMode.Open, FileAccess.Read);
 				BinaryFormatter bf = new BinaryFormatter();
 
 				// Map types saved by older application versions onto the current ones
