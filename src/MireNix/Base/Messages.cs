@@ -66,7 +66,8 @@ namespace MireNix.Base
 
 		public DialogResult ErrorMessageGeneral(Exception e) 
 		{
-			Debugger.Break();
+			if (Debugger.IsAttached)
+				Debugger.Break();
 			return MessageBox.Show("General Exception: \r\n\n" + e.Message,applicationName,MessageBoxButtons.OK,MessageBoxIcon.Error);
 		}
 
