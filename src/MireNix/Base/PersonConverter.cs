@@ -63,7 +63,7 @@ namespace MireNix.Base
                     {
                     }
                     // Any failure inside the inner try also lands here, so every bad string
-                    // reaches the outer catch, is shown to the user, and yields null.
+                    // reaches the outer catch, is shown to the user, and is rethrown.
                     throw new ArgumentException(
                         "Can not convert '" + (string)value + "' to type Person");
                 }
@@ -72,7 +72,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
 
