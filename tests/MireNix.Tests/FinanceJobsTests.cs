@@ -523,6 +523,39 @@ namespace MireNix.Tests
         }
 
         [Fact]
+        public void RepeatedFinanceCalculationsKeepOneFinanceCostsSystemTransaction()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                BriveroState.Instance.dtCostCentre.Rows.Add("800", "Interest", "Finance", "C");
+                Project project = NewMasterProjectWithProject(shell, "Finance");
+                Transaction transaction = project.NewTransaction();
+                transaction.Description = "Earthworks";
+                ((CostDollar)transaction.Cost).Dollar = 120000;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Syndicate..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Bank" } }));
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Finance", "New Loan..."),
+                    FillWizard(new Dictionary<string, string> { { "Description", "Construction loan" }, { "Facility Is", "DrawnAsRequired" }, { "Facility Amount", "500000" } }));
+                Syndicate syndicate = project.Financing.Cast<Syndicate>().Single();
+                ProgramSupport.Answering(() =>
+                {
+                    project.Financier = syndicate;
+                    project.Calculate();
+                    project.Calculate();
+                });
+
+                // The finance costs have one system transaction, found again on each calculation.
+                TransactionSystem finance = Assert.Single(project.Transactions.OfType<TransactionSystem>());
+                Assert.NotNull(finance.Account);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
+        [Fact]
         public void AutomaticRepaymentIsTheAnnuityOfTheMonthsCountedInclusively()
         {
             LoanPeriod period = new LoanPeriod();

@@ -1499,6 +1499,15 @@ namespace MireNix.Base
                 tran = new TransactionSystem() { parent = this, taskStart = projectStart, taskStop = projectStop, taskDuration = 0 };
                 transactions.Add(tran);
 
+                if (accountoutput == null)
+                {
+                    foreach (MireNix.Ledger.Account acc in accountAssociation)
+                    {
+                        accountoutput = acc;
+                        break;
+                    }
+                }
+
                 tran.Account = accountoutput;
                 return tran;
             }
@@ -1682,7 +1691,7 @@ namespace MireNix.Base
                 {
                     extract = item.Master.ToString();
                     
-                    if (item.Client.ToString() == tran.Description)
+                    if (item.Client.ToString() == tran.Notes)
                     {
                         if (results == "None")
                         {
@@ -2173,6 +2182,11 @@ namespace MireNix.Base
                 if (this.timeLinks == null)
                 {
                     this.timeLinks = new TransactionTimeLinks();
+                }
+
+                if (this.gantt == null)
+                {
+                    return;
                 }
 
                 // Destroy any pre-existing links
