@@ -38,8 +38,8 @@ namespace MireNix.Base
         }
 
         /// <summary>
-        /// Reads rows only until the first one whose column 2 equals the country, and collects
-        /// column 0 from the rows before it.
+        /// Reads every row and collects column 0 from the rows whose column 2 equals the
+        /// country.
         /// </summary>
         public static List<string> GetStatesByCountry(string strCountry)
         {
@@ -52,10 +52,9 @@ namespace MireNix.Base
                 while (reader.ReadNextRecord())
                 {
                     data = reader.Fields[2];
-                    // The break stops at the first match, so the match row itself and every row
-                    // after it are never added. A null country throws here.
-                    if (strCountry.Equals(data))
-                        break;
+                    // Rows of any other country are skipped. A null country throws here.
+                    if (!strCountry.Equals(data))
+                        continue;
                     data = reader.Fields[0];
                     list.Add(data);
                 }
@@ -78,10 +77,10 @@ namespace MireNix.Base
                 while (reader.ReadNextRecord())
                 {
                     data = reader.Fields[2];
-                    // Rows from the matching row onward are excluded, exactly as in
+                    // Rows of any other country are skipped, exactly as in
                     // GetStatesByCountry.
-                    if (strCountry.Equals(data))
-                        break;
+                    if (!strCountry.Equals(data))
+                        continue;
                     list.Add(reader.Fields[0], reader.Fields[1]);
                 }
             }
