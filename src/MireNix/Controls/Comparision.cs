@@ -90,12 +90,13 @@ namespace MireNix.Controls
             {
                 if (row.UserData != null && row.UserData == prj)
                 {
-                    this.Rows.Remove(row);
                     prj.GraphInComparison = false;
-                    // This runs after removal, so row.Index no longer points at the project's row.
-                    // Column 0 is a bool column, though, and with GraphInComparison already false,
+                    row[0] = false;
+                    // This runs before removal, so row.Index still points at the project's row.
+                    // Column 0 is a bool column, and with the cell and GraphInComparison set to false,
                     // the handler is expected to take the series off the chart.
                     this.WorkSheetEntry_AfterEdit(this, new RowColEventArgs(row.Index, 0));
+                    this.Rows.Remove(row);
                     break;
                 }
             }
@@ -162,6 +163,15 @@ namespace MireNix.Controls
         #endregion
 
         #region events
+        private bool SeriesNameInUse(string name, Series except)
+        {
+            foreach (Series s in chart.Series)
+            {
+                if (s != except && s.Name == name) return true;
+            }
+            return false;
+        }
+
         private void WorkSheetEntry_AfterEdit(object sender, RowColEventArgs e)
         {
             try
@@ -190,8 +200,13 @@ namespace MireNix.Controls
                         {
                             // Series names must be unique within a chart, so the shared default
                             // name gets the row number appended, for example "CCNCFAF3" for row 3.
-                            // Once a series has been renamed it keeps that name.
-                            if (seriesCCNCFAF.Name == "CCNCFAF") seriesCCNCFAF.Name = "CCNCFAF" + e.Row;
+                            // A renamed series keeps that name unless another charted series uses it.
+                            if (seriesCCNCFAF.Name == "CCNCFAF" || SeriesNameInUse(seriesCCNCFAF.Name, seriesCCNCFAF))
+                            {
+                                int n = e.Row;
+                                while (SeriesNameInUse("CCNCFAF" + n, seriesCCNCFAF)) n++;
+                                seriesCCNCFAF.Name = "CCNCFAF" + n;
+                            }
                             seriesCCNCFAF.LegendText = "Cumulate for " + prj.Description;
                             chart.Series.Add(seriesCCNCFAF);
                         }
