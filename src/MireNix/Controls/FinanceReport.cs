@@ -243,11 +243,12 @@ namespace MireNix.Controls
             {
                 Redraw = false;
                 updating = true;
-                // The layout and rows are reset only when a financier exists. Otherwise the rows
+                // The layout and rows are reset whenever a syndicate is shown. Otherwise the rows
                 // already shown stay.
-                if (project.financier != null)
+                if (project.financier != null || syndicate != null)
                 {
-                    syndicate = project.financier;
+                    if (project.financier != null)
+                        syndicate = project.financier;
 
                     InitiateLayout();
                     if (Rows.Count > 2)
@@ -300,6 +301,8 @@ namespace MireNix.Controls
             }
             catch (Exception exp)
             {
+                updating = false;
+                Redraw = true;
                 Logger.Error("FinanceReport", exp);
                 BriveroState.MessageDisplay.ErrorMessageGeneral(exp);
             }
