@@ -39,7 +39,7 @@ namespace MireNix.Controls
                 ChartArea = "Pie02",
                 Type = Dundas.Charting.WinControl.SeriesChartType.Pie
             };
-            percentageExpense.LabelFormat = "P1";
+            percentageExpense.LabelFormat = "0.0'%'";
             percentageExpense.ShowLabelAsValue = true;
 
             percentageProject = new Dundas.Charting.WinControl.Series("PercProject")
@@ -47,7 +47,7 @@ namespace MireNix.Controls
                 ChartArea = "Pie03",
                 Type = Dundas.Charting.WinControl.SeriesChartType.Pie
             };
-            percentageProject.LabelFormat = "P1";
+            percentageProject.LabelFormat = "0.0'%'";
             percentageProject.ShowLabelAsValue = true;
 
             percentageRevenue = new Dundas.Charting.WinControl.Series("PercExpense")
@@ -55,7 +55,7 @@ namespace MireNix.Controls
                 ChartArea = "Pie01",
                 Type = Dundas.Charting.WinControl.SeriesChartType.Pie
             };
-            percentageRevenue.LabelFormat = "P1";
+            percentageRevenue.LabelFormat = "0.0'%'";
             percentageRevenue.ShowLabelAsValue = true;
 
             // Both handlers keep column 1 filling the remaining width after either a user column
@@ -612,20 +612,25 @@ namespace MireNix.Controls
                 {
                     // Each revenue slice is divided by the running totalRevenue, so the
                     // RevenuePieTotal row must come before its slices in row order. Otherwise the
-                    // slice is divided by zero (or by a stale total). A zero totalRevenue makes
-                    // the decimal division throw, and the catch below logs and shows that error.
+                    // slice is skipped (or divided by a stale total). A zero totalRevenue skips
+                    // the slice.
                     // Example: a total of 400 against totalRevenue 1600 gives 25.
-                    decimal perc = (total / totalRevenue) * 100;
-                    this.percentageRevenue.Points.AddXY(item.Description, (double)perc);
+                    if (totalRevenue != 0)
+                    {
+                        decimal perc = (total / totalRevenue) * 100;
+                        this.percentageRevenue.Points.AddXY(item.Description, (double)perc);
+                    }
                 }
                 else if (item.PieCalculation == ReportGroupClassificationEnum.ExpensePieSlice)
                 {
                     // Same ordering rule for expenses: the ExpensePieTotal row must be visited
-                    // before its slices. A zero totalExpense throws a DivideByZeroException, which
-                    // is caught below. Unlike revenue slices, these points are added without an X
-                    // label.
-                    decimal perc = (total / totalExpense) * 100;
-                    this.percentageExpense.Points.AddY((double)perc);
+                    // before its slices. A zero totalExpense skips the slice. Unlike revenue
+                    // slices, these points are added without an X label.
+                    if (totalExpense != 0)
+                    {
+                        decimal perc = (total / totalExpense) * 100;
+                        this.percentageExpense.Points.AddY((double)perc);
+                    }
                 }
             }
             catch (Exception kabba)
