@@ -803,6 +803,41 @@ namespace MireNix.Tests
         }
 
         [Fact]
+        public void OpeningTheHorizontalAxisAgainKeepsTheVerticalAxisSpan()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithDeveloperProject(shell);
+                Transaction transaction = AddEarthworks(project);
+                ViewProject view = shell.MdiChildren.OfType<ViewProject>().Single();
+                Controls.Sensitivity.ControlSensitivityTable table = ProgramSupport.AllControls(view).OfType<Controls.Sensitivity.ControlSensitivityTable>().Single();
+
+                OpenTab(view, "ultraTabPageSensitivityTable");
+                List<Control> controls = ProgramSupport.AllControls(table).ToList();
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    ChooseAxis(controls, "uddHorAxis", transaction, 10);
+                    ChooseAxis(controls, "uddVerAxis", transaction.Account, 5);
+                    // The horizontal axis is looked at again and closed unchanged.
+                    Infragistics.Win.Misc.UltraDropDownButton horizontal = controls.OfType<Infragistics.Win.Misc.UltraDropDownButton>().Single(b => b.Name == "uddHorAxis");
+                    horizontal.DropDown();
+                    Application.DoEvents();
+                    horizontal.CloseUp();
+                    Application.DoEvents();
+                });
+
+                Assert.Empty(shown);
+                Assert.Equal(0.1, project.SensitivityTable.AxisHorizontal.Changed, 10);
+                Assert.Equal(0.05, project.SensitivityTable.AxisVertical.Changed, 10);
+            }
+            finally
+            {
+                CloseMainWindow(shell);
+            }
+        }
+
+        [Fact]
         public void SensitivityGraphsDrawALinePerStepOfTheChosenItem()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();

@@ -1037,9 +1037,11 @@ namespace MireNix.Controls.Sensitivity
             this.upccAxis.PopupControl.BackColor = panel2.BackColor;
 
             // The model stores the span as a fraction and the editor shows percent, e.g. 0.1 is
-            // shown as 10. Setting this raises axisChange_ValueChanged, which writes the value
-            // back to whichever axis is dropped down.
+            // shown as 10. axisChange_ValueChanged is detached while the value is loaded, so
+            // loading it writes nothing back to either axis.
+            this.axisChange.ValueChanged -= new System.EventHandler(this.axisChange_ValueChanged);
             this.axisChange.Value = this.senTbl.AxisHorizontal.Changed * 100;
+            this.axisChange.ValueChanged += new System.EventHandler(this.axisChange_ValueChanged);
             this.uddHorAxis.PopupItemKey = "panelAxis";
             this.uddHorAxis.PopupItemProvider = this.upccAxis;
 
