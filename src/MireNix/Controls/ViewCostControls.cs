@@ -298,8 +298,8 @@ namespace MireNix.Controls
             this.Controls.AddRange(new System.Windows.Forms.Control[] {this.areaLabel, this.areaDetails, this.periodLabel, this.periodArea});
             this.Name = "areaPanel";
             this.Text = CommonSettings.strDOLLAR + "/Area entry panel";
-            ((System.ComponentModel.ISupportInitialize)(this.periodArea)).EndInit();
-            this.periodArea.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.areaDetails)).EndInit();
+            this.areaDetails.ResumeLayout(false);
         }
 
         private void areaDetails_Click(object sender, EventArgs e)
