@@ -121,9 +121,9 @@ namespace MireNix.Controls
 		{
 			get
 			{
-				// Unlike the width and length properties, this one also adds heightDetails.Top,
+				// Like the width and length properties, this one builds on heightDetails.Top,
 				// which is itself already at NextEntryPositionUnderWidth.
-				return rowSpacing + this.heightDetails.Height + this.heightDetails.Top + NextEntryPositionUnderWidth;
+				return rowSpacing + this.heightDetails.Height + this.heightDetails.Top;
 			}
 		}
 	}
