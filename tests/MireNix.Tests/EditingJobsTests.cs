@@ -677,6 +677,46 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Job 22, the "$'s x L x W" cost: a width typed after the width field was cleared is
+        /// kept, so the cost is the amount times the length times the width.
+        /// </summary>
+        [Fact]
+        public void WidthTypedAfterTheFieldWasClearedIsKept()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                Func<string, Control> control = name => ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == name);
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    Choose((ComboBox)control("costDetails"), "$'s x L x W");
+                    Control amount = control("dollarDetails");
+                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 10m);
+                    Control length = control("lengthDetails");
+                    Enter(length, () => ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)length).Value = 5d);
+                    Control width = control("widthDetails");
+                    Enter(width, () => width.Text = "");
+                    Enter(width, () => ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)width).Value = 4d);
+                });
+
+                foreach (string m in shown) output.WriteLine(m);
+                Assert.Empty(shown);
+                Assert.Equal(4d, ((CostLengthWidth)transaction.Cost).Width);
+                Assert.Equal(200m, transaction.Cost.Total());
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// Job 18, an assumption pop-up: unticking "Or project assumption?" on the hurdle rate
         /// makes the project use its own hurdle, and the percent typed is stored divided by 100.
         /// </summary>

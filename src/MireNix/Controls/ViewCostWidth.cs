@@ -104,10 +104,10 @@ namespace MireNix.Controls
 		{
 			bool changesDetected = false;
 			object lengthCurrCellVal = this.widthDetails.Value;
-			// The same change rule as for length: reference check, then Equals, and nulls on
-			// either side are ignored.
+			// The same change rule as for length: reference check, then Equals; an empty new
+			// value is ignored, while a value entered into an empty field counts as a change.
 			if ((lengthCurrCellVal != widthOrigCellVal) &&
-			  (widthOrigCellVal != null) && (lengthCurrCellVal != null) && !(widthOrigCellVal.Equals(lengthCurrCellVal)))
+			  (lengthCurrCellVal != null) && ((widthOrigCellVal == null) || !(widthOrigCellVal.Equals(lengthCurrCellVal))))
 			{
 				changesDetected = true;
 			}
