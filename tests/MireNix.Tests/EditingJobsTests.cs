@@ -717,6 +717,45 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Job 22 with a fixed cost that applies its cost on each recurrence, as a file or the
+        /// property grid can hold it: showing the transaction and typing a new amount keeps that
+        /// recurrence.
+        /// </summary>
+        [Fact]
+        public void ApplyCostOnEachRecurrenceIsKeptWhenTheTransactionIsShownAndRecalculated()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            string file = null;
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                file = GiveMasterProjectAFile();
+                Transaction transaction = AddTransaction(shell, view);
+                transaction.Description = "100~Earthworks";
+                Transaction other = AddTransaction(shell, view);
+                other.Description = "100~Supervision";
+                ((RecurrenceStyleFixed)transaction.Recurrence).CostRecurrence = new CostRecurrenceApplyCostOnRecurrence();
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    SelectWorksheetRow(view, d => d == transaction);
+                    Control amount = ProgramSupport.AllControls(view.viewTransactionEntry1).First(c => c.Name == "dollarDetails");
+                    Enter(amount, () => ((Infragistics.Win.UltraWinEditors.UltraCurrencyEditor)amount).Value = 7000m);
+                });
+
+                foreach (string m in shown) output.WriteLine(m);
+                Assert.Empty(shown);
+                Assert.Equal(7000m, transaction.Cost.Total());
+                Assert.IsType<CostRecurrenceApplyCostOnRecurrence>(((RecurrenceStyleFixed)transaction.Recurrence).CostRecurrence);
+            }
+            finally
+            {
+                Close(shell);
+                if (file != null) System.IO.File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// Job 18, an assumption pop-up: unticking "Or project assumption?" on the hurdle rate
         /// makes the project use its own hurdle, and the percent typed is stored divided by 100.
         /// </summary>

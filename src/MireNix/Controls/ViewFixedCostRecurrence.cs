@@ -116,8 +116,9 @@ namespace MireNix.Controls
                 if (recurrenceItemData.costRecurrence is CostRecurrenceApplyCostOnRecurrence)
                 {
                     this.DisplayOccurenceInput(false);
-                    // An apply-on-occurrence recurrence is shown with option "4".
-                    this.optionSelection.Value = "4";
+                    // An apply-on-occurrence recurrence is option "2", which has no item in this
+                    // set, so no option is checked.
+                    this.optionSelection.Value = "2";
                 }
                 else if (recurrenceItemData.costRecurrence is CostRecurrenceRatePerUnit)
                 {
@@ -385,7 +386,8 @@ namespace MireNix.Controls
                     }
                     //
                     //
-                    if (this.optionSelection.Value == null) this.optionSelection.Value = "1";
+                    // An apply-on-occurrence recurrence has no item; defaulting it to "1" would replace it.
+                    if (this.optionSelection.Value == null && !(this.recurrenceItem is RecurrenceStyleFixed && ((RecurrenceStyleFixed)this.recurrenceItem).costRecurrence is CostRecurrenceApplyCostOnRecurrence)) this.optionSelection.Value = "1";
                 }
                 else
                 {
