@@ -289,11 +289,10 @@ namespace MireNix.Controls
 			}
 			decimal rateTotal = cost.Total();
 
-			if (cost is CostUnit)
+			if (cost is CostUnit && cost.TotalUnitNumber() != 0)
 			{
 				// For unit costs the unit rate is the cost per unit: a total of 1,000 over 4 units
-				// gives 250, so 3 units shows 750. A zero unit count here throws
-				// DivideByZeroException.
+				// gives 250, so 3 units shows 750. A zero unit count keeps the cost total.
 				rateTotal = cost.Total() / cost.TotalUnitNumber();
 			}
 			if (irregularBase is IrregularRate)
