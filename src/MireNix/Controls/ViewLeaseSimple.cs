@@ -97,11 +97,11 @@ namespace MireNix.Controls
             capitalisationDetails.Size = new System.Drawing.Size(100, 24);
             capitalisationDetails.TabIndex = 4;
             capitalisationDetails.Name = "capitalisationRateDetails";
-            // These limits are in percent, matching the "nnn%" mask, so the stored fraction stays
+            // These limits are in percent, matching the "nnn.nn%" mask, so the stored fraction stays
             // between 0 and 1.
             capitalisationDetails.MaxValue = 100d;
             capitalisationDetails.MinValue = 0d;
-            capitalisationDetails.MaskInput = "nnn%";
+            capitalisationDetails.MaskInput = "nnn.nn%";
             capitalisationDetails.NumericType = Infragistics.Win.UltraWinEditors.NumericType.Double;
             capitalisationDetails.SpinButtonDisplayStyle = Infragistics.Win.ButtonDisplayStyle.Always;
             capitalisationDetails.AfterExitEditMode += new System.EventHandler(this.capitalisationDetails_AfterExitEditMode);
