@@ -426,6 +426,45 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// A blank master project has no benchmark: opening and closing the Goals pop-up of
+        /// Master Project Properties reloads the benchmark list without an error.
+        /// </summary>
+        [Fact]
+        public void GoalsPopupOfAMasterProjectWithoutABenchmarkClosesWithoutError()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "New", "Use Blank Master Project"));
+                Assert.Null(BriveroState.Instance.MasterProject.BenchMark);
+                Exception thrown = null;
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Master Project Properties..."), f =>
+                {
+                    if (!(f is CalmeviaFormBase)) return false;
+                    Infragistics.Win.Misc.UltraDropDownButton goals = (Infragistics.Win.Misc.UltraDropDownButton)ProgramSupport.AllControls(f).First(c => c.Name == "goalsEntry");
+                    try
+                    {
+                        goals.DropDown();
+                        goals.CloseUp();
+                    }
+                    catch (Exception ex)
+                    {
+                        thrown = ex;
+                    }
+                    f.Close();
+                    return true;
+                });
+
+                Assert.Null(thrown);
+                Assert.Null(BriveroState.Instance.MasterProject.BenchMark);
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
         [Fact]
         public void MasterProjectWizardMakesAMasterProjectWithStatesABenchmarkAndRates()
         {

@@ -1039,7 +1039,7 @@ namespace MireNix.Controls
             {
                 this.benchMarkDetails.Items.Add(goal);
             }
-            this.benchMarkDetails.Text = masterProject.BenchMark.ToString();
+            this.benchMarkDetails.Text = masterProject.BenchMark == null ? "" : masterProject.BenchMark.ToString();
 
             this.goalsEntry.Text = masterProject.goals.ItemsDisplay();
         }
