@@ -792,6 +792,41 @@ namespace MireNix.Tests
         }
 
         /// <summary>
+        /// Job 18, an assumption pop-up without items: with no goals entered, unticking "Or
+        /// project assumption?" on the benchmark is refused, and picking the "not entered" line
+        /// of the list leaves the benchmark empty.
+        /// </summary>
+        [Fact]
+        public void BenchmarkPopupWithoutGoalsIgnoresTheNotEnteredLine()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                ViewProject view = OpenProject(shell);
+                Project project = BriveroState.Instance.CurrentProject;
+                List<Control> panel = ProgramSupport.AllControls(view.viewProjectEntry1).ToList();
+                Infragistics.Win.Misc.UltraDropDownButton benchMark = (Infragistics.Win.Misc.UltraDropDownButton)panel.First(c => c.Name == "benchMarkEntry");
+                ComboBox list = (ComboBox)panel.First(c => c.Name == "dropDownDetails");
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    benchMark.DropDown();
+                    ((CheckBox)panel.First(c => c.Name == "useMasterProjectAssumption")).Checked = false;
+                    Choose(list, "Goal details have not been entered.");
+                    benchMark.CloseUp();
+                });
+
+                Assert.Contains(shown, m => m.Contains("You need to first add the required item"));
+                Assert.Null(project.BenchMark);
+                Assert.Equal(Brivero.DCF.CommonAssumptionEnum.MasterProject, project.BenchMarkUsage);
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        /// <summary>
         /// Job 25 with several worksheet rows selected: the question counts the selected
         /// transactions that a "% of" cost depends on, and Yes removes them all.
         /// </summary>

@@ -1373,7 +1373,7 @@ namespace MireNix.Controls
             if (project.BenchMarkUsage == CommonAssumptionEnum.MasterProject)
             benchMarkEntry.Text = (project.BenchMark == null ? "" : project.BenchMark.ToString()) + displayMasterProject;
             else
-                benchMarkEntry.Text = project.BenchMark.ToString() + displayProject;
+                benchMarkEntry.Text = (project.BenchMark == null ? "" : project.BenchMark.ToString()) + displayProject;
 
             if (project.CashRate != null)
                 if (project.CashRateUsage == CommonAssumptionEnum.MasterProject)
@@ -1866,6 +1866,7 @@ namespace MireNix.Controls
             // Filling the combo while loading raises selection events, and without this guard they
             // would write back into the project.
             if (loading) return;
+            if ("empty".Equals(dropDownDetails.Tag)) return;
 
             // The Tag holds the Name of the button that opened the popup, set in
             // LoadAssumptionDisplay; the case labels must match those control names exactly.
