@@ -50,6 +50,8 @@ namespace MireNix.Controls
 			// Dropping the model references lets them be collected independently of the panel.
 			if( disposing )
 			{
+				if (transaction != null)
+					transaction.CalculateEvent -= new EventHandler(Transaction_CalculateEvent);
 				recurrenceItem = null;
 				transaction = null;
 				if( components != null )
@@ -389,8 +391,8 @@ namespace MireNix.Controls
 			// "1" is "Not required". Any other value is treated as "Use".
 			if(optionDataValue.ToString()=="1")
 			{
-				DisplayUseItems(false); // Not required
 				this.recurrenceItem.CostEscalation = new CostEscalationNotRequired();
+				DisplayUseItems(false); // Not required
 			}
 			else
 			{
