@@ -269,6 +269,32 @@ namespace MireNix.Tests
                 Close(shell);
             }
         }
+
+        [Fact]
+        public void SwitchingTheSCurveTypeShowsThePowerTheNewCurveSpreadsWith()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                ChooseRecurrence(entry, "S-Curve");
+                ViewSCurve panel = ProgramSupport.AllControls(entry).OfType<ViewSCurve>().Single();
+                UltraNumericEditor power = ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>()
+                    .Single(c => c.Parent.Controls.OfType<RadioButton>().Any(r => r.Text == "Distribution curve") && c.Top == 28);
+                ProgramSupport.Answering(() => Edit(power, 0.5), Answer);
+
+                // Pyramid and back: the new distribution curve starts at its own power.
+                ProgramSupport.Answering(() => { Click(panel, "Pyramid curve"); Click(panel, "Distribution curve"); }, Answer);
+
+                double model = ((SCurveMathematical)((RecurrenceStyleSCurve)t.Recurrence).SCurve).Power;
+                Assert.Equal(model, Convert.ToDouble(power.Value));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
     
         /// <summary>The take-up panel's editor that sits in the given label or on the given line of its options.</summary>
         private static UltraNumericEditor TakeUpFigure(ViewTakeupRate panel, Func<UltraNumericEditor, bool> where)

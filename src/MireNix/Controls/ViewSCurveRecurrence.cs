@@ -121,7 +121,7 @@ namespace MireNix.Controls
             ((System.ComponentModel.ISupportInitialize)(this.optionSelection)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pyramidDetails)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.scurveGrouping)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.optionSelection)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.distributionDetails)).EndInit();
             ResumeLayout(false);
             #endregion ViewRecurrences
             // Hooked up only after every control exists and layout is resumed.
@@ -222,11 +222,15 @@ namespace MireNix.Controls
                     // A new curve object is created, so a power entered earlier is not carried
                     // over to it.
                     recurrenceSCurve.SCurve = new SCurveDistribution();
+                    if (recurrenceSCurve.scurve is SCurveMathematical)
+                        distributionDetails.Value = ((SCurveMathematical)recurrenceSCurve.scurve).power;
                 }
                 else
                 {
                     DisplaySCurveInput(true);
                     recurrenceSCurve.SCurve = new SCurvePyramid();
+                    if (recurrenceSCurve.scurve is SCurveMathematical)
+                        pyramidDetails.Value = ((SCurveMathematical)recurrenceSCurve.scurve).power;
                 }
 
                 // Restore the captured range so switching curve type keeps the cost's spread
