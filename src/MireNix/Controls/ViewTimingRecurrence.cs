@@ -92,7 +92,7 @@ namespace MireNix.Controls
             if (this.recurrenceItem is RecurrenceStyleSCurve)
                 recurrencePattern = ((RecurrenceStyleSCurve)this.recurrenceItem).costRecurrence.recurrencePattern;
             //
-            if (recurrencePattern == null) return;
+            if (recurrencePattern == null) { this.loading = false; return; }
             //
             if (recurrencePattern is RecurrencePatternWeekly)
             {
