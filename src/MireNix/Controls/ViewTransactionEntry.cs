@@ -138,7 +138,7 @@ namespace MireNix.Controls
             if (disposing)
             {
                 // The project reference is dropped so the panel does not keep it alive.
-                GC.SuppressFinalize(this.project);
+                GC.SuppressFinalize(this);
                 this.project = null;
             }
 
@@ -984,9 +984,18 @@ namespace MireNix.Controls
             this.costGrouping.SuspendLayout();
             this.costGrouping.BeginInit();
             {
+                var oldViews = this.costGrouping.Controls.OfType<ViewCostDetails>().Where(v => v != value).ToList();
                 this.costGrouping.Controls.Clear();
                 value.Dock = DockStyle.Fill;
                 this.costGrouping.Controls.Add(value);
+                foreach (ViewCostDetails old in oldViews)
+                {
+                    old.Controls.Remove(this.cbIsStockItem);
+                    old.Controls.Remove(this.label3);
+                    old.Controls.Remove(this.lbLotArea);
+                    old.Controls.Remove(this.lotArea);
+                    old.Dispose();
+                }
             }
 
             this.costGrouping.EndInit();
@@ -1033,7 +1042,7 @@ namespace MireNix.Controls
                 };
 
                 ////remove the outgoing relationships with this transaction 
-                if (BriveroState.Shell.MdiChildren.Length > 0)
+                if (!this.loading && BriveroState.Shell.MdiChildren.Length > 0)
                 {
                     foreach (Form f in BriveroState.Shell.MdiChildren)
                     {
@@ -1146,9 +1155,14 @@ namespace MireNix.Controls
         {
             this.recurrencePanel.SuspendLayout();
             this.recurrencePanel.Visible = false;
+            var oldViews = this.recurrencePanel.Controls.OfType<ViewPattern>().Where(v => v != value).ToList();
             this.recurrencePanel.Controls.Clear();
             value.Dock = DockStyle.Fill;
             this.recurrencePanel.Controls.Add(value);
+            foreach (ViewPattern old in oldViews)
+            {
+                old.Dispose();
+            }
             this.recurrencePanel.Visible = true;
             this.recurrencePanel.ResumeLayout();
         }
@@ -1513,7 +1527,8 @@ namespace MireNix.Controls
                     if (item != BriveroState.Instance.CurrentTransaction 
                         && item is Transaction 
                         && ((Transaction)item).Cost is CostDutyCalculation 
-                        && ((CostDutyCalculation)((Transaction)item).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction))
+                        && ((CostDutyCalculation)((Transaction)item).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction)
+                        && ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Any())
                     {
                         ((Transaction)item).taskStart = ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Min(c => c.PaymentDate);
                         ((Transaction)item).taskStop = ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Max(c => c.PaymentDate);
