@@ -271,6 +271,33 @@ namespace MireNix.Tests
         }
 
         [Fact]
+        public void YearlyTimingTakesTheThirtyFirstAsItsDay()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                Panel panel = ProgramSupport.AllControls(entry).OfType<Panel>().Single(p => p.Name == "recurrencePanel");
+                ProgramSupport.Answering(() => Click(panel, "Yearly"), Answer);
+                // The day editor sits left of the period editor.
+                UltraNumericEditor day = ProgramSupport.AllControls(ProgramSupport.AllControls(entry).OfType<ViewYearPattern>().Single())
+                    .OfType<UltraNumericEditor>().OrderBy(c => c.Left).First();
+
+                List<string> shown = ProgramSupport.Answering(() => Edit(day, 31), Answer);
+
+                Assert.Empty(shown);
+                Assert.Equal(31, Convert.ToInt32(day.Value));
+                Assert.Equal(31, ((RecurrenceEveryYear)((RecurrenceStyleFixed)t.Recurrence).CostRecurrence.Timing.Pattern).Day);
+                Assert.All(Periods(t), p => Assert.Equal(31, p.PaymentDate.Day));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
+        [Fact]
         public void SwitchingTheSCurveTypeShowsThePowerTheNewCurveSpreadsWith()
         {
             ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();

@@ -157,7 +157,7 @@ namespace MireNix.Controls {
         }
 
         /// <summary>
-        /// Checks the day of the month, held in monthDetails; values outside 1 to 30 or non-numeric
+        /// Checks the day of the month, held in monthDetails; values outside 1 to 31 or non-numeric
         /// input restore the value captured on entry.
         /// </summary>
         private void monthDetails_AfterExitEditMode(object sender, System.EventArgs e) {
@@ -165,7 +165,7 @@ namespace MireNix.Controls {
                 // Convert.ToInt32 turns null into 0, so a cleared editor is refused by the range
                 // check, not by the catch.
                 int val = Convert.ToInt32(monthDetails.Value);
-                if (val <= 0 || val > 30) {
+                if (val <= 0 || val > 31) {
                     monthDetails.Value = monthOrigCellVal;
                     return;
                 }
