@@ -80,6 +80,9 @@ namespace MireNix.Ledger
            try{
               AddSubAccounts(postableAccounts, income);
               AddSubAccounts(postableAccounts, expense);
+              AddSubAccounts(postableAccounts, asset);
+              AddSubAccounts(postableAccounts, liabilities);
+              AddSubAccounts(postableAccounts, ownersEquity);
            }
            catch (Exception ex)
            {
@@ -180,9 +183,12 @@ namespace MireNix.Ledger
             // Call the parent OnDeserialization 
             base.OnDeserialization(sender);
             // make sure parent is this class
-            asset.Parent = this;
-            liabilities.Parent = this;
-            ownersEquity.Parent = this;
+            if (asset != null)
+                asset.Parent = this;
+            if (liabilities != null)
+                liabilities.Parent = this;
+            if (ownersEquity != null)
+                ownersEquity.Parent = this;
         }
         #endregion
     }
