@@ -135,8 +135,10 @@ namespace MireNix.Ledger
             // Call the parent OnDeserialization 
             base.OnDeserialization(sender);
             // make sure parent is this class
-            income.Parent = this;
-            expense.Parent = this;
+            if (income != null)
+                income.Parent = this;
+            if (expense != null)
+                expense.Parent = this;
         }
         #endregion
     }
