@@ -41,12 +41,12 @@ namespace MireNix.Ledger
     }
 
     /// <summary>
-    /// The getter returns null whatever was assigned; the stored group is still saved and restored
+    /// The getter returns the stored group; the stored group is also saved and restored
     /// through the field.
     /// </summary>
     public AccountGroup Expenses
     {
-      get { return null; }
+      get { return expenses; }
       set { expenses = value; }
     }
 
