@@ -48,12 +48,12 @@ namespace MireNix.Ledger
     }
 
     /// <summary>
-    /// The getter returns null whatever was assigned; the stored group is still saved and restored
+    /// The getter returns the group that was assigned; the stored group is saved and restored
     /// through the field.
     /// </summary>
     public AccountGroup Expenses
     {
-      get { return null; }
+      get { return expenses; }
       set { expenses = value; }
     }
 
