@@ -555,6 +555,33 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// A rate escalation set to escalate every recurrence, but not up to the start, leaves a
+        /// fixed cost as it is: the amount is still spread over the transaction's periods.
+        /// </summary>
+        [Fact]
+        public void EscalatingEveryRecurrenceAloneStillSpreadsTheCostOverItsPeriods()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Project project = NewMasterProjectWithProject(shell);
+                Transaction transaction = project.NewTransaction();
+                ((CostDollar)transaction.Cost).Dollar = 120000;
+                CostEscalationRate escalation = new CostEscalationRate();
+                escalation.EscalateEveryRecurrence = true;
+                List<string> shown = ProgramSupport.Answering(() => transaction.Recurrence.CostEscalation = escalation);
+
+                Assert.Empty(shown);
+                Assert.NotEmpty(transaction.TransactionPeriods);
+                Assert.Equal(120000m, transaction.TransactionPeriods.Total());
+            }
+            finally
+            {
+                CloseAndDispose(shell);
+            }
+        }
+
         [Fact]
         public void AutomaticRepaymentIsTheAnnuityOfTheMonthsCountedInclusively()
         {

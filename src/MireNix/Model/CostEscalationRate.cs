@@ -492,7 +492,7 @@ namespace MireNix.Model
                             sumValueFor1Period += Convert.ToInt32(valueFor1Period);
                         }
                     }
-                    else if ((!escalatEveryRecurrence) || (!escalatEveryRecurrence && !escalateUpToStart))
+                    else if (escalatEveryRecurrence || (!escalatEveryRecurrence && !escalateUpToStart))
                     {
                         // Without start escalation the value is split unescalated.
                         // Escalate-every-recurrence on its own does not change fixed amounts here.
