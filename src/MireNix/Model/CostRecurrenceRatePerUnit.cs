@@ -137,7 +137,7 @@ namespace MireNix.Model
 				if (rb is RecurrenceEveryMonth)
 					dtCheck = ((RecurrenceEveryMonth)rb).StartingDate(start);
 				
-				do
+				while (LoopRequired < loopLenght)
 				{
 					// The last occurrence posts only the leftover amount when units do not divide
 					// evenly, so the total equals TotalUnits times the unit price.
@@ -181,7 +181,7 @@ namespace MireNix.Model
 						}
 						dtCheck = ((RecurrenceEvery)rb).NextDate(rb, dtCheck, startingDay);
 					}
-				} while (LoopRequired < loopLenght);
+				}
 
 				// payments must exceed number of units -- continue until transactions are fulfilled
 				if (totalUnit > this.TotalUnits)
