@@ -34,11 +34,11 @@ namespace MireNix.Model
         [System.ComponentModel.DefaultValue(typeof(double), "1.0")]
         public double Unit
         {
-            // When UseUnitNumber is set, the shared UnitNumber is read and the stored _unit is
-            // ignored, so _unitNumber must not be null then.
+            // When UseUnitNumber is set and a UnitNumber is chosen, the shared UnitNumber is read
+            // and the stored _unit is ignored; otherwise the stored _unit is used.
             get 
             {
-                if (_useUnitNumber)
+                if (_useUnitNumber && _unitNumber != null)
                 {
                     return _unitNumber.Units;
                 }
@@ -101,16 +101,16 @@ namespace MireNix.Model
 
     #region Functions
         /// <summary>
-        /// Adds UnitAddition to the stored _unit. This reads _unit directly, not the Unit property,
-        /// so the shared UnitNumber does not enter Total. Example: _unit 10 and addition -2 give 8.
+        /// Adds UnitAddition to the Unit property, so the shared UnitNumber enters Total when it is
+        /// in use. Example: unit 10 and addition -2 give 8.
         /// </summary>
         private double TotalUnit()
         {
-            double d = _unit;
+            double d = Unit;
 
             if (_unitAddition != 0)
             {
-                d = _unit + _unitAddition;
+                d = d + _unitAddition;
             }
 
             return d;
@@ -187,8 +187,8 @@ namespace MireNix.Model
 
             try
             {
-                // A missing UnitNumber leaves null, which the Unit getter dereferences if
-                // UseUnitNumber is also true.
+                // A missing UnitNumber leaves null, and the Unit getter then falls back to the
+                // stored unit even if UseUnitNumber is true.
                 this._unitNumber = (UnitNumber)info.GetValue("CostUnitUnitNumber", new UnitNumber().GetType());
             }
             catch (SerializationException e)
