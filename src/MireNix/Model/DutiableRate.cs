@@ -83,15 +83,14 @@ namespace MireNix.Model
 				difference = amount - LimitLower;
 				if (rateRange != decimal.Zero)
 				{
-					// Convert.ToInt32 rounds to the nearest whole step, with ties going to the
-					// even step, so 2.5 steps count as 2 and 3.5 as 4. A step count outside the
-					// Int32 range throws and ends in the catch block.
-					amounDiv = Convert.ToInt32(difference / rateRange);					
+					// Decimal.Truncate drops any partial step, so 2.7 steps count as 2 and 3.5
+					// as 3. A step count outside the Int32 range throws and ends in the catch block.
+					amounDiv = Convert.ToInt32(Decimal.Truncate(difference / rateRange));					
 				}
 				else
 				{
 					// Without a step size the dollar difference itself is the step count.
-					amounDiv = Convert.ToInt32(difference);					
+					amounDiv = Convert.ToInt32(Decimal.Truncate(difference));					
 				}
 				rate = amounDiv * dutyRate;
 				return baseRate + rate;
