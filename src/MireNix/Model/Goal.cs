@@ -35,10 +35,10 @@ namespace MireNix.Model
 			this.Register(true, gkr);
         }
 		/// <summary>
-		/// This overload only sets the description; the three groups stay null, so the properties
-		/// return null and GetObjectData would throw on this instance.
+		/// This overload sets the description after creating and registering the three groups.
 		/// </summary>
 		public Goal(string desc)
+			: this()
 		{
 			this.description = desc;
 		}
@@ -84,7 +84,7 @@ namespace MireNix.Model
 		{
 
             // Each group is read in its own try block so a stream lacking one key still loads the
-            // others; the missing field is left null.
+            // others; the missing field gets a new empty group.
             try
             {
                 this.gpl = (GoalProfitAndLoss)info.GetValue("GoalProfitAndLoss", new GoalProfitAndLoss().GetType());
@@ -92,6 +92,7 @@ namespace MireNix.Model
             catch (SerializationException se)
             {
                 Console.WriteLine("Missing parameter : 'Goal - GoalProfitAndLoss' : " + se.Message.ToString());
+                this.gpl = new GoalProfitAndLoss();
             }
 
             try
@@ -101,6 +102,7 @@ namespace MireNix.Model
             catch (SerializationException se)
             {
                 Console.WriteLine("Missing parameter : 'Goal - GoalKeyIndicators' : " + se.Message.ToString());
+                this.gki = new GoalKeyIndicators();
             }
 
             try
@@ -110,6 +112,7 @@ namespace MireNix.Model
             catch (SerializationException se)
             {
                 Console.WriteLine("Missing parameter : 'Goal - GoalKeyRatios' : " + se.Message.ToString());
+                this.gkr = new GoalKeyRatios();
             }
 		}
 
