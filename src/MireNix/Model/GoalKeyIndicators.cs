@@ -151,6 +151,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - AccountingRateOfReturn' : " + se.Message.ToString());
+				this.accountingRateOfReturn = new GoalPercentage();
 			}
 
 			try 
@@ -160,6 +161,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - EquityInternalRateOfReturn' : " + se.Message.ToString());
+				this.equityInternalRateOfReturn = new GoalPercentage();
 			}
 
 			try 
@@ -169,6 +171,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - IncomeReturnOnCost' : " + se.Message.ToString());
+				this.incomeReturnOnCost = new GoalPercentage();
 			}
 
 			try 
@@ -178,6 +181,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - InternalRateOfReturn' : " + se.Message.ToString());
+				this.internalRateOfReturn = new GoalPercentage();
 			}
 
 			try 
@@ -189,17 +193,19 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - NetPrensentValue' : " + se.Message.ToString());
+				this.netPresentValue = new GoalDollar();
 			}
 
 			try 
 			{
-				// A missing key leaves presentValue null; registration and saving later
-				// dereference it.
+				// A missing key falls back to a default presentValue, since registration and
+				// saving later dereference it.
 				this.presentValue = (GoalDollar)info.GetValue("GoalKeyIndicatorsPresentValue", typeDollar);
 			}
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - PresentValue' : " + se.Message.ToString());
+				this.presentValue = new GoalDollar();
 			}
 
 			try 
@@ -209,6 +215,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - ReturnOnCosts' : " + se.Message.ToString());
+				this.returnOnCosts = new GoalPercentage();
 			}
 
 			try 
@@ -218,6 +225,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - ReturnOnInvestment' : " + se.Message.ToString());
+				this.returnOnInvestment = new GoalPercentage();
 			}
 
 			try 
@@ -227,6 +235,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyIndicators - ReturnOnSales' : " + se.Message.ToString());
+				this.returnOnSales = new GoalPercentage();
 			}
 		}
 
