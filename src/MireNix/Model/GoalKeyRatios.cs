@@ -117,6 +117,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - BenefitCostRatio' : " + se.Message.ToString());
+				this.benefitCostRatio = new GoalRatio();
 			}
 
 			try 
@@ -126,6 +127,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - BreakEvenCashThrowOff' : " + se.Message.ToString());
+				this.breakEvenCashThrowOff = new GoalRatio();
 			}
 
 			try 
@@ -135,6 +137,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - DebtToValueRatio' : " + se.Message.ToString());
+				this.debtToValueRatio = new GoalRatio();
 			}
 
 			try 
@@ -146,6 +149,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - BebtServiceCoverageRatio' : " + se.Message.ToString());
+				this.debtServiceCoverageRatio = new GoalRatio();
 			}
 
 			try 
@@ -155,6 +159,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - PaybackPeriodRatio' : " + se.Message.ToString());
+				this.paybackPeriodRatio = new GoalRatio();
 			}
 
 			try 
@@ -164,6 +169,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalKeyRatios - OperatingRatio' : " + se.Message.ToString());
+				this.operatingRatio = new GoalRatio();
 			}
 		}
 
