@@ -100,13 +100,14 @@ namespace MireNix.Model
 			
 			try 
 			{
-				// Each field is read separately; a missing key leaves that field null, and
-				// GetObjectData would then throw on GetType.
+				// Each field is read separately; a missing key gives that field a new
+				// default value.
 				this.grossRealisation = (GoalDollar)info.GetValue("GoalProfitAndLossGrossRealisation", t);
 			}
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalProfitAndLoss - GrossRealisation' : " + se.Message.ToString());
+				this.grossRealisation = new GoalDollar();
 			}
 
 			try 
@@ -116,6 +117,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalProfitAndLoss - SellingCosts' : " + se.Message.ToString());
+				this.sellingCosts = new GoalDollar();
 			}
 
 			try 
@@ -125,6 +127,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalProfitAndLoss - NetRealisation' : " + se.Message.ToString());
+				this.netRealisation = new GoalDollar();
 			}
 
 			try 
@@ -134,6 +137,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalProfitAndLoss - InterestAndFinanceCharges' : " + se.Message.ToString());
+				this.interestAndFinanceCharges = new GoalDollar();
 			}
 
 			try 
@@ -143,6 +147,7 @@ namespace MireNix.Model
 			catch( SerializationException se ) 
 			{
 				Console.WriteLine("Missing parameter : 'GoalProfitAndLoss - ProfitOrLoss' : " + se.Message.ToString());
+				this.profitOrLoss = new GoalDollar();
 			}
 		}
 
