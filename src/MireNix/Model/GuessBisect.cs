@@ -100,18 +100,21 @@ namespace MireNix.Model
 					}
 				}
 
-				X1 = X2;
-				A1 = A2;
-				change *= 2;
-				// The step grows each time: 1.01 times 1.02 and so on, giving geometric expansion.
-				X2 *= (1 + change);				
-				A2 = methodToCall(X2) - target;
-				// The A2 < 0 branch negates target, so that search compares against the opposite
-				// target.
-				if (A2 > 0)
-					GetCorrrectRangeA2Greater(methodToCall, target);
-				else
-					GetCorrrectRangeA2LessThan(methodToCall, -1 * target);
+				if (A1 * A2 >= 0)
+				{
+					X1 = X2;
+					A1 = A2;
+					change *= 2;
+					// The step grows each time: 1.01 times 1.02 and so on, giving geometric expansion.
+					X2 *= (1 + change);				
+					A2 = methodToCall(X2) - target;
+					// Both range searches compare against the same target, and neither runs once
+					// this step has crossed the root.
+					if (A1 > 0 && A2 > 0)
+						GetCorrrectRangeA2Greater(methodToCall, target);
+					else if (A1 < 0 && A2 < 0)
+						GetCorrrectRangeA2LessThan(methodToCall, target);
+				}
 
 				if (A1 > 0)
 				{	// find edges of positive area now
