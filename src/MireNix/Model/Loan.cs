@@ -1048,6 +1048,7 @@ namespace MireNix.Model
 				}
 				else
 				{
+					newFinanceAmount = 0;
 					lp.financedAmount = 0;
 				}
 
@@ -1075,9 +1076,9 @@ namespace MireNix.Model
 					if (t != null)
 					{
 						string[] transactionName = t.Description.ToString().Split(new Char[]{'~'});
-						// Only descriptions that contain "~" are matched, and the part before "~"
+						// The part before any "~", or the whole description when there is none,
 						// is compared with the item's transaction name.
-						if (transactionName.Length > 1)
+						if (transactionName.Length > 0)
 						{	// will always have at least one split value, and that is the one we want
 							if (financeItem.transactionName.ToString() == transactionName[0])
 							{
