@@ -592,9 +592,9 @@ namespace MireNix.Tests
             // Over a year the annuity at 1% a month is 8.885 a month per 100.
             period.LoanAutoReplayment(new DateTime(2021, 1, 1), new DateTime(2021, 12, 1), 100m, 0.12);
             Assert.Equal(8.88m, Math.Round(period.MortgagePayment(), 2));
-            // Without interest there is no annuity and nothing is set to be repaid.
+            // Without interest the total is repaid evenly over the months.
             period.LoanAutoReplayment(new DateTime(2021, 1, 1), new DateTime(2021, 3, 31), 1000m, 0);
-            Assert.Equal(0m, period.MortgagePayment());
+            Assert.Equal(333.33m, Math.Round(period.MortgagePayment(), 2));
             Assert.Throws<ArgumentException>(() => period.LoanAutoReplayment(new DateTime(2021, 4, 1), new DateTime(2021, 3, 31), 1000m, 0.12));
         }
 

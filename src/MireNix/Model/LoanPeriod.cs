@@ -519,7 +519,7 @@ namespace MireNix.Model
             {
                 // The repayment clears all earlier periods plus everything added in this one. The
                 // first period (no neighbour) is never terminated.
-                repaymentAmount = neighbour.CummulativeBalance() + interestAmount + financedAmount + feesOtherAmount;
+                repaymentAmount = neighbour.CummulativeBalance() + Balance() + repaymentAmount;
             }
         }
 
@@ -619,11 +619,11 @@ namespace MireNix.Model
             double f = Math.Pow(1 + e, n) - 1;
             double g = e * Math.Pow(1 + e, n);
 
-            // A zero rate makes g zero; the repayment is then set to 0 instead of dividing by
-            // zero.
+            // A zero rate makes g zero; the repayment is then the total spread evenly over the
+            // months.
             if (g == 0)
             {
-                repaymentAmount = 0;
+                repaymentAmount = total / Convert.ToDecimal(n);
                 return;
             }
 
