@@ -228,11 +228,11 @@ namespace MireNix.Model
                     // in the same period take only what remains.
                     if (amount is CostPercentageCashFlow)
                     {
-                        tp.totalCashFlowDrawn = repaymentAmount;
+                        tp.totalCashFlowDrawn = Math.Max(tp.totalCashFlowDrawn, 0) + repaymentAmount;
                     }
                     if (amount is CostPercentageOf)
                     {
-                        tp.totalSalesDrawn = repaymentAmount;
+                        tp.totalSalesDrawn = Math.Max(tp.totalSalesDrawn, 0) + repaymentAmount;
                     }
                 }
             }
@@ -388,6 +388,7 @@ namespace MireNix.Model
 
             // Register events
             Register(true, period);
+            Register(true, amount);
         }
 
         #endregion Serialise code
