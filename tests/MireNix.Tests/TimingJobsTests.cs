@@ -233,6 +233,48 @@ namespace MireNix.Tests
             }
         }
 
+        /// <summary>
+        /// Weekly on the week's first day, ended after four occurrences: four different weeks,
+        /// every week with a period of 1 and every second week with a period of 2.
+        /// </summary>
+        [Fact]
+        public void WeeklyPatternEndedAfterOccurrencesPaysOnceInEachWeekOfThePeriod()
+        {
+            ViewBriveroDCF shell = ProgramSupport.OpenMainWindow();
+            try
+            {
+                Transaction t;
+                ViewTransactionEntry entry = NewTransaction(shell, out t);
+                Panel panel = ProgramSupport.AllControls(entry).OfType<Panel>().Single(p => p.Name == "recurrencePanel");
+                DateTime start = t.TaskStart;
+                ((Project)t.Parent).WeekDayStarting = start.DayOfWeek;
+
+                List<string> shown = ProgramSupport.Answering(() =>
+                {
+                    Click(panel, "Weekly");
+                    foreach (UltraCheckEditor day in ProgramSupport.AllControls(ProgramSupport.AllControls(panel).OfType<ViewWeeklyPattern>().Single()).OfType<UltraCheckEditor>())
+                    {
+                        // The boxes open unticked whatever the pattern holds, so each is ticked
+                        // first and then set.
+                        day.Checked = true;
+                        day.Checked = day.Text == start.DayOfWeek.ToString();
+                    }
+                    Click(panel, "End after                 occurences");
+                    Edit(ProgramSupport.AllControls(panel).OfType<UltraNumericEditor>().Single(c => c.Parent.Controls.OfType<RadioButton>().Any(r => r.Text == "End at project stop")), 4);
+                }, Answer);
+                Assert.Empty(shown);
+                Assert.Equal(new[] { 0, 7, 14, 21 }, Periods(t).Select(p => (int)(p.PaymentDate - start).TotalDays));
+
+                shown = ProgramSupport.Answering(() => Edit(ProgramSupport.AllControls(ProgramSupport.AllControls(panel).OfType<ViewWeeklyPattern>().Single()).OfType<UltraNumericEditor>().Single(), 2), Answer);
+                Assert.Empty(shown);
+                Assert.Equal(new[] { 0, 14, 28, 42 }, Periods(t).Select(p => (int)(p.PaymentDate - start).TotalDays));
+            }
+            finally
+            {
+                Close(shell);
+            }
+        }
+
         [Fact]
         public void SCurveSpreadsTheAmountWithMoreInTheMiddleOnceThePowerIsBelowOne()
         {

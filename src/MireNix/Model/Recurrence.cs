@@ -83,17 +83,12 @@ namespace MireNix.Model
 						counter = 1;
 				}
 
-				// At the boundary a period of 2 skips 7 more days, and a period of 3 skips 14. The
-				// day stepping then resumes from that later date.
+				// At the boundary the date moves on one day, and a period of 2 skips 7 more days, a
+				// period of 3 skips 14. The day stepping then resumes from that later date.
 				if (counter == 7)
 				{
-					// When the period is 1 there is no skip. The date is also not advanced on this
-					// call, so the same date is returned again.
-					if (everyPeriod != 1)
-					{
-						counter = 0;
-						date = date.AddDays((double)(((int)everyPeriod - 1 ) * 7));
-					}
+					counter = 0;
+					date = date.AddDays((double)(((int)everyPeriod - 1 ) * 7 + 1));
 				}
 				else
 					date = date.AddDays(1);
@@ -566,8 +561,8 @@ namespace MireNix.Model
 		#region variables
 		/// <summary>
 		/// The day of the month is not checked here. StartingDate throws
-		/// ArgumentOutOfRangeException when the value is below 1 or larger than the month, for
-		/// example 31 in April.
+		/// ArgumentOutOfRangeException when the value is below 1. A value larger than the month,
+		/// for example 31 in April, uses the last day of that month.
 		/// </summary>
 		internal	int	everyDay = 1;	// Default to 1
 		#endregion
@@ -609,7 +604,7 @@ namespace MireNix.Model
 		/// </summary>
 		public DateTime StartingDate(DateTime start)
 		{
-			return new DateTime(start.Year, start.Month, everyDay);
+			return new DateTime(start.Year, start.Month, Math.Min(everyDay, DateTime.DaysInMonth(start.Year, start.Month)));
 		}
 
 		#region Serialization methods
@@ -706,12 +701,12 @@ namespace MireNix.Model
 		#endregion
 
 		/// <summary>
-		/// The integer value of MonthEnum is used as the month number. A value of Day that does not
-		/// exist in that month, such as Feb 30, throws.
+		/// The integer value of MonthEnum is used as the month number. A value of Day larger than
+		/// that month, such as Feb 30, uses the last day of that month.
 		/// </summary>
 		public DateTime StartingDate(DateTime start)
 		{
-			return new System.DateTime(start.Year, (int)month, day);
+			return new System.DateTime(start.Year, (int)month, Math.Min(day, DateTime.DaysInMonth(start.Year, (int)month)));
 		}
 
 		#region Serialization methods

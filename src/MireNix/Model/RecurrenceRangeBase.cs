@@ -74,10 +74,6 @@ namespace MireNix.Model
 					tranHelper = ((RecurrenceEveryMonth)rb).StartingDate(tranHelper);
 				}
 
-				// The weekly stepping hands back the same date once when it reaches the week start,
-				// so a date already placed is not placed twice.
-				DateTime lastPlaced = DateTime.MinValue;
-
 				while (tranHelper <= end)
 				{
 					if (rb is RecurrenceWeekDay)
@@ -98,7 +94,7 @@ namespace MireNix.Model
 					}
 					else
 					{
-						bool place = tranHelper != lastPlaced;
+						bool place = true;
 						if (rb is RecurrenceEveryWeek)
 						{
 							place = place && ((RecurrenceEveryWeek)rb).CanPlaceOnWeekDay(tranHelper);
@@ -106,7 +102,6 @@ namespace MireNix.Model
 						if (place)
 						{
 							tpc.AddTransaction(taxGST, tranHelper, Decimal.Zero, conType);
-							lastPlaced = tranHelper;
 						}
 						tranHelper = ((RecurrenceEvery)rb).NextDate(rb, tranHelper, startingDay);
 					}
