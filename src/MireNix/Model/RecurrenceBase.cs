@@ -187,9 +187,8 @@ namespace MireNix.Model
                         Register(false, costRecurrence);
                     }
                     costRecurrence = value;
-                    // Unlike the escalation setter, this sets the new recurrence's parent to null,
-                    // not to this.
-                    costRecurrence.parent = null;
+                    // As in the escalation setter, this sets the new recurrence's parent to this.
+                    costRecurrence.parent = this;
                     Register(true, costRecurrence);
                     Calculate();
                 }
@@ -972,7 +971,7 @@ namespace MireNix.Model
             try
             {
                 // A missing entry falls back to a simple lease, the same as a new lease pattern.
-                leaseBase = (LeaseBase)info.GetValue("RecurrenceStyleLeaseLeaseBase", new LeaseSimple().GetType());
+                leaseBase = (LeaseBase)info.GetValue("RecurrenceStyleLeaseLeaseBase", typeof(LeaseBase));
             }
             catch (SerializationException sex)
             {
