@@ -86,16 +86,13 @@ namespace MireNix.Model
 						RecurrenceEvery.counter = 1;
 					}
 				}
-				// At counter 7 the date is not moved by a day. With EveryPeriod above 1 it jumps
-				// over the skipped weeks instead. For example, EveryPeriod 3 adds (3 - 1) * 7 = 14
-				// days, and the counter then restarts at 1.
+				// At counter 7 the date moves one day to the next week start. With EveryPeriod above 1
+				// it also jumps over the skipped weeks. For example, EveryPeriod 3 adds
+				// 1 + (3 - 1) * 7 = 15 days, and the counter then restarts at 1.
 				if (RecurrenceEvery.counter == 7)
 				{
-					if (everyPeriod != 1)
-					{
-						RecurrenceEvery.counter = 0;
-						date = date.AddDays((everyPeriod - 1) * 7);
-					}
+					RecurrenceEvery.counter = 0;
+					date = date.AddDays((everyPeriod - 1) * 7 + 1);
 				}
 				else
 				{
