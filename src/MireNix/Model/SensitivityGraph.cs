@@ -240,19 +240,22 @@ namespace MireNix.Model
                 // and any exception.
                 chart.Refresh (); 
 
-                this.ModifyTimingDetails(
-                this.timingVariations.DurationMeaning,
-                this.timingVariations.ResetTickValue,this.timingVariations.Item );
+                if (this.project != null)
+                {
+                    this.ModifyTimingDetails(
+                    this.timingVariations.DurationMeaning,
+                    this.timingVariations.ResetTickValue,this.timingVariations.Item );
 
-                // A change of 0.0 puts both item sets back to their base values before the final
-                // recalculation.
-                this.ModifyDetails(0.0D, this.itemsVer);
-                this.ModifyDetails(0.0D, this.itemsHor);
+                    // A change of 0.0 puts both item sets back to their base values before the final
+                    // recalculation.
+                    this.ModifyDetails(0.0D, this.itemsVer);
+                    this.ModifyDetails(0.0D, this.itemsHor);
 
-                project.OnCalculate();
+                    project.OnCalculate();
 
-                project.DisableEvents = false;
-                RaiseCalculationFinished(); 
+                    project.DisableEvents = false;
+                    RaiseCalculationFinished(); 
+                }
             }
 
         }
@@ -342,7 +345,7 @@ namespace MireNix.Model
                     displayItem == 14 || displayItem == 15 || displayItem == 16 || displayItem== 28 || 
                     displayItem == 33 || displayItem == 35 || displayItem == 36 || displayItem == 37  ||
                     displayItem == 38 )       
-                chartArea.AxisY.LabelStyle.Format = "p";
+                chartArea.AxisY.LabelStyle.Format = "0.00'%'";
             else if (displayItem == 1 || displayItem == 2 || displayItem == 8 || displayItem == 18 ||
                     displayItem == 28 || displayItem == 34 )       
             {
