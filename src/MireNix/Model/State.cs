@@ -112,6 +112,7 @@ namespace MireNix.Model
 				// Keep this out of logging as it will be logged in main catch
 				Console.WriteLine ( "Missing parameter : 'State - TaxesAndDuties' : " + 
 					sEx.Message.ToString () );
+				this.taxesAndDuties = new TaxDutyManagerCollection ();
 			}
         }
 
