@@ -111,13 +111,14 @@ namespace MireNix.Model
 					daysLag = this.RefundPaymentDate.Year - this.start.Year;
 					year -= daysLag;
 				}
+				int stopYear = year + (this.stop.Year - this.start.Year);
 				// Throws on 29 February in a non-leap year; the catch logs it and the remaining
 				// dates are left unchanged.
 				this.start = new DateTime(year, this.start.Month, this.start.Day);
-				oldLength = cal.GetDaysInMonth(year, this.stop.Month);
+				oldLength = cal.GetDaysInMonth(stopYear, this.stop.Month);
 				// Stop is reset to the last day of its month in the new year, so a February period
 				// ends on the 28th or 29th as the calendar gives.
-				this.stop = new DateTime(year, this.stop.Month, oldLength);
+				this.stop = new DateTime(stopYear, this.stop.Month, oldLength);
 
 				// Writes the fields directly, so DateItemChanged is not raised here, unlike the
 				// property setters.
