@@ -210,7 +210,7 @@ namespace MireNix.Model
                     {
                         foreach (Account acc in otherCashAccs.SalesCosts)
                         {
-                            val += acc.TotalGSTOnSale(); //It is assumed that the costs does not include the GST on sale
+                            val += acc.Total(); //It is assumed that the costs does not include the GST on sale
                         }
                     }
                     else
