@@ -377,14 +377,14 @@ using System.Linq;
 					
 					Int32 add = 0;
 					
-					// The project-range check uses the old stop plus the new duration, not the
-					// start plus the new duration.
-					DateTime dt = taskStop.AddDays(value);
+					// The project-range check uses the stop the new duration would give from the
+					// start.
+					DateTime dt = taskStart.AddDays(Math.Max(value - 1, 0));
 					
 					if (!(BriveroState.Instance.CurrentProject.projectStart <= dt && dt <= BriveroState.Instance.CurrentProject.projectStop))
 					{
 						BriveroState.MessageDisplay.ErrorMessage("The transaction date is outside the Project Start and Stop dates");
-						value = taskDuration;
+						return;
 					}
 					else
 					{
@@ -580,9 +580,8 @@ using System.Linq;
 
 			decimal amountPerDay = new decimal();
 
-			// amountPerDay stays 0 when the duration is 0; a nonzero duration with no working days
-			// would divide by zero.
-			if (taskDuration != 0)
+			// amountPerDay stays 0 when there are no working days in the duration.
+			if (durationInDays != 0)
 			{
 				amountPerDay = (c.Total() / durationInDays);
 			}
