@@ -119,8 +119,7 @@ namespace MireNix.Reporting
 
 		#region Display Summary Reports
 		/// <summary>
-		/// Adds the text boxes again on every call, so each refresh appends another copy of the
-		/// items to each page.
+		/// Clears the items on each page and adds the text boxes again on every call.
 		/// </summary>
 		public override void Refresh()
 		{
@@ -128,6 +127,8 @@ namespace MireNix.Reporting
 				return;
 			try
 			{
+				this.prjSummaryPage1.displayItems.Clear();
+				this.prjSummaryPage2.displayItems.Clear();
 				Page1(this.prjSummaryPage1);
 				Page2(this.prjSummaryPage2);
 			}
