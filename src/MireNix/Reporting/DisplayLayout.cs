@@ -66,7 +66,7 @@ namespace MireNix.Reporting
                 return false;
         
             // Ensure location is valid
-            if (location.IsEmpty) 
+            if (float.IsNaN(location.X) || float.IsNaN(location.Y)) 
                 return false;
 
             #region Determine if point exists within 
