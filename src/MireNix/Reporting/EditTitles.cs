@@ -411,10 +411,10 @@ namespace MireNix.Reporting
         /// </summary>
         private void ultraButtonOK_Click(object sender, EventArgs e)
         {
-            SetCalmeviaReportTitles(ultraTree1.Nodes[0].Text, ultraTree1.Nodes[0].Nodes[0].Text, ultraTree1.Nodes[0].Nodes[0].Nodes[0].Text, ultraTree1.Nodes[0].Nodes[0].Nodes[1].Text,
-                                    ultraTree1.Nodes[0].Nodes[1].Text, ultraTree1.Nodes[0].Nodes[1].Nodes[0].Text, ultraTree1.Nodes[0].Nodes[1].Nodes[1].Text,
-                                    ultraTree1.Nodes[0].Nodes[2].Text, ultraTree1.Nodes[0].Nodes[3].Text, ultraTree1.Nodes[1].Text, ultraTree1.Nodes[1].Nodes[0].Text, ultraTree1.Nodes[1].Nodes[1].Text,
-                                    ultraTree1.Nodes[1].Nodes[2].Text, ultraTree1.Nodes[1].Nodes[3].Text, ultraTree1.Nodes[2].Text, ultraTree1.Nodes[3].Text, "Maintenance");
+            SetCalmeviaReportTitles(Convert.ToString(ultraTree1.Nodes[0].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[0].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[0].Nodes[0].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[0].Nodes[1].GetCellValue(_colValue)),
+                                    Convert.ToString(ultraTree1.Nodes[0].Nodes[1].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[1].Nodes[0].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[1].Nodes[1].GetCellValue(_colValue)),
+                                    Convert.ToString(ultraTree1.Nodes[0].Nodes[2].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[0].Nodes[3].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[1].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[1].Nodes[0].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[1].Nodes[1].GetCellValue(_colValue)),
+                                    Convert.ToString(ultraTree1.Nodes[1].Nodes[2].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[1].Nodes[3].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[2].GetCellValue(_colValue)), Convert.ToString(ultraTree1.Nodes[3].GetCellValue(_colValue)), "Maintenance");
             // Open windows are refreshed after the write, so they show the new headings.
             BriveroState.Shell.RefreshProjectWindows();
             Close();

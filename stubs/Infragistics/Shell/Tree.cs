@@ -1,7 +1,7 @@
 // Stand-in for Infragistics' UltraWinTree (the real tree can't be had here): a standard TreeView
 // whose nodes are UltraTreeNodes. The tree shows one value cell per node as the node's text;
 // SetCellValue sets it, and when the column allows cell editing the user edits it in place
-// (label editing), so the edited value reads back through the node's Text.
+// (label editing), so the edited value reads back through GetCellValue.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -133,6 +133,11 @@ namespace Infragistics.Win.UltraWinTree
         public void SetCellValue(UltraTreeNodeColumn column, object value)
         {
             Text = value == null ? "" : value.ToString();
+        }
+
+        public object GetCellValue(UltraTreeNodeColumn column)
+        {
+            return Text;
         }
 
         internal void ApplyAppearance()
