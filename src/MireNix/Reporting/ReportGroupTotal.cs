@@ -76,14 +76,19 @@ namespace MireNix.Reporting
 					tp.startPeriod	=start;
 					tp.endPeriod	=end;
 
-					Type type = this.cashTotals.GetType();
-					// If this call throws, the restore below is skipped and the TimePeriod keeps
-					// the temporary range.
-					total = (decimal)type.InvokeMember(this.reportGroupTotals.ToString(), BindingFlags.InvokeMethod, null, this.cashTotals, null);
-
-					tp.period = period1;
-					tp.startPeriod = start1;
-					tp.endPeriod = end1;
+					try
+					{
+						Type type = this.cashTotals.GetType();
+						// The restore below runs even if this call throws, so the TimePeriod
+						// does not keep the temporary range.
+						total = (decimal)type.InvokeMember(this.reportGroupTotals.ToString(), BindingFlags.InvokeMethod, null, this.cashTotals, null);
+					}
+					finally
+					{
+						tp.period = period1;
+						tp.startPeriod = start1;
+						tp.endPeriod = end1;
+					}
 				}
 			}
 			catch(Exception err)
