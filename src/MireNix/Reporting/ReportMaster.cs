@@ -510,12 +510,11 @@ namespace MireNix.Reporting
                     foreach (object Operation in comFunc.SplitMapper(mapping, "Operation"))
                     {
                         ArrayList financeIndexes = comFunc.SplitMapper(mapping, "Finance");
-                        // Only the first entry of the Finance mapping is compared. An Operation
-                        // index equal to it is left out of Operating Costs, because the same
-                        // account is listed under Financing further down. Any later Finance
-                        // indexes still appear here too. The compare is on the raw strings, so "7"
-                        // and "07" count as different.
-                        if (financeIndexes == null || financeIndexes.Count == 0 || Operation.ToString() != financeIndexes[0].ToString())
+                        // Every entry of the Finance mapping is compared. An Operation index
+                        // equal to any of them is left out of Operating Costs, because the same
+                        // account is listed under Financing further down. The compare is on the
+                        // raw strings, so "7" and "07" count as different.
+                        if (financeIndexes == null || !financeIndexes.Cast<object>().Any(f => f.ToString() == Operation.ToString()))
                         {
                             ReportLine RRtEFlines = new ReportLine();
                             RRtEFlines.Description = cashAccounts.Expenses.SubAccounts[int.Parse(Operation.ToString())].ToString();
@@ -1209,8 +1208,8 @@ namespace MireNix.Reporting
                     }
                     foreach (object Operation in comFunc.SplitMapper(mapping, "Operation"))
                     {
-                        // Unlike the Calmevia cash flow, this skips an Operation index that matches
-                        // any Finance index (ordinal, case-insensitive). That keeps a finance
+                        // As in the Calmevia cash flow, this skips an Operation index that matches
+                        // any Finance index, here ordinal and case-insensitive. That keeps a finance
                         // account from being counted in both Expense and Financing.
                         if (comFunc.SplitMapper(mapping, "Finance").Cast<string>().Contains(Operation.ToString(), System.StringComparer.OrdinalIgnoreCase) != true)
                         {
