@@ -364,8 +364,7 @@ namespace MireNix.Tests
                 ViewProject view = OpenProject(shell);
                 Project project = BriveroState.Instance.CurrentProject;
                 SelectWorksheetRow(view, d => d is WorkBreakDown);
-
-                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Trade"), f =>
+                Func<Form, bool> landscaping = f =>
                 {
                     if (!(f is ViewAddTradeToProjectEntry)) return false;
                     ProgramSupport.AllControls(f).First(c => c.Name == "tradeDetails").Text = "Landscaping";
@@ -373,12 +372,26 @@ namespace MireNix.Tests
                     type.SelectedIndex = type.Items.IndexOf("Expense");
                     ProgramSupport.ClickButton(f, "OK");
                     return true;
-                });
+                };
+
+                List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Trade"), landscaping);
 
                 Assert.Empty(shown);
                 Assert.Contains(project.Ledger.CashAccounts.Expenses.SubAccounts.Cast<Account>(), a => a.Description == "Landscaping");
                 WorkSheetEntry sheet = Field<WorkSheetEntry>(view, "workSheetEntry");
                 Assert.Contains(Enumerable.Range(0, sheet.Rows.Count), r => sheet.Rows[r].UserData is WorkBreakDown && ((WorkBreakDown)sheet.Rows[r].UserData).Description == "Landscaping");
+
+                // A name already used is refused with an error, and the project still recalculates.
+                SelectWorksheetRow(view, d => d is WorkBreakDown);
+                shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Project", "Trade"), f =>
+                {
+                    if (landscaping(f)) return true;
+                    f.DialogResult = DialogResult.OK;
+                    f.Close();
+                    return true;
+                });
+                Assert.Single(shown);
+                Assert.False(project.DisableEvents);
             }
             finally
             {

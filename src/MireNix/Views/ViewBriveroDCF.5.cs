@@ -748,9 +748,11 @@ namespace MireNix.Views
 
                     Project prj = tmp.project;
 
-                    // Project events are suspended while accounts are changed. An exception before
-                    // the reset at the end leaves them disabled.
+                    // Project events are suspended while accounts are changed, and are enabled
+                    // again at the end even if an exception occurs.
                     prj.disableEvents = true;
+                    try
+                    {
 
                     ViewAddTradeToProjectEntry ew = new ViewAddTradeToProjectEntry();
                     ew.ShowDialog(this);
@@ -820,7 +822,11 @@ namespace MireNix.Views
                     }
 
                     ew.Dispose();
-                    prj.disableEvents = false;
+                    }
+                    finally
+                    {
+                        prj.disableEvents = false;
+                    }
                 }
             }
             catch (Exception er)
