@@ -217,8 +217,8 @@ namespace MireNix.Model
                     // inputs.
                     this.project.OnCalculate();
                     project.DisableEvents = false;
+                    RaiseCalculationFinished();
                 }
-                RaiseCalculationFinished();
             }
         }
 
