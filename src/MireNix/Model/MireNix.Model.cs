@@ -596,13 +596,13 @@ namespace MireNix.Model
 
             try
             {
-                // If the key is missing, rateProfiles stays null, and OnDeserialization then
-                // registers null.
+                // If the key is missing, an empty profile collection is used, as for a new rate.
                 rateProfiles = (RateProfileCollection)info.GetValue("RateRateProfiles", new RateProfileCollection().GetType());
             }
             catch (SerializationException ex)
             {
                 Console.WriteLine("Missing parameter : 'Rate - RateProfiles' : " + ex.Message.ToString());
+                rateProfiles = new RateProfileCollection();
             }
 
         }
