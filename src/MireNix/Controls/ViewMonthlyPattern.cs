@@ -68,7 +68,7 @@ public class ViewMonthlyPattern : ViewTimingBase {
         // dayDetails
         this.dayDetails.Location = new System.Drawing.Point(65, 2);
         this.dayDetails.Size = new System.Drawing.Size(40, 24);
-        // The mask allows up to three digits; the exit handler then narrows the day to 1 to 30.
+        // The mask allows up to three digits; the exit handler then narrows the day to 1 to 31.
         this.dayDetails.MaskInput = "nnn";
         this.dayDetails.Nullable = true;
         this.dayDetails.BeforeEnterEditMode += new System.ComponentModel.CancelEventHandler(this.dayDetails_BeforeEnterEditMode);
@@ -168,9 +168,8 @@ public class ViewMonthlyPattern : ViewTimingBase {
             // A null value throws on ToString, and empty or non-numeric text throws in Parse; both
             // go to the catch and restore the old value.
             int tmpVal = int.Parse(newVal.ToString());
-            // Days outside 1 to 30 are refused, so 31 restores the previous value and nothing is
-            // saved.
-            if (tmpVal <= 0 || tmpVal > 30) {
+            // Days outside 1 to 31 are refused and restore the previous value; nothing is saved.
+            if (tmpVal <= 0 || tmpVal > 31) {
                 this.dayDetails.Value = this.dayOrigCellVal;
                 return;
             }
@@ -192,10 +191,10 @@ public class ViewMonthlyPattern : ViewTimingBase {
                     BriveroState.Shell.Cursor = Cursors.WaitCursor;
                 // Each other transaction whose duty-cost relationships include the current one
                 // gets taskStart and taskStop reset to the earliest and latest PaymentDate of its
-                // periods; Min and Max throw if it has no periods.
+                // periods; one without periods keeps its dates.
                 foreach (object obj in BriveroState.Instance.CurrentProject.Transactions) {
                     if (obj != BriveroState.Instance.CurrentTransaction && obj is Transaction)
-                        if (((Transaction)obj).Cost is CostDutyCalculation && ((CostDutyCalculation)((Transaction)obj).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction)) {
+                        if (((Transaction)obj).Cost is CostDutyCalculation && ((CostDutyCalculation)((Transaction)obj).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction) && ((Transaction)obj).TransactionPeriods.Cast<TransactionPeriod>().Any()) {
                             ((Transaction)obj).taskStart = ((Transaction)obj).TransactionPeriods.Cast<TransactionPeriod>().Min(c => c.PaymentDate);
                             ((Transaction)obj).taskStop = ((Transaction)obj).TransactionPeriods.Cast<TransactionPeriod>().Max(c => c.PaymentDate);
                         }
