@@ -495,14 +495,15 @@ namespace MireNix.Controls
 
                         // Duty cost transactions whose Relationships contain the current
                         // transaction take their start and stop from the earliest and latest
-                        // payment dates in their own periods. Min and Max throw on an empty period
-                        // list, and the catch below then reports the error.
+                        // payment dates in their own periods. A duty transaction with no periods
+                        // keeps its dates.
                         foreach (object wibble in BriveroState.Instance.CurrentProject.Transactions)
                         {
                             if (wibble != BriveroState.Instance.CurrentTransaction &&
                                 wibble is Transaction &&
                                 ((Transaction)wibble).Cost is CostDutyCalculation &&
-                                ((CostDutyCalculation)((Transaction)wibble).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction))
+                                ((CostDutyCalculation)((Transaction)wibble).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction) &&
+                                ((Transaction)wibble).TransactionPeriods.Cast<TransactionPeriod>().Any())
                             {
 
                                 ((Transaction)wibble).taskStart = ((Transaction)wibble).TransactionPeriods.Cast<TransactionPeriod>().Min(c => c.PaymentDate);
