@@ -349,14 +349,21 @@ namespace MireNix.Model
         public void ReInitaliseAccountsAfterDeserialization()
         {
 
-            this.cashLedger.Income.ReInitaliseRootParent(this);
-            this.cashLedger.Expenses.ReInitaliseRootParent(this);
+            if (this.cashLedger.Income != null)
+                this.cashLedger.Income.ReInitaliseRootParent(this);
+            if (this.cashLedger.Expenses != null)
+                this.cashLedger.Expenses.ReInitaliseRootParent(this);
 
-            this.chartOfAccounts.Assets.ReInitaliseRootParent(this);
-            this.chartOfAccounts.Liability.ReInitaliseRootParent(this);
-            this.chartOfAccounts.OwnersEquity.ReInitaliseRootParent(this);
-            this.chartOfAccounts.Expenses.ReInitaliseRootParent(this);
-            this.chartOfAccounts.Income.ReInitaliseRootParent(this);
+            if (this.chartOfAccounts.Assets != null)
+                this.chartOfAccounts.Assets.ReInitaliseRootParent(this);
+            if (this.chartOfAccounts.Liability != null)
+                this.chartOfAccounts.Liability.ReInitaliseRootParent(this);
+            if (this.chartOfAccounts.OwnersEquity != null)
+                this.chartOfAccounts.OwnersEquity.ReInitaliseRootParent(this);
+            if (this.chartOfAccounts.Expenses != null)
+                this.chartOfAccounts.Expenses.ReInitaliseRootParent(this);
+            if (this.chartOfAccounts.Income != null)
+                this.chartOfAccounts.Income.ReInitaliseRootParent(this);
         }
 
         #region Serialization Code
@@ -467,15 +474,22 @@ namespace MireNix.Model
             cashLedger.RootParent = this;
             // Only the ledger roots and their top-level account types get RootParent here. Deeper
             // accounts rely on ReInitaliseAccountsAfterDeserialization.
-            cashLedger.Income.RootParent = this;
-            cashLedger.Expenses.RootParent = this;
+            if (cashLedger.Income != null)
+                cashLedger.Income.RootParent = this;
+            if (cashLedger.Expenses != null)
+                cashLedger.Expenses.RootParent = this;
 
             chartOfAccounts.RootParent = this;
-            chartOfAccounts.Assets.RootParent = this;
-            chartOfAccounts.Liability.RootParent = this;
-            chartOfAccounts.OwnersEquity.RootParent = this;
-            chartOfAccounts.Expenses.RootParent = this;
-            chartOfAccounts.Income.RootParent = this;
+            if (chartOfAccounts.Assets != null)
+                chartOfAccounts.Assets.RootParent = this;
+            if (chartOfAccounts.Liability != null)
+                chartOfAccounts.Liability.RootParent = this;
+            if (chartOfAccounts.OwnersEquity != null)
+                chartOfAccounts.OwnersEquity.RootParent = this;
+            if (chartOfAccounts.Expenses != null)
+                chartOfAccounts.Expenses.RootParent = this;
+            if (chartOfAccounts.Income != null)
+                chartOfAccounts.Income.RootParent = this;
 
             Register(true, cashLedger);
             Register(true, chartOfAccounts);
