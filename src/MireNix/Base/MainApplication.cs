@@ -310,7 +310,7 @@ namespace MireNix.Base
             {
                 // Any failure, including a missing file on first run, shows a message and falls
                 // through to the backup.
-                fileStream = System.IO.File.Open(defaultDirectory, System.IO.FileMode.Open);
+                fileStream = System.IO.File.Open(defaultDirectory, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryFormatter bFormat = new BinaryFormatter();
                 // The custom binder maps type names stored in older files onto current types so
                 // they still deserialize.
@@ -347,7 +347,7 @@ namespace MireNix.Base
             MainApplication openApp = null;
             try
             {
-                fileStream = System.IO.File.Open(defaultBackupDirectory, System.IO.FileMode.Open);
+                fileStream = System.IO.File.Open(defaultBackupDirectory, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryFormatter bFormat = new BinaryFormatter();
                 bFormat.Binder = new CalmeviaVersionToBriveroVersionDeserializationBinder();
                 openApp = (MainApplication)bFormat.Deserialize(fileStream);

@@ -1182,7 +1182,7 @@ namespace MireNix.Base
             try
             {
                 Console.WriteLine("* Starting opening file on the " + DateTime.Now.ToShortDateString() + " at " + DateTime.Now.ToShortTimeString());
-                using (Stream stream = File.Open(fileName, FileMode.Open))
+                using (Stream stream = File.Open(fileName, FileMode.Open, FileAccess.Read))
                 {
                     BinaryFormatter binFormatter = new BinaryFormatter { Binder = new CalmeviaVersionToBriveroVersionDeserializationBinder() };
                     proj = (Project)binFormatter.Deserialize(stream);

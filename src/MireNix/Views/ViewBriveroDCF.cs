@@ -482,7 +482,7 @@ namespace MireNix.Views
             MainApplicationDCF appDefaults = null;
             try
             {	
-				file = File.Open(System.Windows.Forms.Application.StartupPath + fileBlankMasterProject, FileMode.Open);
+				file = File.Open(System.Windows.Forms.Application.StartupPath + fileBlankMasterProject, FileMode.Open, FileAccess.Read);
 				BinaryFormatter bf2 = new BinaryFormatter();
                 // The binder decides which types the stored names resolve to while deserializing.
                 bf2.Binder = new CalmeviaVersionToBriveroVersionDeserializationBinder();
