@@ -63,9 +63,9 @@ namespace MireNix.Base
 			}
 			catch (Exception x)
 			{
-				// Errors are shown to the user and reported as null, never thrown.
+				// Errors are shown to the user and then rethrown so the previous value is kept.
 				System.Windows.Forms.MessageBox.Show("Cannot convert: " + x.Message);
-				return null;
+				throw;
 			}
 		}
 		public override object ConvertTo(ITypeDescriptorContext context,

@@ -74,7 +74,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
     }

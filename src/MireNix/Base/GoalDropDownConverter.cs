@@ -55,7 +55,7 @@ namespace MireNix.Base
                     catch
                     {
                     }
-                    // The outer catch turns this into a user message and a null result.
+                    // The outer catch shows this to the user and rethrows it.
                     throw new ArgumentException(
                         "Can not convert '" + (string)value + "' to type Goal");
                 }
@@ -64,7 +64,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
     }

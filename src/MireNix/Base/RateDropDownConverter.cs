@@ -58,7 +58,7 @@ namespace MireNix.Base
                     {
                     }
                     // Reached when the lookup or cast fails; the outer catch reports it and
-                    // returns null.
+                    // rethrows it.
                     throw new ArgumentException(
                         "Can not convert '" + (string)value + "' to type Rate");
                 }
@@ -67,7 +67,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
     }

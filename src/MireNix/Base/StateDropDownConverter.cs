@@ -57,8 +57,8 @@ namespace MireNix.Base
                     catch
                     {
                     }
-                    // Lookup or cast failures end here and are then shown to the user with a null
-                    // result.
+                    // Lookup or cast failures end here and are then shown to the user and
+                    // rethrown.
                     throw new ArgumentException(
                         "Can not convert '" + (string)value + "' to type Account");
                 }
@@ -67,7 +67,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
     }

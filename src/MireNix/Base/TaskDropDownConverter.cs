@@ -53,7 +53,7 @@ namespace MireNix.Base
 
         /// <summary>
         /// A string value never converts here: the inner exception is swallowed and an
-        /// ArgumentException follows, which the outer catch turns into a message and a null result.
+        /// ArgumentException follows, which the outer catch shows as a message and rethrows.
         /// </summary>
         public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture,
       object value)
@@ -78,7 +78,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
 

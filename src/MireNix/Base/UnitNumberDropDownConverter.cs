@@ -54,7 +54,7 @@ namespace MireNix.Base
 
         /// <summary>
         /// Looks the string up in the project's UnitNumbers; if the lookup throws, an
-        /// ArgumentException is raised, shown as a message, and null is returned.
+        /// ArgumentException is raised, shown as a message, and rethrown.
         /// </summary>
         public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture,
       object value)
@@ -80,7 +80,7 @@ namespace MireNix.Base
             catch (Exception ex)
             {
                 MessageBox.Show("Cannot convert: " + ex.Message);
-                return null;
+                throw;
             }
         }
 
