@@ -231,6 +231,7 @@ namespace MireNix.Controls
             ((System.ComponentModel.ISupportInitialize)(this.rateOfDetails)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ofEveryDetails)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.untilRateOfDetails)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.escalationBasedOn)).EndInit();
 
             this.topPanel.ResumeLayout(false);
             this.ResumeLayout(false);
