@@ -2555,7 +2555,7 @@ namespace MireNix.Views
                     else if (o is IrregularRate)
                     {
                         IrregularRate z = o as IrregularRate;
-                        totalIrreguasr = totalIrreguasr + (Decimal)z.Rate * tran.cost.Total() / tran.Cost.TotalUnitNumber();
+                        totalIrreguasr = totalIrreguasr + (Decimal)z.Rate * tran.cost.Total() / ((tran.Cost.TotalUnitNumber() == 0) ? 1 : tran.Cost.TotalUnitNumber());
                     }
                 }
                 if (totalIrreguasr != tran.cost.Total())
