@@ -406,7 +406,7 @@ namespace MireNix.Controls
 			// hurdleRateDetails
 			// 
 			this.hurdleRateDetails.Location = new System.Drawing.Point(140, 145);
-			this.hurdleRateDetails.MaskInput = "nnn%";
+			this.hurdleRateDetails.MaskInput = "nnn.nn%";
 			this.hurdleRateDetails.MaxValue = 100;
 			this.hurdleRateDetails.MinValue = 0;
 			this.hurdleRateDetails.Name = "hurdleRateDetails";

@@ -664,7 +664,7 @@ namespace MireNix.Controls
 			// percentageDetails
 			// 
 			this.percentageDetails.Location = new System.Drawing.Point(155, 30);
-			this.percentageDetails.MaskInput = "nnn%";
+			this.percentageDetails.MaskInput = "nnn.nn%";
 			this.percentageDetails.MaxValue = 100;
 			this.percentageDetails.MinValue = 0;
 			this.percentageDetails.Name = "percentageDetails";
@@ -1290,8 +1290,8 @@ namespace MireNix.Controls
 
                     dropDownDetails.Visible = false;
                     percentageDetails.Visible = true;
-                    // Hurdle is stored as a fraction and shown as a whole-number percentage, so
-                    // 0.12 is shown as 12.
+                    // Hurdle is stored as a fraction and shown as a percentage, so
+                    // 0.125 is shown as 12.5.
                     percentageDetails.Value = project.Hurdle * 100;
                 }
                 else if (button.Name == "reportingStyleEntry")
