@@ -365,10 +365,10 @@ namespace MireNix.Model
 
         public override decimal Total()
         {
-            // Total is the dollar rate times length times _unit. Length is a double converted to
+            // Total is the dollar rate times length times Unit. Length is a double converted to
             // decimal, and that conversion throws OverflowException for NaN, infinity or values
             // outside the decimal range.
-            return TotalDollar() * (decimal)length * (decimal)_unit;
+            return TotalDollar() * (decimal)length * (decimal)Unit;
         }
 
         public override string TotalDisplay()
@@ -482,9 +482,9 @@ namespace MireNix.Model
 
         public override decimal Total()
         {
-            // The dollar rate times length, width and _unit. A zero in any dimension makes the
+            // The dollar rate times length, width and Unit. A zero in any dimension makes the
             // total zero.
-            return TotalDollar() * (decimal)length * (decimal)width * (decimal)_unit;
+            return TotalDollar() * (decimal)length * (decimal)width * (decimal)Unit;
         }
 
         public override string TotalDisplay()
@@ -600,7 +600,7 @@ namespace MireNix.Model
         {
             // Each double is converted to decimal separately, so NaN or out-of-range values throw
             // OverflowException.
-            return TotalDollar() * (decimal)length * (decimal)width * (decimal)height * (decimal)_unit;
+            return TotalDollar() * (decimal)length * (decimal)width * (decimal)height * (decimal)Unit;
         }
 
         public override string TotalDisplay()

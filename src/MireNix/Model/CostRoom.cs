@@ -52,12 +52,12 @@ namespace MireNix.Model
         #region Functions
 
         /// <summary>
-        /// Uses the stored _unit only. UnitAddition and the shared UnitNumber are ignored here,
-        /// unlike the base CostUnit.Total.
+        /// Uses Unit, so the shared UnitNumber counts when it is in use. UnitAddition is ignored
+        /// here, unlike the base CostUnit.Total.
         /// </summary>
         public override decimal Total()
         {
-            return TotalDollar() * (decimal)_unit * ((int)dollarInput);
+            return TotalDollar() * (decimal)Unit * ((int)dollarInput);
         }
 
         public override string TotalDisplay()
