@@ -16,7 +16,7 @@ using Xunit.Abstractions;
 namespace MireNix.Tests
 {
     /// <summary>
-    /// Jobs 17 to 28: editing the master project, its projects and their transactions.
+    /// Editing the master project, its projects and their transactions.
     /// </summary>
     public class EditingJobsTests
     {
@@ -92,7 +92,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 19: with the trade's row selected on the Transaction Entry tab, Project >
+        /// With the trade's row selected on the Transaction Entry tab, Project >
         /// Transaction adds a transaction to that trade and shows it in the worksheet.
         /// </summary>
         [Fact]
@@ -119,7 +119,7 @@ namespace MireNix.Tests
             }
         }
 
-        /// <summary>Adds a transaction to the trade (Construction unless named), as job 19 does.</summary>
+        /// <summary>Adds a transaction to the trade (Construction unless named), as Project > Transaction does.</summary>
         internal static Transaction AddTransaction(ViewBriveroDCF shell, ViewProject view, string trade = "Construction")
         {
             SelectWorksheetRow(view, d => d is WorkBreakDown && ((WorkBreakDown)d).Description == trade);
@@ -169,7 +169,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 22: choosing the plain amount ("$") in the Cost combo and typing an amount into the entry panel puts
+        /// Choosing the plain amount ("$") in the Cost combo and typing an amount into the entry panel puts
         /// the amount in the transaction's periods, the trade's total and the project's cash flow.
         /// </summary>
         [Fact]
@@ -213,7 +213,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 26: with a transaction's row selected, Edit > Duplicate adds a copy to the same
+        /// With a transaction's row selected, Edit > Duplicate adds a copy to the same
         /// trade, described " - Copy", and the trade's total counts both.
         /// </summary>
         [Fact]
@@ -246,7 +246,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 25: with a transaction's row selected, Edit > Delete asks, and Yes takes the
+        /// With a transaction's row selected, Edit > Delete asks, and Yes takes the
         /// transaction and its amount out of the project and the trade.
         /// </summary>
         [Fact]
@@ -280,7 +280,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 27: Edit > Find... finds the transaction whose description holds the text typed
+        /// Edit > Find... finds the transaction whose description holds the text typed
         /// and makes it the current transaction; a text that no transaction holds is reported.
         /// </summary>
         [Fact]
@@ -320,7 +320,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 28: Project > Cash Accounts... lists the current project's expense trades.
+        /// Project > Cash Accounts... lists the current project's expense trades.
         /// </summary>
         [Fact]
         public void ProjectCashAccountsListsTheProjectsTrades()
@@ -352,7 +352,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 20: Project > Trade asks for a trade's name and type; an expense trade is added to
+        /// Project > Trade asks for a trade's name and type; an expense trade is added to
         /// the project's expense accounts and shown in the worksheet.
         /// </summary>
         [Fact]
@@ -400,7 +400,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 21: the description typed in Transaction Entry is kept as "cost centre~text", and a
+        /// The description typed in Transaction Entry is kept as "cost centre~text", and a
         /// duration typed there moves the transaction's stop; a duration past the project's end
         /// is refused and the one before is put back.
         /// </summary>
@@ -477,7 +477,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 23: a "% of" cost whose "..." button relates it to another transaction costs the
+        /// A "% of" cost whose "..." button relates it to another transaction costs the
         /// typed percentage of that transaction, in its periods and in the trade's total.
         /// </summary>
         [Fact]
@@ -525,7 +525,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 18: the description and the stop date typed on the Project Entry tab reach the
+        /// The description and the stop date typed on the Project Entry tab reach the
         /// project, its window and tree node, and the cash flow's periods.
         /// </summary>
         [Fact]
@@ -560,7 +560,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 24: in the worksheet, leaving a transaction whose description has no text after
+        /// In the worksheet, leaving a transaction whose description has no text after
         /// its cost centre is refused; ticking the trade's Use cell off sets every transaction of
         /// the trade unused.
         /// </summary>
@@ -606,7 +606,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 22, the "$/Area" cost: the amount times the area, once in all for "Total Of Costs",
+        /// The "$/Area" cost: the amount times the area, once in all for "Total Of Costs",
         /// and per month of the transaction for "Monthly", twelve times the "Annually" figure.
         /// </summary>
         [Fact]
@@ -656,7 +656,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 23, the "Capitalisation Rate" cost: the related transaction's amount divided by
+        /// The "Capitalisation Rate" cost: the related transaction's amount divided by
         /// the rate typed, with the timing fixed to the first pattern.
         /// </summary>
         [Fact]
@@ -690,7 +690,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 22, the "$'s x L x W" cost: a width typed after the width field was cleared is
+        /// The "$'s x L x W" cost: a width typed after the width field was cleared is
         /// kept, so the cost is the amount times the length times the width.
         /// </summary>
         [Fact]
@@ -730,7 +730,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 22 with a fixed cost that applies its cost on each recurrence, as a file or the
+        /// With a fixed cost that applies its cost on each recurrence, as a file or the
         /// property grid can hold it: showing the transaction and typing a new amount keeps that
         /// recurrence.
         /// </summary>
@@ -769,7 +769,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 18, an assumption pop-up: unticking "Or project assumption?" on the hurdle rate
+        /// An assumption pop-up: unticking "Or project assumption?" on the hurdle rate
         /// makes the project use its own hurdle, and the percent typed is stored divided by 100.
         /// </summary>
         [Fact]
@@ -805,7 +805,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 18, an assumption pop-up without items: with no goals entered, unticking "Or
+        /// An assumption pop-up without items: with no goals entered, unticking "Or
         /// project assumption?" on the benchmark is refused, and picking the "not entered" line
         /// of the list leaves the benchmark empty.
         /// </summary>
@@ -840,7 +840,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 25 with several worksheet rows selected: the question counts the selected
+        /// With several worksheet rows selected: the question counts the selected
         /// transactions that a "% of" cost depends on, and Yes removes them all.
         /// </summary>
         [Fact]
@@ -879,7 +879,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 26 for a "% of" transaction: the copy keeps the relationships and costs the same
+        /// For a "% of" transaction: the copy keeps the relationships and costs the same
         /// percentage of them.
         /// </summary>
         [Fact]

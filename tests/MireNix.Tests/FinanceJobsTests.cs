@@ -12,7 +12,7 @@ using Xunit;
 namespace MireNix.Tests
 {
     /// <summary>
-    /// Finance and taxes (jobs 29-39): syndicates, loans, the financing dialog, the finance
+    /// Finance and taxes: syndicates, loans, the financing dialog, the finance
     /// calculation, rates, goals, GST, stamp duty and cost escalation.
     /// </summary>
     public class FinanceJobsTests
@@ -293,7 +293,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 37 on the Cash Flow tab: a project from the New Project Wizard uses the master
+        /// On the Cash Flow tab: a project from the New Project Wizard uses the master
         /// project's consumption tax, whose quarters pay GST paid back and collected GST in their
         /// months; the refund row, named with the tax unit of the country chosen at the start,
         /// adds up to its total.
@@ -396,7 +396,7 @@ namespace MireNix.Tests
         }
 
         /// <summary>
-        /// Job 38: a "Duty Calculation" of 100 % of a land purchase, related to it in the
+        /// A "Duty Calculation" of 100 % of a land purchase, related to it in the
         /// Relationships dialog, costs the state's stamp duty on the purchase and is paid the
         /// duty's delay after it.
         /// </summary>

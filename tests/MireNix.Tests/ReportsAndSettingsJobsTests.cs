@@ -16,7 +16,7 @@ using Xunit;
 namespace MireNix.Tests
 {
     /// <summary>
-    /// Jobs 59-81: report titles, printing, export, sensitivity, options, system configuration,
+    /// Report titles, printing, export, sensitivity, options, system configuration,
     /// cost centres, trades, the licence check, About, the user guide and the window list.
     /// </summary>
     public class ReportsAndSettingsJobsTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace MireNix.Tests
 {
     /// <summary>
-    /// Jobs 40-47: timing. A transaction of a blank project gets its amount spread over periods by
+    /// Timing. A transaction of a blank project gets its amount spread over periods by
     /// the recurrence panels of Transaction Entry, and its dates are moved on the Gantt.
     /// </summary>
     public class TimingJobsTests
