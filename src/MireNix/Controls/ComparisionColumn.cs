@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-// Step 1 - referencing C1.Win.C1FlexGrid 
 using C1.Win.C1FlexGrid;
 using Brivero.DCF;
 using MireNix.Helper;
