@@ -712,10 +712,10 @@ namespace MireNix.Controls
                     }
                 }
             }
-            catch (Exception egra)
+            catch (Exception ex)
             {
-                Logger.Error("ComparisonColumn", egra);
-                BriveroState.MessageDisplay.ErrorMessageGeneral(egra);
+                Logger.Error("ComparisonColumn", ex);
+                BriveroState.MessageDisplay.ErrorMessageGeneral(ex);
 
             }
         }

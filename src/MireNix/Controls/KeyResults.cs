@@ -113,10 +113,10 @@ namespace MireNix.Controls
 
             // When no report is selected, the grid is left with only its header row. RefreshText
             // then produces empty pies.
-            Report suit = GetSelectedReport(new PerformanceIndicatersReport());
-            if (suit != null)
+            Report report = GetSelectedReport(new PerformanceIndicatersReport());
+            if (report != null)
             {
-                AddReportItems(suit.ReportItems, 0, 1);
+                AddReportItems(report.ReportItems, 0, 1);
             }
 
             RefreshText();
@@ -633,10 +633,10 @@ namespace MireNix.Controls
                     }
                 }
             }
-            catch (Exception kabba)
+            catch (Exception ex)
             {
-                Logger.Error("KeyResults", kabba);
-                BriveroState.MessageDisplay.ErrorMessageGeneral(kabba);
+                Logger.Error("KeyResults", ex);
+                BriveroState.MessageDisplay.ErrorMessageGeneral(ex);
             }
         }
 

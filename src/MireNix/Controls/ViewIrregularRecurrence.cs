@@ -497,17 +497,17 @@ namespace MireNix.Controls
                         // transaction take their start and stop from the earliest and latest
                         // payment dates in their own periods. A duty transaction with no periods
                         // keeps its dates.
-                        foreach (object wibble in BriveroState.Instance.CurrentProject.Transactions)
+                        foreach (object item in BriveroState.Instance.CurrentProject.Transactions)
                         {
-                            if (wibble != BriveroState.Instance.CurrentTransaction &&
-                                wibble is Transaction &&
-                                ((Transaction)wibble).Cost is CostDutyCalculation &&
-                                ((CostDutyCalculation)((Transaction)wibble).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction) &&
-                                ((Transaction)wibble).TransactionPeriods.Cast<TransactionPeriod>().Any())
+                            if (item != BriveroState.Instance.CurrentTransaction &&
+                                item is Transaction &&
+                                ((Transaction)item).Cost is CostDutyCalculation &&
+                                ((CostDutyCalculation)((Transaction)item).Cost).Relationships.Contains(BriveroState.Instance.CurrentTransaction) &&
+                                ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Any())
                             {
 
-                                ((Transaction)wibble).taskStart = ((Transaction)wibble).TransactionPeriods.Cast<TransactionPeriod>().Min(c => c.PaymentDate);
-                                ((Transaction)wibble).taskStop = ((Transaction)wibble).TransactionPeriods.Cast<TransactionPeriod>().Max(c => c.PaymentDate);
+                                ((Transaction)item).taskStart = ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Min(c => c.PaymentDate);
+                                ((Transaction)item).taskStop = ((Transaction)item).TransactionPeriods.Cast<TransactionPeriod>().Max(c => c.PaymentDate);
                             }
                         }
 

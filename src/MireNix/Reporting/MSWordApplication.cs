@@ -77,8 +77,8 @@ namespace MireNix.Reporting
             {
                 // On failure the error is shown and the document may still be returned partly set
                 // up, or null if creation failed.
-                Base.Messages zMess = new Base.Messages();
-                zMess.ErrorMessageGeneral(ex);
+                Base.Messages messages = new Base.Messages();
+                messages.ErrorMessageGeneral(ex);
             }
 
             return doc;
@@ -136,8 +136,8 @@ namespace MireNix.Reporting
             }
             catch (Exception ex)
             {
-                Base.Messages zMess = new Base.Messages();
-                zMess.ErrorMessage(ex.Message.ToString());
+                Base.Messages messages = new Base.Messages();
+                messages.ErrorMessage(ex.Message.ToString());
             }
         }
 

@@ -80,16 +80,16 @@ namespace MireNix.Views
         {
             try
             {
-                ViewERPCostCentre UVerp;
-                using (UVerp = new ViewERPCostCentre())
-                    UVerp.ShowDialog(this);
+                ViewERPCostCentre erpCostCentre;
+                using (erpCostCentre = new ViewERPCostCentre())
+                    erpCostCentre.ShowDialog(this);
 
                 // The export runs only when the cost centre dialog set dialogFlag. Its values are
                 // read after the dialog has closed.
-                if (UVerp.dialogFlag)
+                if (erpCostCentre.dialogFlag)
                 {
                     Model.ForeignFileConversion.ExportToForeignFile(
-                            UVerp.costCentre_P1, UVerp.costCentre_P2, UVerp.costCenter_P4, true, UVerp.estimateValue);
+                            erpCostCentre.costCentre_P1, erpCostCentre.costCentre_P2, erpCostCentre.costCenter_P4, true, erpCostCentre.estimateValue);
                 }
             }
             catch (Exception ex)
