@@ -203,7 +203,7 @@ namespace MireNix.Base
                 if (collection.Count > 0)
                     if (index < collection.Count)
                     {
-                        object item = (object)collection[index];
+                        object item = collection[index];
 
                         if (item is AccountBase)
                         {

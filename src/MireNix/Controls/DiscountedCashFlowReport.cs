@@ -303,7 +303,7 @@ namespace MireNix.Controls
                                 }
                                 else
                                 {
-                                    row[curCol.Index] = (decimal)tran.PaymentAmount;
+                                    row[curCol.Index] = tran.PaymentAmount;
                                 }
                             }
                         }//end tran
@@ -439,7 +439,7 @@ namespace MireNix.Controls
                                 {
                                     if (tp < project.timePeriods.Count)
                                     {
-                                        TimePeriod tpi = (TimePeriod)project.timePeriods[tp];
+                                        TimePeriod tpi = project.timePeriods[tp];
                                         ReportGroupTotal rg2 = (ReportGroupTotal)ri;
                                         Type tt = tpi.GetType();
 

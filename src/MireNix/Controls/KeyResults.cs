@@ -180,14 +180,14 @@ namespace MireNix.Controls
 
                 ReportItem item = (ReportItem)row.UserData;
 
-                ((Row)row)[0] = item.Description;
+                row[0] = item.Description;
 
                 // Short-date items keep whatever the base class wrote into column 1. They are not
                 // totalled, adjusted or coloured, and reach the pie step with total equal to 0.
                 if (item.DisplayTotals && item.formatType != FormatTypeEnum.DateShort)
                 {
                     total = item.Total();
-                    ((Row)row)[1] = total;
+                    row[1] = total;
                     // Kept in a field so the later "Net Development Costs" row can add it.
                     // Matching is by exact description text, so renaming the report item silently
                     // stops the adjustment.
@@ -197,16 +197,16 @@ namespace MireNix.Controls
                     // Only the displayed cell includes funding costs; total itself stays unchanged
                     // for the benchmark colouring and pie sums below.
                     if (item.Description == "Finance")
-                        ((Row)row)[1] = total + project.timePeriod.TotalFundingCosts();
+                        row[1] = total + project.timePeriod.TotalFundingCosts();
 
                     if(item.Description == "Expense")
-                        ((Row)row)[1] = total + project.timePeriod.TotalFundingCosts();
+                        row[1] = total + project.timePeriod.TotalFundingCosts();
 
                     // This relies on the "Maintenance" row having been visited earlier in this
                     // pass. If it has not, the value left from the previous refresh, or 0, is
                     // added instead. The field is not reset in RefreshText.
                     if (item.Description == "Net Development Costs")
-                        ((Row)row)[1] = total + this.maintenance;
+                        row[1] = total + this.maintenance;
 
                     if (item is ReportGroup)
                     {

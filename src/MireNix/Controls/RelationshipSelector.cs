@@ -522,7 +522,7 @@ namespace MireNix.Controls
                                     // The parent is ticked only when no sibling transaction of the
                                     // same account is left unticked; the first unticked sibling
                                     // stops the scan.
-                                    if ((Account)((Transaction)r.UserData).Account == acc)
+                                    if (((Transaction)r.UserData).Account == acc)
                                     {
                                         if ((bool)r[3] == false)
                                         {

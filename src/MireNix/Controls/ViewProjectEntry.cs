@@ -1035,10 +1035,10 @@ namespace MireNix.Controls
             // throw.
             UltraTabPageControl currentTabPage = ultraTabControl1.ActiveTab.TabPage;
             Views.ViewProject vp = (Views.ViewProject)BriveroState.Shell.ActiveMdiChild;
-            if(currentTabPage == (UltraTabPageControl)ultraTabPageControl1)
-                vp.currentSelectedObjectItem = (UltraTabPageControl)ultraTabPageControl1;
+            if(currentTabPage == ultraTabPageControl1)
+                vp.currentSelectedObjectItem = ultraTabPageControl1;
             else
-                vp.currentSelectedObjectItem = (UltraTabPageControl)ultraTabPageControl2;
+                vp.currentSelectedObjectItem = ultraTabPageControl2;
 		}
 
         /// <summary>

@@ -124,7 +124,7 @@ namespace MireNix.Model
             string strThis = this.GetType().Name.ToString();
             try
             {
-                this.area = (double)info.GetDouble("CostAreaArea");
+                this.area = info.GetDouble("CostAreaArea");
             }
             catch (SerializationException e)
             {
@@ -133,7 +133,7 @@ namespace MireNix.Model
 
             try
             {
-                this.typePeriod = (int)info.GetInt32("TypePeriodArea");
+                this.typePeriod = info.GetInt32("TypePeriodArea");
             }
             catch (SerializationException e)
             {

@@ -91,7 +91,7 @@ namespace MireNix.Model
             {
                 // The stored value is already a fraction, so it is assigned to the field and not
                 // passed through the setter, which would divide by 100 again.
-                this.percentage = (decimal)(info.GetDecimal("CostPercentagePercentage"));
+                this.percentage = info.GetDecimal("CostPercentagePercentage");
             }
             catch (SerializationException e)
             {

@@ -177,7 +177,7 @@ namespace MireNix.Model
             string strThis = this.GetType().Name.ToString();
             try
             {
-                this._unit = (double)info.GetDouble("CostUnitUnit");
+                this._unit = info.GetDouble("CostUnitUnit");
             }
             catch (SerializationException e)
             {
@@ -199,7 +199,7 @@ namespace MireNix.Model
 
             try
             {
-                this._useUnitNumber = (bool)info.GetBoolean("CostUnitUseUnitNumber");
+                this._useUnitNumber = info.GetBoolean("CostUnitUseUnitNumber");
             }
             catch (SerializationException e)
             {
@@ -209,7 +209,7 @@ namespace MireNix.Model
 
             try
             {
-                this._unitAddition = (double)info.GetDouble("CostUnitUnitAddition");
+                this._unitAddition = info.GetDouble("CostUnitUnitAddition");
             }
             catch (SerializationException e)
             {

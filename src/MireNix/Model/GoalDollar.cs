@@ -58,7 +58,7 @@ namespace MireNix.Model
 			try 
 			{
 				// If the key is missing the amount stays 0 and loading continues.
-				this.dollarAmount = (decimal)info.GetDecimal("GoalDollarAmount");
+				this.dollarAmount = info.GetDecimal("GoalDollarAmount");
 			}
 			catch( SerializationException se ) 
 			{

@@ -77,7 +77,7 @@ namespace MireNix.Model
 			{
 				// The stored fraction is read back without the setter, so the divide-by-100 rule
 				// and recalculation are not reapplied on load.
-				this.percentageAmount = (double)info.GetDouble("GoalPercentagePercentageAmount");
+				this.percentageAmount = info.GetDouble("GoalPercentagePercentageAmount");
 			}
 			catch( SerializationException se ) 
 			{

@@ -56,7 +56,7 @@ namespace MireNix.Model
 			try 
 			{
 				// If the key is missing the ratio stays 0 and loading continues.
-				this.ratio = (double)info.GetDouble("GoalRatioRatio");
+				this.ratio = info.GetDouble("GoalRatioRatio");
 			}
 			catch( SerializationException se ) 
 			{

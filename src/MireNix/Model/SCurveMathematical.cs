@@ -69,7 +69,7 @@ namespace MireNix.Model
             {
                 // The key must match the one written in GetObjectData exactly, or every load falls
                 // back to a power of 1.
-                power = (double)info.GetDouble("SCurveMathematicalPower");
+                power = info.GetDouble("SCurveMathematicalPower");
             }
             catch (System.Runtime.Serialization.SerializationException m)
             {

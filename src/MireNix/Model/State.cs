@@ -94,7 +94,7 @@ namespace MireNix.Model
 			{
 				// A missing key only writes to the console and leaves the field at its default, so
 				// older files still load.
-				abbreviation = (string)info.GetString ("StateAbbreviation");
+				abbreviation = info.GetString ("StateAbbreviation");
 			}
 			catch ( SerializationException sEx )
 			{

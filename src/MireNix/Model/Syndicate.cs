@@ -582,7 +582,7 @@ namespace MireNix.Model
 			// interestGuess
 			try
 			{
-				interestGuess = (decimal)info.GetDecimal("SyndicateInterestGuess");
+				interestGuess = info.GetDecimal("SyndicateInterestGuess");
 			}
 			catch ( SerializationException sEx )
 			{

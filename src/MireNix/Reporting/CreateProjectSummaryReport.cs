@@ -867,7 +867,7 @@ namespace MireNix.Reporting
                         //for the control's level.
 
 
-						if( ( int )row.Node.Level == 1 )
+						if( row.Node.Level == 1 )
 						{
 							if( range.Cells[ 1 ].Range.Font.Bold == 0 )
 							{
@@ -880,7 +880,7 @@ namespace MireNix.Reporting
 							selection.ParagraphFormat.LeftIndent = 12.6f;
 							selection.ParagraphFormat.FirstLineIndent = -12.6f;
 						}
-						else if( ( int )row.Node.Level == 2 )
+						else if( row.Node.Level == 2 )
 						{
 							if( range.Cells[ 1 ].Range.Font.Bold == -1 )
 							 {
@@ -927,7 +927,7 @@ namespace MireNix.Reporting
 
 							if( total != 0 )
 							{
-								if( ( int )row.Node.Level == 1 )
+								if( row.Node.Level == 1 )
 								{
 									Cell cell = range.Cells[ 2 ];
 									cell.Range.Font.Bold = -1;

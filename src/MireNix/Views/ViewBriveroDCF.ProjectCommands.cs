@@ -389,7 +389,7 @@ namespace MireNix.Views
                     if (String.IsNullOrEmpty(reportSetup) == false)
                     {
                         Project prj = new Project(reportSetup, accountOrderCollection);
-                        prj.Description = (String)wizard.propertiesNvalue[0, 1];
+                        prj.Description = wizard.propertiesNvalue[0, 1];
                         // DateTime.Parse throws on an unparseable date, and the catch below
                         // reports that to the user.
                         prj.ProjectStarts = DateTime.Parse(wizard.propertiesNvalue[1, 1]);
@@ -618,7 +618,7 @@ namespace MireNix.Views
             {
                 if (treeView.SelectedNode.Tag != null)
                 {
-                    DeleteSelectedItem(prj as Project);
+                    DeleteSelectedItem(prj);
                 }
             }
             else if (BriveroState.Instance.DeletingItems != null && BriveroState.Instance.DeletingItems.Count > 1)

@@ -2545,7 +2545,7 @@ namespace MireNix.Views
                     if (o is IrregularDollar)
                     {
                         IrregularDollar x = o as IrregularDollar;
-                        totalIrreguasr = totalIrreguasr + (Decimal)x.Amount;
+                        totalIrreguasr = totalIrreguasr + x.Amount;
                     }
                     else if (o is IrregularPercentage)
                     {
