@@ -921,8 +921,7 @@ namespace MireNix.Model
                 {
                     if (gstRefundModel.PaymentDate.Month == StartPeriod.Month)
                     {
-                        var refund = (decimal)gstRefundModel.Value;
-                        return refund;
+                        return gstRefundModel.Value;
                     }
                 }
             }
