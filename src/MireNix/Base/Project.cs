@@ -2150,7 +2150,7 @@ namespace MireNix.Base
                 {
                     Console.WriteLine("-----------------------");
                     Transaction tran = (Transaction)tag;
-                    Console.WriteLine("Before: TimeItem Name =" + ti.GanttRow.GridNode.GetCell(0).Content.Value.ToString());
+                    Console.WriteLine("Before: TimeItem Name =" + ti.GanttRow.GridNode.GetCell((int)ScheduleCol.Category).Content.Value.ToString());
                     Console.WriteLine("Before: TimeItem Start=" + ti.Start.ToShortDateString() + " & Stop=" + ti.Stop.ToShortDateString());
                     Console.WriteLine("Before: Tran     Start=" + tran.taskStart.ToShortDateString() + " & Stop=" + tran.taskStop.ToShortDateString());
                     

@@ -287,7 +287,7 @@ namespace MireNix.Views
             // Editing is refused on rows that are not tagged with a Transaction, such as account
             // and group rows. On irregular transactions, only column 2 can be edited.
             Transaction tran = Extension.Tag(PlexityHide.GTP.GanttRow.FromGridNode(beforeEdit.Cell.GridNode), project) as Transaction;
-            if (tran == null || tran.recurrenceStyle is RecurrenceStyleIrregular && beforeEdit.Cell.Column.Index != 2)
+            if (tran == null || tran.recurrenceStyle is RecurrenceStyleIrregular && beforeEdit.Cell.Column.Index != (int)ScheduleCol.Start)
             {
                 beforeEdit.editAllowed = false;
 
@@ -513,8 +513,8 @@ namespace MireNix.Views
                     t.disableEvents = false;
 
                     // update gantt display
-                    nextParent.GanttRow.GridNode.GetCell(2).Content.Value = t.TaskStart;
-                    nextParent.GanttRow.GridNode.GetCell(3).Content.Value = t.TaskStop;
+                    nextParent.GanttRow.GridNode.GetCell((int)ScheduleCol.Start).Content.Value = t.TaskStart;
+                    nextParent.GanttRow.GridNode.GetCell((int)ScheduleCol.Stop).Content.Value = t.TaskStop;
 
                     // Move links
                     MoveLinkedTimeItemsOf(nextParent, duration);                   
@@ -800,14 +800,14 @@ namespace MireNix.Views
                     System.DateTime orgStop;
                     // Time items are looked up by user reference, which is the text of cell 0
                     // followed by the text of cell 1.
-                    TimeItem tiOrg = PlexityHide.GTP.GanttRow.FromGridNode(afterEndEdit.Cell.Node).FindTimeItemUserReference(afterEndEdit.Cell.Node.GetCell(0).Content.Value.ToString() + afterEndEdit.Cell.Node.GetCell(1).Content.Value.ToString());
+                    TimeItem tiOrg = PlexityHide.GTP.GanttRow.FromGridNode(afterEndEdit.Cell.Node).FindTimeItemUserReference(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Category).Content.Value.ToString() + afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Duration).Content.Value.ToString());
                     switch (afterEndEdit.Cell.Column.Index)
                     {
-                        case 0:
+                        case (int)ScheduleCol.Category:
                             //******** Activity
                             t.Description = Convert.ToString(afterEndEdit.Cell.Content.Value);
                             break;
-                        case 1:
+                        case (int)ScheduleCol.Duration:
                             try
                             {
                                 // The duration must be a whole number from 1 to 36500 days.
@@ -852,7 +852,7 @@ namespace MireNix.Views
                             // The item is looked up again with the duration from before the edit,
                             // because cell 1 already holds the new value and would no longer match
                             // the stored reference.
-                            tiOrg = PlexityHide.GTP.GanttRow.FromGridNode(afterEndEdit.Cell.Node).FindTimeItemUserReference(afterEndEdit.Cell.Node.GetCell(0).Content.Value.ToString() + strOriginDuration);
+                            tiOrg = PlexityHide.GTP.GanttRow.FromGridNode(afterEndEdit.Cell.Node).FindTimeItemUserReference(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Category).Content.Value.ToString() + strOriginDuration);
                             project.Transactions.disableEvents = false;
                             if (tiOrg != null)
                             {
@@ -862,13 +862,13 @@ namespace MireNix.Views
 
                             MoveLinkedTimeItemsOf(tiOrg, diff);
                             break;
-                        case 2:
+                        case (int)ScheduleCol.Start:
                             //******** Start
                             project.Transactions.disableEvents = true;
                             // The start shift is the new cell value minus the stored start. Linked
                             // tasks are then moved by that amount.
-                            diff = Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell(2).Content.Value) - t.taskStart;
-                            double pixel = (Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell(2).Content.Value) - t.taskStart).TotalDays;
+                            diff = Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Start).Content.Value) - t.taskStart;
+                            double pixel = (Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Start).Content.Value) - t.taskStart).TotalDays;
                             t.TaskStart = Convert.ToDateTime(afterEndEdit.Cell.Content.Value);
                             project.Transactions.disableEvents = false;
                             if (tiOrg != null)
@@ -879,18 +879,18 @@ namespace MireNix.Views
 
                             MoveLinkedTimeItemsOf(tiOrg, diff);
                             break;
-                        case 3:
+                        case (int)ScheduleCol.Stop:
                             //******** Stop
                             project.Transactions.disableEvents = true;
 
-                            diff = Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell(3).Content.Value) - t.taskStop;
+                            diff = Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Stop).Content.Value) - t.taskStop;
                             // A stop outside the project start to stop range is refused, and the
                             // cell goes back to the stored stop.
-                            if (BriveroState.Instance.CurrentProject.projectStart > Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell(3).Content.Value)
-                                || Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell(3).Content.Value) > BriveroState.Instance.CurrentProject.projectStop)
+                            if (BriveroState.Instance.CurrentProject.projectStart > Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Stop).Content.Value)
+                                || Convert.ToDateTime(afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Stop).Content.Value) > BriveroState.Instance.CurrentProject.projectStop)
                             {
                                 BriveroState.MessageDisplay.ErrorMessage("The transaction date is outside the Project Start and Stop dates");
-                                afterEndEdit.Cell.Node.GetCell(3).Content.Value = t.taskStop;
+                                afterEndEdit.Cell.Node.GetCell((int)ScheduleCol.Stop).Content.Value = t.taskStop;
                                 return;
                             }
                             // The start moves by the same amount as the stop, so the transaction
@@ -2794,15 +2794,15 @@ namespace MireNix.Views
                 GridNode gn = ganttRow.GridNode;
                 if (string.IsNullOrEmpty(rightDesc))
                 {
-                    gn.GetCell(0).Content.Value = desc;
+                    gn.GetCell((int)ScheduleCol.Category).Content.Value = desc;
                 }
                 else if (string.Equals(desc, rightDesc, StringComparison.OrdinalIgnoreCase))
                 {
-                    gn.GetCell(0).Content.Value = desc;
+                    gn.GetCell((int)ScheduleCol.Category).Content.Value = desc;
                 }
                 else
                 {
-                    gn.GetCell(0).Content.Value = desc + " - " +  rightDesc;
+                    gn.GetCell((int)ScheduleCol.Category).Content.Value = desc + " - " +  rightDesc;
                 }
 
                 if (Extension.Tag(ganttRow, project) is Transaction)
@@ -2812,9 +2812,9 @@ namespace MireNix.Views
                     ts = tx.taskStart;
                     tstop = tx.taskStop;
                     Extension.AddStartStopTransaction(gn, ts, tstop, dur);
-                    ganttRow.GridNode.GetCell(1).Content.Value = dur;
-                    ganttRow.GridNode.GetCell(2).Content.Value = ts;
-                    ganttRow.GridNode.GetCell(3).Content.Value = tstop;
+                    ganttRow.GridNode.GetCell((int)ScheduleCol.Duration).Content.Value = dur;
+                    ganttRow.GridNode.GetCell((int)ScheduleCol.Start).Content.Value = ts;
+                    ganttRow.GridNode.GetCell((int)ScheduleCol.Stop).Content.Value = tstop;
                     // A zero-duration transaction is drawn with time item layout 2.
                     if (tx.taskDuration == 0)
                     {
@@ -2831,7 +2831,7 @@ namespace MireNix.Views
                     //set bold
                     CellLayout cl = new CellLayout();
                     cl.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                    gn.GetCell(0).Layout = cl;
+                    gn.GetCell((int)ScheduleCol.Category).Layout = cl;
                     if (Extension.Tag(ganttRow, project) is Account)
                     {
                         Account at = Extension.Tag(ganttRow, project) as Account;

@@ -286,7 +286,7 @@ namespace MireNix.Views
 				{
 					if(gn.SubNodes.Count == 0)
 					{
-						String	strGridContent = gn.GetCell(0).Content.Value.ToString();
+						String	strGridContent = gn.GetCell((int)ScheduleCol.Category).Content.Value.ToString();
 						to.Items.Add(strGridContent);
 						from.Items.Add(strGridContent);
 					}
@@ -333,8 +333,8 @@ namespace MireNix.Views
 				if(this.timeLink == null)
 					this.Dispose();
 			
-				this.from.Value = this.timeLink.Start.GanttRow.GridNode.GetCell(0).Content.Value.ToString();
-				this.to.Value = this.timeLink.Target.GanttRow.GridNode.GetCell(0).Content.Value.ToString();
+				this.from.Value = this.timeLink.Start.GanttRow.GridNode.GetCell((int)ScheduleCol.Category).Content.Value.ToString();
+				this.to.Value = this.timeLink.Target.GanttRow.GridNode.GetCell((int)ScheduleCol.Category).Content.Value.ToString();
 				this.linkStyle.Value = this.timeLink.TimeItemLinkStyle.ToString();
 				this.SetSelectedIndex();
 			}
