@@ -191,7 +191,7 @@ namespace MireNix.Tests
                 Assert.IsType<CostDollar>(transaction.Cost);
                 Assert.Equal(12000m, transaction.Cost.Total());
                 Assert.Equal(12000m, transaction.TransactionPeriods.Total());
-                Assert.Equal(12000m, ((Account)transaction.Account).Total());
+                Assert.Equal(12000m, transaction.Account.Total());
 
                 // The Cash Flow tab shows the amount in the trade's row of the DCF.
                 UltraTabControl tabs = Field<UltraTabControl>(view, "ultraTabControl1");
@@ -236,7 +236,7 @@ namespace MireNix.Tests
                 Transaction copy = BriveroState.Instance.CurrentProject.Transactions.Cast<Transaction>().Single(t => t != original);
                 Assert.Equal("100~Earthworks - Copy", copy.Description);
                 Assert.Same(original.Account, copy.Account);
-                Assert.Equal(10000m, ((Account)original.Account).Total());
+                Assert.Equal(10000m, original.Account.Total());
             }
             finally
             {
@@ -262,7 +262,7 @@ namespace MireNix.Tests
                 ProgramSupport.Answering(() => EnterAmount(view, 5000m));
                 transaction.Description = "100~Earthworks";
                 SelectWorksheetRow(view, d => d == transaction);
-                Account trade = (Account)transaction.Account;
+                Account trade = transaction.Account;
 
                 List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "Edit", "Delete"),
                     f => ProgramSupport.ClickButton(f, "Yes"));
@@ -503,7 +503,7 @@ namespace MireNix.Tests
                 Assert.Contains(works, cost.Relationships.Cast<object>());
                 Assert.Equal(2000m, cost.Total());
                 Assert.Equal(2000m, fee.TransactionPeriods.Total());
-                Assert.Equal(22000m, ((Account)fee.Account).Total());
+                Assert.Equal(22000m, fee.Account.Total());
 
                 // A new amount for the related transaction carries through to the percentage.
                 SelectWorksheetRow(view, d => d == works);
@@ -515,7 +515,7 @@ namespace MireNix.Tests
                 Assert.Empty(shown);
                 Assert.Equal(3000m, cost.Total());
                 Assert.Equal(3000m, fee.TransactionPeriods.Total());
-                Assert.Equal(33000m, ((Account)fee.Account).Total());
+                Assert.Equal(33000m, fee.Account.Total());
             }
             finally
             {
@@ -646,7 +646,7 @@ namespace MireNix.Tests
                 Assert.True(totals["Annually"] > 1000m / 12);
                 Assert.Equal(Math.Round(totals["Annually"] * 12, 2), totals["Monthly"]);
                 Assert.Equal(totals["Monthly"], transaction.TransactionPeriods.Total());
-                Assert.Equal(totals["Monthly"], ((Account)transaction.Account).Total());
+                Assert.Equal(totals["Monthly"], transaction.Account.Total());
             }
             finally
             {
@@ -858,7 +858,7 @@ namespace MireNix.Tests
                 Transaction fee = AddTransaction(shell, view);
                 fee.Description = "100~Supervision";
                 ProgramSupport.Answering(() => Relate(view, "% of", 10m), RelateTo(works));
-                Account trade = (Account)works.Account;
+                Account trade = works.Account;
                 WorkSheetEntry sheet = SelectWorksheetRow(view, d => d == works);
                 int other = Enumerable.Range(0, sheet.Rows.Count).First(r => sheet.Rows[r].UserData == fee);
                 sheet.Select(sheet.Row, 0, other, 0);
@@ -909,7 +909,7 @@ namespace MireNix.Tests
                 Assert.Equal(((CostPercentageOf)fee.Cost).Relationships.Cast<object>(), cost.Relationships.Cast<object>());
                 Assert.Contains(works, cost.Relationships.Cast<object>());
                 Assert.Equal(2000m, cost.Total());
-                Assert.Equal(24000m, ((Account)works.Account).Total());
+                Assert.Equal(24000m, works.Account.Total());
             }
             finally
             {

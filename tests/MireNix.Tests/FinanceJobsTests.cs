@@ -408,7 +408,7 @@ namespace MireNix.Tests
             {
                 Project project = NewMasterProjectWithProject(shell);
                 MasterProject master = BriveroState.Instance.MasterProject;
-                master.StateRegion = (State)master.StateRegions[0];
+                master.StateRegion = master.StateRegions[0];
                 TaxDutyManager duty = new TaxDutyManager();
                 duty.Description = "Stamp duty";
                 TaxDutyEffectiveness table = new TaxDutyEffectiveness();
