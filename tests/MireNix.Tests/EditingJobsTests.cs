@@ -516,6 +516,9 @@ namespace MireNix.Tests
                 Assert.Equal(3000m, cost.Total());
                 Assert.Equal(3000m, fee.TransactionPeriods.Total());
                 Assert.Equal(33000m, fee.Account.Total());
+                // Summed over dates, as a loan repayment does, only the related transaction counts,
+                // not the rest of its trade.
+                Assert.Equal(30000m, cost.PeriodTotal(DateTime.MinValue, DateTime.MaxValue));
             }
             finally
             {

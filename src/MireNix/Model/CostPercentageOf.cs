@@ -225,7 +225,7 @@ namespace MireNix.Model
                     Transaction transaction = oItem as Transaction;
                     if (transaction != null)
                     {
-                        totalRelationshipCost = totalRelationshipCost + transaction.account.Total(start, stop);
+                        totalRelationshipCost = totalRelationshipCost + transaction.transactionPeriods.Total(start, stop);
                     }
                 }
             }
