@@ -332,6 +332,16 @@ namespace MireNix.Tests
                 Assert.Equal(31, Convert.ToInt32(day.Value));
                 Assert.Equal(31, ((RecurrenceEveryYear)((RecurrenceStyleFixed)t.Recurrence).CostRecurrence.Timing.Pattern).Day);
                 Assert.All(Periods(t), p => Assert.Equal(31, p.PaymentDate.Day));
+                // A copy, made as Edit > Duplicate makes it, by the round trip a saved file takes, keeps the day.
+                Transaction copy = (Transaction)t.Clone();
+                Assert.Equal(31, ((RecurrenceEveryYear)((RecurrenceStyleFixed)copy.Recurrence).CostRecurrence.Timing.Pattern).Day);
+
+                // A yearly cycle in its place moves the payments as soon as its month changes.
+                RecurrenceCycleYearly cycle = new RecurrenceCycleYearly();
+                ProgramSupport.Answering(() => ((RecurrenceStyleFixed)t.Recurrence).CostRecurrence.Timing.Pattern = cycle, Answer);
+                ProgramSupport.Answering(() => cycle.Month = Brivero.DCF.MonthEnum.March, Answer);
+                Assert.NotEmpty(Periods(t));
+                Assert.All(Periods(t), p => Assert.Equal(3, p.PaymentDate.Month));
             }
             finally
             {

@@ -718,14 +718,21 @@ namespace MireNix.Model
 			// Get variables				
 			try
 			{
-				// Only the month is read back. day is not saved or restored, so a loaded item
-				// always gets day 1.
 				month = (MonthEnum) info.GetInt32("RecurrenceYearlyMonth");
 			}
 			catch (SerializationException exp)
 			{
 				month = global::Brivero.DCF.MonthEnum.July;
 				System.Console.WriteLine("Missing parameter : '" + name + " - Month' : " + exp.Message.ToString());
+			}
+			try
+			{
+				day = info.GetInt32("RecurrenceYearlyDay");
+			}
+			catch (SerializationException exp)
+			{
+				day = 1;
+				System.Console.WriteLine("Missing parameter : '" + name + " - Day' : " + exp.Message.ToString());
 			}
 		}
 
@@ -740,6 +747,7 @@ namespace MireNix.Model
 			{
 				// The enum is stored boxed, and GetInt32 reads it back by converting to an int.
 				info.AddValue("RecurrenceYearlyMonth", month);
+				info.AddValue("RecurrenceYearlyDay", day);
 			}
 			catch (ArgumentNullException nullexp)
 			{

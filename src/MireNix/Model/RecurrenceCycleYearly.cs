@@ -44,9 +44,8 @@ namespace MireNix.Model
 			}
 			set
 			{
-				// Unlike the other settings, this setter does not call Calculate. A changed month
-				// is only picked up by the next recalculation.
 				month = value;
+				Calculate();
 			}
 		}
 
