@@ -514,6 +514,19 @@ namespace MireNix.Tests
 
                 Assert.Equal(start, t.TaskStart);
                 Assert.Equal(stop, t.TaskStop);
+
+                // A duration of zero typed in the Gantt grid is refused, and the transaction still
+                // follows a later change of its amount.
+                Control area = ProgramSupport.AllControls(gantt).Single(c => c.GetType().Name == "TimeItemArea");
+                int left = (int)typeof(Grid).GetMethod("ColumnLeft", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gantt.Grid, new object[] { (int)ScheduleCol.Duration, 0 });
+                Mouse(gantt.Grid, "OnMouseDoubleClick", new Point(left + 2, ItemPoint(gantt, area, project, t, false).Y + gantt.DateScalerHeight));
+                TextBox duration = gantt.Grid.Controls.OfType<TextBox>().Single();
+                duration.Text = "0";
+                shown = ProgramSupport.Answering(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(duration, new object[] { new KeyEventArgs(Keys.Enter) }), ProgramSupport.Expecting("Duration must be greater than zero"));
+                Assert.Single(shown);
+                ProgramSupport.Answering(() => ((CostDollar)t.Cost).Dollar = 24000, Answer);
+                Assert.Equal(24000m, Periods(t).Sum(p => p.PaymentAmount));
             }
             finally
             {

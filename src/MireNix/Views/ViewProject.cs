@@ -789,7 +789,7 @@ namespace MireNix.Views
         private void Grid_OnAfterEditCell(Grid grid, AfterEditEventArgs afterEndEdit)
         {
             // Rows not tagged with a transaction are ignored. t.disableEvents stays on for the
-            // whole edit and is turned off after the switch.
+            // whole edit and is turned off after the switch, or when the edit ends early.
             Transaction t = Extension.Tag(PlexityHide.GTP.GanttRow.FromGridNode(afterEndEdit.Cell.Node), project) as Transaction;
             if (t != null)
             {
@@ -925,6 +925,11 @@ namespace MireNix.Views
                 {
                     Logger.Error("Project.Gantt", ex);
                     BriveroState.MessageDisplay.ErrorMessage(ex.Message);
+                }
+                finally
+                {
+                    t.disableEvents = false;
+                    project.Transactions.disableEvents = false;
                 }
             }
         }
