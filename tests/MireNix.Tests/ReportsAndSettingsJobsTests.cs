@@ -167,13 +167,18 @@ namespace MireNix.Tests
         /// File > Print answered with OK, to the printer stand-in (stubs/printer), which writes
         /// the PDF under ~/PDF; returns what the tool (pdftotext, pdftoppm) writes of the new PDF.
         /// </summary>
-        private static byte[] Print(ViewBriveroDCF shell, string tool, string options)
+        private static byte[] Print(ViewBriveroDCF shell, string tool, string options, Action<Form> choose = null)
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             DateTime started = DateTime.Now.AddSeconds(-1);
             string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
             List<string> shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Print..."),
-                f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm" && ProgramSupport.ClickButton(f, "OK"));
+                f =>
+                {
+                    if (f.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm") return false;
+                    if (choose != null) choose(f);
+                    return ProgramSupport.ClickButton(f, "OK");
+                });
             Assert.Empty(shown);
             string pdf = null;
             for (int i = 0; i < 60 && pdf == null; i++)
@@ -628,6 +633,10 @@ namespace MireNix.Tests
 
                 Assert.Contains("Tower feasibility", printed);
                 Assert.Contains("Bulk excavation", printed);
+
+                // Two copies chosen in the printer dialog print everything twice.
+                string twice = System.Text.Encoding.UTF8.GetString(Print(shell, "pdftotext", "-", f => ProgramSupport.AllControls(f).OfType<NumericUpDown>().First().Value = 2));
+                Assert.Equal(2 * printed.Split('\n').Count(l => l.Contains("Bulk excavation")), twice.Split('\n').Count(l => l.Contains("Bulk excavation")));
             }
             finally
             {

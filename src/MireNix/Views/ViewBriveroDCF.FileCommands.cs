@@ -32,8 +32,10 @@ namespace MireNix.Views
             using (PrintDialog printer = new PrintDialog())
             {
                 System.Drawing.Printing.PrintDocument pr = GetPrintDocument();
-                // The print document is built before the printer dialog is shown. The dialog is
-                // skipped when there is nothing to print.
+                printer.Document = pr;
+                // The print document is built before the printer dialog is shown, so the printer
+                // and settings chosen there are its own. The dialog is skipped when there is
+                // nothing to print.
                 if (pr != null && printer.ShowDialog() == DialogResult.OK)
                     pr.Print();
             }
