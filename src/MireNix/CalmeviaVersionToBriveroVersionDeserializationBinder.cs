@@ -36,13 +36,35 @@ namespace MireNix
                 typeToDeserialize = Type.GetType(String.Format("{0}, {1}", newTypeName, assemblyName));
             }
 
-            if (typeToDeserialize == null)
+            // A file names its types itself: any type other than those the program saves is refused.
+            if (typeToDeserialize == null || !IsSavedType(typeToDeserialize))
             {
                 throw new Exception("error with " + typeName);
 
             }
             return typeToDeserialize;
            
+        }
+
+        /// <summary>
+        /// The types the program's files hold: its own, enums, the framework's simple values and
+        /// collections of these, and the holder the framework writes in place of a type object.
+        /// </summary>
+        private static bool IsSavedType(Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsSavedType(type.GetElementType());
+            }
+            if (type.IsGenericType && !type.GetGenericArguments().All(IsSavedType))
+            {
+                return false;
+            }
+            return type.Assembly == typeof(CalmeviaVersionToBriveroVersionDeserializationBinder).Assembly
+                || type.IsEnum || type.IsPrimitive
+                || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                || type.Namespace == "System.Collections" || type.Namespace == "System.Collections.Generic"
+                || type.FullName == "System.UnitySerializationHolder";
         }
 
         private string GetTypeName(string inputTypeName)

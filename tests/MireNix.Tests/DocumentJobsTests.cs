@@ -561,6 +561,17 @@ namespace MireNix.Tests
                 Assert.Contains(shown, m => m.Contains("Unexpected file format"));
                 Assert.Null(BriveroState.Instance.MasterProject);
                 Assert.Empty(shell.MdiChildren);
+
+                // A file that another program saved an object of its own in is refused by the type it
+                // names, before such an object is made.
+                using (FileStream stream = File.Create(path))
+                {
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Text.StringBuilder("not a master project"));
+                }
+                shown = ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "File", "Open Master Project..."), FileDialogAnswer(path));
+
+                Assert.Contains(shown, m => m.Contains("error with System.Text.StringBuilder"));
+                Assert.Null(BriveroState.Instance.MasterProject);
             }
             finally
             {
