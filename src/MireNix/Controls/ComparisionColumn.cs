@@ -884,14 +884,14 @@ namespace MireNix.Controls
                                 for (int j = 1; j <= MonthDifference; j++)
                                 {
                                     // The value is read from the cached chart data point when one
-                                    // exists; otherwise it is computed. The neighbour's value adds
-                                    // 0 when there is no neighbour.
+                                    // exists; otherwise it is computed. The cumulative carries the
+                                    // last period's cumulative after-finance total.
                                     decimal np = lastone.netProfitBeforeFinanceDataPoint != null ? (decimal)lastone.netProfitBeforeFinanceDataPoint.YValues[0] : lastone.NetProfitBeforeFinance(), 
-                                        nap = lastone.neighbour != null ? (decimal)lastone.neighbour.netProfitBeforeFinanceDataPoint.YValues[0] : 0;
+                                        nap = lastone.cumulativeAfterFinanceDataPoint != null ? (decimal)lastone.cumulativeAfterFinanceDataPoint.YValues[0] : lastone.CululativeAfterFinance();
                                     Tuple<DateTime, double, double> val = Tuple.Create<DateTime, double, double>(
                                     maxMonth.AddMonths(j),
                                     (double)(np - lastone.TotalFinanceCosts()),
-                                    (double)(np + nap));
+                                    (double)nap);
                                     tempvalues.Add(val);
                                 }
                             }
