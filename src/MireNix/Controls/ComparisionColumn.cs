@@ -140,6 +140,13 @@ namespace MireNix.Controls
             {
                 if (col.UserData != null && col.UserData == prj)
                 {
+                    // A ticked project is unticked first, as if by the user, so its series leaves
+                    // the chart and the consolidation is worked out again without it.
+                    if (prj.GraphInComparison)
+                    {
+                        this[1, col.Index] = false;
+                        WorkSheetEntry_AfterEdit(this, new RowColEventArgs(1, col.Index));
+                    }
                     this.Cols.Remove(col);
                     // Clearing the flag keeps a removed project out of the consolidated averages.
                     prj.GraphInComparison = false;
