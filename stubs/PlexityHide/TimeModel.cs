@@ -146,6 +146,16 @@ namespace PlexityHide.GTP
             row.GridNode.Changed();
             return item;
         }
+
+        /// <summary>Takes the item off its row, with the links that start or end at it.</summary>
+        public void Remove(TimeItem item)
+        {
+            if (!items.Remove(item)) return;
+            Gantt g = row.Gantt;
+            if (g != null)
+                foreach (TimeItemLink link in g.TimeItemLinks.All.FindAll(l => l.Start == item || l.Target == item)) link.DropLink();
+            row.GridNode.Changed();
+        }
     }
 
     public class Layers

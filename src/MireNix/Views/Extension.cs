@@ -221,6 +221,9 @@ namespace MireNix.Views
         {
             try
             {
+                TimeItem item = gantt1.FocusedTimeItem;
+                if (item != null)
+                    item.GanttRow.Layers[0].Remove(item);
                 gantt1.ClearSelected();
             }
             catch (Exception ex)
