@@ -659,8 +659,9 @@ namespace MireNix.Tests
                 string[] printed = System.Text.Encoding.UTF8.GetString(Print(shell, "pdftotext", "-")).Split('\n');
 
                 Assert.Contains(printed, l => l.StartsWith("Earthworks - Bulk"));
-                Assert.Contains(middle.Year.ToString(), printed);
-                Assert.Contains("Q" + ((middle.Month + 2) / 3), printed);
+                // A label may share its line with the one beside it, as a year begun days before the end.
+                Assert.Contains(printed, l => l.Split(' ').Contains(middle.Year.ToString()));
+                Assert.Contains(printed, l => l.Split(' ').Contains("Q" + ((middle.Month + 2) / 3)));
             }
             finally
             {
