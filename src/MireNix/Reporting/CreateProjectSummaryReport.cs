@@ -765,10 +765,11 @@ namespace MireNix.Reporting
             chartItem.Size = new Size( width, height );
 
             MemoryStream stream = new MemoryStream();
-            // Both the serializer and the bitmap are written to the same stream. Bitmap then reads
-            // from that stream, so its contents decide whether an image is decoded.
-            chartItem.Serializer.Save( stream );
+            // The serializer writes to a stream of its own, so the image stream holds only the
+            // bitmap, which Bitmap then reads from the start.
+            chartItem.Serializer.Save( new MemoryStream() );
             chartItem.SaveAsImage( stream, ImageFormat.Bmp );
+            stream.Position = 0;
 
             Clipboard.SetDataObject( new System.Drawing.Bitmap( stream ) );
 
