@@ -3211,10 +3211,12 @@ namespace MireNix.Views
                 chart.Size = new System.Drawing.Size(width, height);
                 // save the chart in a memory stream
                 mStream = new MemoryStream();
-                // The chart is written to the stream as serialized data and then as a JPEG. The
-                // chart is set back to its earlier size before the bitmap is made.
-                chart.Serializer.Save(mStream);
+                // The serializer writes to a stream of its own, so this stream holds only the JPEG,
+                // read from its start. The chart is set back to its earlier size before the bitmap
+                // is made.
+                chart.Serializer.Save(new MemoryStream());
                 chart.SaveAsImage(mStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                mStream.Position = 0;
                 // reset the original chart
                 chart.Size = sOrg;
                 // create the bitmap
