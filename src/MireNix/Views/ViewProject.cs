@@ -3221,8 +3221,8 @@ namespace MireNix.Views
                 chart.Size = sOrg;
                 // create the bitmap
                 aBitmap = new System.Drawing.Bitmap(mStream);
-                // add it to the clipboard
-                Clipboard.SetDataObject(aBitmap);
+                // add a copy of it to the clipboard, as the bitmap is disposed below
+                Clipboard.SetDataObject(aBitmap, true);
             }
             catch (System.Exception ex)
             {
