@@ -216,9 +216,9 @@ namespace MireNix.Reporting
             string[] results = project.timePeriods.UpdateResults( project.timePeriod.Results );
 
             // Every bookmark in the template is visited. Text assigned to a bookmark range can
-            // replace the bookmark itself, but the other bookmarks in the collection are still
-            // processed.
-            foreach( Bookmark book in value.Bookmarks )
+            // remove the bookmark from the collection, so the bookmarks are listed first and none
+            // of the others is skipped.
+            foreach( Bookmark book in value.Bookmarks.Cast<Bookmark>().ToList() )
             {
                 UpdateBookMarkText( MatchBookMarkToProjectData( book.Name, results ), book );
             }
