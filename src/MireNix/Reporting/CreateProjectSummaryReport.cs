@@ -1032,10 +1032,10 @@ namespace MireNix.Reporting
                     {
                         foreach( EquityLoan equity in ( ( Equity )loanBase ).loans )
                         {
-                            // Every equity loan in an Equity entry shares the same row number.
+                            // Each equity loan in an Equity entry takes the next row number.
                             // Only a row value of 1 reuses the template row, so each later line is
                             // inserted as a new row.
-                            range = AddFinanceLine( equity, range, row );
+                            range = AddFinanceLine( equity, range, row++ );
                         }
                     }
                     else
