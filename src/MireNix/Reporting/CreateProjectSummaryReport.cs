@@ -757,10 +757,12 @@ namespace MireNix.Reporting
             // clipboard data.
             Clipboard.Clear();
 
-            // The chart is shrunk to its size divided by 72 before it is saved. It is restored at
-            // the end, so the form's chart looks unchanged afterwards.
-            int width = Convert.ToInt32( Convert.ToSingle( chartItem.Width ) / 72 );
-            int height = Convert.ToInt32( Convert.ToSingle( chartItem.Height ) / 72 );
+            // The chart's size, taken in points (72 to the inch), is turned into pixels at the
+            // screen's resolution before it is saved. It is restored at the end, so the form's
+            // chart looks unchanged afterwards.
+            float dpiX = chartItem.CreateGraphics().DpiX;
+            int width = Convert.ToInt32( Convert.ToSingle( chartItem.Width ) / 72 * dpiX );
+            int height = Convert.ToInt32( Convert.ToSingle( chartItem.Height ) / 72 * dpiX );
             Size measurements = new Size( chartItem.Width, chartItem.Height );
             chartItem.Size = new Size( width, height );
 
