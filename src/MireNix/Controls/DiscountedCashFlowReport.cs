@@ -127,7 +127,8 @@ namespace MireNix.Controls
                 // A column closes the bucket when Period is a multiple of every, or when the
                 // period is the project's final month. That way a short last bucket still gets a
                 // column. For example, with every=3 the columns close at periods 3, 6, 9 and so
-                // on. A bucket opens at the period right after a close (Period % every == 1).
+                // on. A bucket opens at the period right after a close, which is usually where
+                // Period % every == 1.
                 int newcolCount = 0;
                 int tppos = 0, periodInitPos = 0, periodLastPos = 0;
                 TimePeriod tpPeriodInit = null , tpPeriodLast = null;
@@ -160,6 +161,10 @@ namespace MireNix.Controls
                       
                         RefreshDCFRowsPeriod(cl, tpPeriodInit, tpPeriodLast, newcolCount, periodInitPos, periodLastPos);
 
+                        // The next bucket opens right after this close, also when the project's
+                        // final month closed it early, so no month is counted in two columns.
+                        periodInitPos = tppos + 1;
+                        tpPeriodInit = periodInitPos < project.timePeriods.Count ? project.timePeriods[periodInitPos] : null;
                     }
                     else if (tp.Period % every == 1)
                     {
