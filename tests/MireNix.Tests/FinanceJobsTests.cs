@@ -340,6 +340,13 @@ namespace MireNix.Tests
                 // the last quarter's GST is paid on 28 February 2028.
                 Assert.Equal(20000m, months[4]);
                 Assert.Equal(-90000m, months[13]);
+
+                // By year too: the months of 2028 after the end date, which hold that payment,
+                // get a column, so the refund row still adds up to its total.
+                view.Activate();
+                ProgramSupport.Answering(() => ProgramSupport.ClickMenu(shell, "View", "Cash Flow", "Yearly"));
+                refund = dcf.Rows.Cast<C1.Win.C1FlexGrid.Row>().First(r => r.UserData is MireNix.Reporting.ReportGroupTotal && r[0].ToString() == "GST Refund");
+                Assert.Equal(-70000m, Enumerable.Range(3, dcf.Cols.Count - 3).Sum(c => Convert.ToDecimal(refund[c])));
             }
             finally
             {

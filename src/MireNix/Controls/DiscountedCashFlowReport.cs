@@ -135,11 +135,13 @@ namespace MireNix.Controls
                 foreach (TimePeriod tp in project.timePeriods)
                 {
                     // The project-stop test adds a closing column for the last month even when it
-                    // is not a multiple of every. Without it, trailing months past the last full
-                    // bucket would never appear.
+                    // is not a multiple of every, and so does the last period, which can run past
+                    // the project's end for a late tax payment. Without them, trailing months past
+                    // the last full bucket would never appear.
                     if ((tp.Period % every == 0) ||
                        ((tp.StartPeriod.Month == project.ProjectStops.Month) &&
-                       (tp.StartPeriod.Year == project.ProjectStops.Year)))
+                       (tp.StartPeriod.Year == project.ProjectStops.Year)) ||
+                       tp == project.timePeriods[project.timePeriods.Count - 1])
                     {
                         Column cl = this.Cols.Add();
                         cl.DataType = typeof(decimal);
