@@ -1117,6 +1117,8 @@ namespace MireNix.Controls
             {
                 if (Rows.Count > 2)
                     Rows.RemoveRange(2, Rows.Count - 2);
+                updating = false;
+                Redraw = true;
                 return;
             }
 
