@@ -1496,9 +1496,9 @@ namespace MireNix.Controls
                                 {
                                     desCode2 = DataArray2[0]["class_code"].ToString();
                                 }
-                                // Matching here is on cost centre code and text only, not on
-                                // account, and it runs over every transaction in each project.
-                                if (desCode == desCode2 && description == description2)
+                                // Matching here is on account, cost centre code and text, and it
+                                // runs over every transaction in each project.
+                                if (tranAccount == tranAccount2 && desCode == desCode2 && description == description2)
                                 {
                                     transacList.Add(tr);
                                 }
